@@ -1,0 +1,16 @@
+/*
+ * Mission lifecycle states, from the intro through progress to an outcome.
+ */
+namespace MH
+{
+    public enum MissionState
+    {
+        Intro,
+        InProgress,
+        Complete,
+        Failed,
+        Continue,
+        Defeat,
+        Win,
+    }
+}

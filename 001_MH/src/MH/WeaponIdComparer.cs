@@ -1,0 +1,69 @@
+/*
+ * Orders weapon ids by region, then by a fixed group order within each weapon type, then puts
+ * soft-priced weapons before hard-only ones, then sorts by ascending price. Every id must exist in
+ * the weapons dictionary and have a min_region parameter. A weapon with no soft price must have a
+ * hard price.
+ */
+using System;
+using System.Collections.Generic;
+using evtedor.slapi.defTypes;
+
+namespace MH
+{
+	public class WeaponIdComparer : IComparer<string>
+	{
+		DefData _defs;
+		string[] bowsOrder = new string[2] { "crossbow", "bow" };
+		string[] firearmOrder = new string[4] { "rifle", "pistol", "autorifle", "shotgun" };
+		string[] magicalOrder = new string[5] { "gloves", "staff", "tesla", "machinegun", "rocket" };
+
+		public WeaponIdComparer(DefData defs)
+		{
+			_defs = defs;
+		}
+
+		public int Compare(string x, string y)
+		{
+			WeaponDef weaponDefX = _defs.weapons[x], weaponDefY = _defs.weapons[y];
+			double regX = weaponDefX.parameters["min_region"], regY = weaponDefY.parameters["min_region"];
+			if (regX > regY)
+				return 1;
+			if (regX < regY)
+				return -1;
+
+			// The group list is chosen from x's type only. An unknown type leaves the list empty,
+			// so both indexes are -1 and this step ties.
+			string[] groupOrder = new string[0];
+			if (weaponDefX.weaponType == "Bow")
+				groupOrder = bowsOrder;
+			else if (weaponDefX.weaponType == "Firearm")
+				groupOrder = firearmOrder;
+			else if (weaponDefX.weaponType == "Magical")
+				groupOrder = magicalOrder;
+
+			// IndexOf returns -1 for an unlisted group, which sorts it before the listed ones. For
+			// example, rifle (index 0) comes before shotgun (index 3).
+			int grouX = Array.IndexOf(groupOrder, weaponDefX.group.ToLower()), grouY = Array.IndexOf(groupOrder, weaponDefY.group.ToLower());
+			if (grouX > grouY)
+				return 1;
+			if (grouX < grouY)
+				return -1;
+
+			int boolX = weaponDefX.shopPrice.ContainsKey("soft") ? 0 : 1, boolY = weaponDefY.shopPrice.ContainsKey("soft") ? 0 : 1;
+			if (boolX > boolY)
+				return 1;
+			if (boolX < boolY)
+				return -1;
+
+			int priceX = boolX == 0 ? weaponDefX.shopPrice["soft"] : weaponDefX.shopPrice["hard"];
+			int priceY = boolY == 0 ? weaponDefY.shopPrice["soft"] : weaponDefY.shopPrice["hard"];
+
+			if (priceX < priceY)
+				return -1;
+			if (priceX > priceY)
+				return 1;
+
+			return 0;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+/*
+ * Native dialog modes: a web view dialog or a share dialog.
+ */
+namespace NativeDialogModes
+{
+    public enum eModes
+    {
+        WEBVIEW_DIALOG_MODE,
+        FAST_APP_SWITCH_SHARE_DIALOG,
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Concurrent;
+
+namespace evtedor {
+	public interface IEvtedorServiceHandler : haxe.lang.IHxObject, elravan.core.IServiceHandler {
+		/// <summary>
+		/// Holds a result so useResult can pick it up later.
+		/// </summary>
+		void storeResult(object result);
+	}
+}

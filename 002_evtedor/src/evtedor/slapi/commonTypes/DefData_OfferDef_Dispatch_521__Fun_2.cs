@@ -1,0 +1,43 @@
+using System;
+using haxe.lang;
+
+namespace evtedor.slapi.commonTypes
+{
+	/// <summary>
+	/// Key converter used when reading offer data: it returns the key as a string.
+	/// </summary>
+	public class DefData_OfferDef_Dispatch_521__Fun_2 : global::haxe.lang.Function
+	{
+		public    DefData_OfferDef_Dispatch_521__Fun_2()
+			: base(1, 0)
+		{
+			unchecked
+			{
+			}
+		}
+		
+		
+		public static   global::evtedor.slapi.commonTypes.DefData_OfferDef_Dispatch_521__Fun_2 __hx_current;
+		
+		public override   object __hx_invoke1_o(double __fn_float1, object __fn_dyn1)
+		{
+			unchecked
+			{
+				// An undefined dynamic argument means the key came in the numeric slot, so that
+				// number is turned into its string form.
+				string k = ( (global::haxe.lang.Runtime.undefined == __fn_dyn1) ? (global::haxe.lang.Runtime.toString(((double) (__fn_float1) ))) : (global::haxe.lang.Runtime.toString(__fn_dyn1)) );
+				return this.Delegate(k);
+			}
+		}
+		
+		
+		public   string Delegate(string k)
+		{
+			unchecked
+			{
+				return k;
+			}
+		}
+		
+	}
+}

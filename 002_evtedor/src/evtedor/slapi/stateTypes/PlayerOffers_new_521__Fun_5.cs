@@ -1,0 +1,30 @@
+namespace evtedor.slapi.stateTypes {
+	public class PlayerOffers_new_521__Fun_5 : haxe.lang.Function {
+		public static   global::evtedor.slapi.stateTypes.PlayerOffers_new_521__Fun_5 __hx_current;
+		
+		public   PlayerOffers_new_521__Fun_5() : base(1, 0) {
+		}
+		
+		
+		
+		
+		
+		
+		public override   object __hx_invoke1_o(double __fn_float1, object __fn_dyn1){
+			// A number argument arrives in the float slot and is boxed as a double for the
+			// constructor.
+			object v1 = ((__fn_dyn1 == haxe.lang.Runtime.undefined) ? (( (double) (__fn_float1) )) : ((object) (__fn_dyn1)));
+			return this.Delegate(v1);
+		}
+		
+		
+		/// <summary>
+		/// Wraps one raw value in a new OfferState on each call.
+		/// </summary>
+		public   global::evtedor.slapi.stateTypes.OfferState Delegate(object v1){
+			return new global::evtedor.slapi.stateTypes.OfferState(v1);
+		}
+		
+		
+	}
+}

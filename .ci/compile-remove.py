@@ -1,13 +1,14 @@
 #!/usr/bin/env python3
 """Finds which first-commit files of a project don't compile yet: its <Compile Remove> list.
 
-  python3 .ci/compile-remove.py PROJECT.csproj [--reset] [--write] [--name NAME]
+  python3 .ci/compile-remove.py PROJECT.csproj [--reset] [--write] [--any] [--name NAME]
 
 Works on a private copy of the project (.<project>.<NAME>.tmp.csproj beside it, built under
 /tmp/mhobj-NAME), so that several people can check at once. It builds, moves every first-commit
 file that has an error into the list between <!-- compile-remove:begin --> and
 <!-- compile-remove:end -->, and repeats until the build passes. --reset starts from an empty list;
---write puts the final list into the real project. Errors in files that are not the first
+--write puts the final list into the real project; --any also lists
+failing files that are not the first commit's (a check while they are being written). Errors in files that are not the first
 commit's stop the loop and are printed: those are to be mended, not removed.
 """
 import os, re, subprocess, sys
@@ -46,6 +47,7 @@ def main():
     if not m:
         sys.exit("markers not found in " + proj)
     hx = line_map(pdir, first, root)
+    any_file = "--any" in args
     removed = set() if "--reset" in args else set(re.findall(r'<Compile Remove="([^"]+)"', m.group(2)))
     stem = os.path.splitext(os.path.basename(proj))[0]
     copy = os.path.join(pdir, f".{stem}.{name}.tmp.csproj")
@@ -62,7 +64,7 @@ def main():
                 if not e:
                     continue
                 for path in hx.get(os.path.normpath(e.group(1)), {e.group(1)}):
-                    if os.path.relpath(path, root) in first and path.startswith(pdir + os.sep):
+                    if (any_file or os.path.relpath(path, root) in first) and path.startswith(pdir + os.sep):
                         bad.add(os.path.relpath(path, pdir))
                     else:
                         foreign.add(line.strip().split(" [")[0])

@@ -31,22 +31,23 @@ public class Inventory : MonoBehaviour
         // and use without any event subscription.
         DispatchingDictionary<string, ConsumableState, ConsumableState> _data = SharedLogic.Data.GetPlayer().consumables;
 
+        // A consumable the player has none of is missing from the map and counts as 0.
         ConsumableState item;
         // INCREASE DAMAGE
 
         _data.TryGetValue("damage_boost", out item);
-        _damageUpCount.text = item.amount.ToString();
+        _damageUpCount.text = (item != null ? item.amount : 0).ToString();
 
         // EXTRA VISION
         _data.TryGetValue("extra_vision", out item);
-        _visionCount.text = item.amount.ToString();
+        _visionCount.text = (item != null ? item.amount : 0).ToString();
 
         // SLOW TIME
         _data.TryGetValue("time_slow", out item);
-        _slowCount.text = item.amount.ToString();
+        _slowCount.text = (item != null ? item.amount : 0).ToString();
 
         // PRESERVE PROGRESS
         _data.TryGetValue("save_progress", out item);
-        _saveCount.text = item.amount.ToString();
+        _saveCount.text = (item != null ? item.amount : 0).ToString();
     }
 }

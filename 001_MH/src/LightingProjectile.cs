@@ -4,8 +4,8 @@
  * line points are spread again every frame. The arcs hide when the muzzle turns too far from its
  * direction at firing, when a lifetime runs out after the hit, or on despawn.
  */
-using OBDEZA;
-using OBDEZA.WeaponSystem;
+using MH;
+using MH.WeaponSystem;
 using System.Collections;
 using System.Collections.Generic;
 using UnityDI;

@@ -10,7 +10,7 @@ using UnityEngine.Assertions;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-public class SpeachBubble : OBDEZA.GuiController
+public class SpeachBubble : MH.GuiController
 {
     [SerializeField]
     private Text textLabel;

@@ -3,7 +3,7 @@
  * shows the lines one speech bubble at a time. Each bubble's close callback opens the next, and
  * the last one reports the story finished.
  */
-using OBDEZA;
+using MH;
 using Elravan.Gui;
 using Elravan.Locale;
 using Elravan.Resources;
@@ -32,7 +32,7 @@ public class StoryController : GuiController
 
     private void ShowStep(int id)
     {
-        var speachBubble = _GuiManager.Show<SpeachBubble>(DisplayMode.PopUp);
+        var speachBubble = _GuiManager.Show<SpeachBubble>(DisplayMode.Popup);
         var story = _episodeManager.currentStory;
         // With three lines, ids 0 and 1 show the arrow and chain on; id 2 does not, and closing it
         // finishes the story.

@@ -6,7 +6,8 @@
  * the next Update.
  */
 using System;
-using OBDEZA.WeaponSystem;
+using MH.WeaponSystem;
+using WeaponSystem;
 using Evtedor;
 using Evtedor.GameMode;
 using UnityEngine;

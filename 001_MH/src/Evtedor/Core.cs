@@ -50,7 +50,7 @@ namespace Evtedor
 			if (pause)
 			{
 				_isPaused = true;
-				_startPauseTime = DateTime.Now;
+				_startPauseTime = DateTime.UtcNow;
 
 				SendBatch();
 			}
@@ -59,7 +59,7 @@ namespace Evtedor
 				if (_isPaused)
 				{
 					_isPaused = false;
-					TimeSpan spendTime = DateTime.Now - _startPauseTime;
+					TimeSpan spendTime = DateTime.UtcNow - _startPauseTime;
 
 					if (spendTime.TotalSeconds > Config.Instance.ReloadSleepTime)
 					{

@@ -14,5 +14,6 @@ namespace Evtedor
 		Storage,
 		ShopCategorySelect,
 		PremiumShop,
+		Test,
 	}
 }

@@ -24,6 +24,12 @@ namespace MH {
 
 		protected System.Collections.Generic.List<ConsumableItem> Items = new System.Collections.Generic.List<ConsumableItem>();
 
+		/// <summary>
+		/// The amount handler hooked on each consumable state, so OnDestroy can unhook it.
+		/// </summary>
+		private System.Collections.Generic.Dictionary<evtedor.slapi.stateTypes.ConsumableState, System.Action<int>> _amountHandlers =
+			new System.Collections.Generic.Dictionary<evtedor.slapi.stateTypes.ConsumableState, System.Action<int>>();
+
 		protected virtual void Start() {
 			ContainerHolder.Container.BuildUp(this);
 
@@ -31,7 +37,7 @@ namespace MH {
 			foreach(var consumable in SharedLogic.Data.self.player.consumables) {
 				// Copies the key on each iteration so each lambda reports its own consumable id.
 				var nameTmp = consumable.Key;
-				consumable.Value.amountChanged += (int amount) => { ConsumableAmountChanged(nameTmp, amount); };                              
+				HookAmount(consumable.Value, (int amount) => { ConsumableAmountChanged(nameTmp, amount); });
 				consumable.Value.isLockedChanged += OnLockChanged;
             }
 			
@@ -56,7 +62,21 @@ namespace MH {
 				{
 					consumable.Value.isLockedChanged -= OnLockChanged;
 				}
+				foreach (var handler in _amountHandlers)
+				{
+					handler.Key.amountChanged -= handler.Value;
+				}
+				_amountHandlers.Clear();
 			}
+		}
+
+		private void HookAmount(evtedor.slapi.stateTypes.ConsumableState consumable, System.Action<int> handler) {
+			System.Action<int> old;
+			if (_amountHandlers.TryGetValue(consumable, out old)) {
+				consumable.amountChanged -= old;
+			}
+			_amountHandlers[consumable] = handler;
+			consumable.amountChanged += handler;
 		}
 
 		protected ConsumableItem InstantiateItem()
@@ -97,10 +117,11 @@ namespace MH {
 		}
 
 		private void SetConsumables(string consumableName, evtedor.slapi.stateTypes.ConsumableState consumable) {
-			consumable.amountChanged += (int amount) => {
+			HookAmount(consumable, (int amount) => {
 				ConsumableAmountChanged(consumableName, amount);
-			};
-			consumable.isLockedChanged += (isLocked => UpdateConsumables());
+			});
+			consumable.isLockedChanged -= OnLockChanged;
+			consumable.isLockedChanged += OnLockChanged;
 			UpdateConsumables();
 		}
 

@@ -12,7 +12,6 @@ using UnityDI;
 using Evtedor.Gui.Controllers;
 using Evtedor;
 using UnityEngine.UI;
-using Evtedor.Gui.Bindings;
 using MH;
 using MH.SponsorPay;
 using MH.Fortumo;

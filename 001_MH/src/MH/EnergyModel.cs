@@ -136,7 +136,7 @@ namespace MH
 
         public int Amount
         {
-            get { return 100; }
+            get { return _amount; }
             set { _amount = value; }
         }
 
@@ -193,7 +193,7 @@ namespace MH
             bool checkResult = TotalAmount >= requiredEnergy;
             if(!checkResult)
             {
-                _guiManager.Show<EnergyController>(Elravan.Gui.DisplayMode.LeaveCurrent);
+                _guiManager.Show<EnergyScreen>(Elravan.Gui.DisplayMode.LeaveCurrent);
                 var energyShownEvent = MellanoStats.CreateEvent<Evtedor.Mellano.Events.PurchaseEnergyShownEvent>();
                 energyShownEvent.Cost = _sharedLogic.Defs.energy.refillCost;
                 energyShownEvent.WindowName = _guiManager.GetPrevWindowName();

@@ -379,8 +379,12 @@ namespace MH
 
 		public void CollectOneEnergy()
 		{
-			// Collect always passes the one-energy id, whichever gift arrived.
-			CollectPresent(_sharedLogic.Defs.commonVariables.oneEnergyProductId);
+			// Collects the gift this friend sent, by the id of its incoming entry, which is what
+			// the shared logic looks the gift up by.
+			IncomingInfo[] gifts;
+			var gift = _sharedLogic.Data.self.incomings.TryGetValue(IncomingType.Gift, out gifts)
+				? gifts.FirstOrDefault(info => info.senderId == _userData.UserId) : null;
+			CollectPresent(gift != null ? gift.id : null);
 		}
 
 		public void Help()

@@ -20,7 +20,6 @@ using Evtedor.Gui.Controllers;
 using evtedor.slapi.stateTypes;
 using Evtedor.SharedLogic;
 using Evtedor.Social;
-using Evtedor.Utils.Extensions; 
 using UnityDI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -119,13 +118,13 @@ namespace MH {
 
     /// <summary>
     /// Converts the content offset to a row index: with oneItemHight 92, an offset of 300 gives row
-    /// 3. Moving down past lastItemId, while more than maxItemCount rows remain, moves the top
+    /// 3. Moving down past lastItemId, while at least maxItemCount rows remain, moves the top
     /// child to the bottom. Moving up moves the bottom child to the top. Either way UpdateItems
     /// rebinds all eight rows.
     /// </summary>
     public void OnDragged(Vector2 v) {
       int itemId = (int)Mathf.Abs(_scrollRect.content.GetComponent<RectTransform>().anchoredPosition.y / oneItemHight);
-      if (itemId > lastItemId && itemId < ItemCount - maxItemCount) {
+      if (itemId > lastItemId && itemId <= ItemCount - maxItemCount) {
         lastItemId = itemId;
         Transform dummy = _scrollRect.content.GetChild(0);
 
@@ -167,11 +166,11 @@ namespace MH {
 
     /// <summary>
     /// Pads the content so the scroll range covers the whole list: with 20 friends and lastItemId
-    /// 3, top padding is 276 and bottom is 92 × (20 − 1 − 8 − 3) = 736. Child i is then bound to
-    /// friendsList[lastItemId + i].
+    /// 3, top padding is 276 and bottom is 92 × (20 − 8 − 3) = 828. Child i is then bound to
+    /// friendsList[lastItemId + i], and its help handler is replaced by one for that friend.
     /// </summary>
     void UpdateItems() {
-      _scrollRect.content.GetComponent<VerticalLayoutGroup>().padding.bottom = oneItemHight * (ItemCount - 1 - maxItemCount - lastItemId);
+      _scrollRect.content.GetComponent<VerticalLayoutGroup>().padding.bottom = oneItemHight * (ItemCount - maxItemCount - lastItemId);
       _scrollRect.content.GetComponent<VerticalLayoutGroup>().padding.top = oneItemHight * lastItemId;
       for (int i = 0; i < maxItemCount; i++) {
         FriendItemController item = _scrollRect.content.GetChild(i).GetComponent<FriendItemController>();
@@ -182,7 +181,7 @@ namespace MH {
         if (avatars.ContainsKey(friend.PictureUrl)) {
           item.SetIcon(avatars[friend.PictureUrl]);
         }
-        item.OnSendHelp += userId => ReloadItem(item.gameObject, friend, index);
+        item.OnSendHelp = userId => ReloadItem(item.gameObject, friend, index);
       }
     }
 
@@ -311,7 +310,7 @@ namespace MH {
     }
 
     public void ShowInfo() {
-      var dialog = _guiManager.Show<SimpleDialog>(DisplayMode.PopUp);
+      var dialog = _guiManager.Show<SimpleDialog>(DisplayMode.Popup);
       dialog.gameObject.AddComponent<AlwaysOnTop>();
       dialog.InitOkDialog("Info", "TODO: presents info here", "Ok");
       dialog.OnCloseCallback += () => {};

@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using Elravan.Common;
 using Elravan.Resources;
-using Evtedor.Config;
 using Evtedor.Models;
 using UnityDI;
 using UnityEngine;
@@ -86,21 +85,21 @@ namespace MH
 
         public void OnShowEnergyClick()
         {
-            // Full energy opens the full-energy window instead of the refill window; each is shown
-            // only if no instance exists yet, so repeated taps never stack copies.
+            // Both branches open the energy window, which shows its full layout when energy is
+            // full; it is shown only if no instance exists yet, so repeated taps never stack copies.
             if (EnergyModel.IsFullEnergy)
             {
-                if (_guiManager.TryGet<EnergyFullController>() != null)
+                if (_guiManager.TryGet<EnergyScreen>() != null)
                     return;
 
-                _guiManager.Show<EnergyFullController>(Elravan.Gui.DisplayMode.LeaveCurrent);
+                _guiManager.Show<EnergyScreen>(Elravan.Gui.DisplayMode.LeaveCurrent);
             }
             else
             {
-                if (_guiManager.TryGet<EnergyController>() != null)
+                if (_guiManager.TryGet<EnergyScreen>() != null)
                     return;
 
-                _guiManager.Show<EnergyController>(Elravan.Gui.DisplayMode.LeaveCurrent);
+                _guiManager.Show<EnergyScreen>(Elravan.Gui.DisplayMode.LeaveCurrent);
             }
         }
 
@@ -300,7 +299,6 @@ namespace MH
 
         public override void Close()
         {
-            Debug.LogError("adsasdasdas da sd ");
             base.Close();
         }
     }

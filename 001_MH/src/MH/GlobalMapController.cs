@@ -22,18 +22,12 @@ using MH.Trigger;
 using MH.WeaponPanel;
 using elravan.clientapi;
 using Evtedor;
-using Evtedor.Analytics;
 using Evtedor.SharedLogic;
-using Evtedor.SocialAdapter.Common;
 using evtedor.slapi;
 using evtedor.slapi.defTypes;
 using evtedor.slapi.stateTypes;
 using Evtedor.Gui;
 using Evtedor.Gui.Controllers;
-using Evtedor.Gui.Controllers.WeaponPanel;
-using Evtedor.Gui.SocialAdapter;
-using Evtedor.Log;
-using Evtedor.Resources;
 using Elravan.Audio;
 using Elravan.Common;
 using Elravan.Gui;
@@ -44,6 +38,7 @@ using Elravan.Social;
 using Elravan.Utils;
 using UnityDI;
 using UnityEngine;
+using Vector2 = UnityEngine.Vector2;
 using UnityEngine.UI;
 
 namespace MH

@@ -20,7 +20,7 @@ namespace MH
                 Debug.LogError("No event system found");
                 return;
             }
-            if (eventSystems.Count() > 2)
+            if (eventSystems.Count() > 1)
             {
                 Debug.LogError("Multiple event systems");
             }

@@ -1,10 +1,7 @@
 using UnityEngine;
-using Evtedor.Pangea.Common;
-using Evtedor.Pangea.GroupTasks;
 
 using evtedor.slapi.defTypes;
 using Elravan.Configuration;
-using Evtedor.UnityLogic;
 
 using Elravan.SharedLogic;
 

@@ -9,7 +9,6 @@ using Elravan.Common.Extensions;
 using Elravan.Gui;
 using Elravan.SharedLogic;
 using Evtedor.Gui;
-using Evtedor.UnityLogic;
 using Elravan.Locale;
 using UnityDI;
 using UnityEngine;

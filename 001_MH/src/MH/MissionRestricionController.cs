@@ -8,7 +8,6 @@
  * the weapon shop through GuiManager. OnClick and ChangeArrowVisibility let the parent list react
  * to this element and track which one is selected.
  */
-using Evtedor.Common;
 using Evtedor.Gui;
 using Evtedor.SharedLogic;
 using System;
@@ -157,7 +156,7 @@ namespace MH
         public bool CanMeetRequirementsWithWeapon(string weaponId, string paramName)
         {
             WeaponDef weaponDef = _sharedLogic.Defs.weapons[weaponId];
-            IEnumerable<KeyValuePair<string, WeaponUpgrade>> defUpgrades = _sharedLogic.Defs.weaponUpgrades.Where(u => u.Value.weaponId == weaponId && u.Value.parameters[paramName] > 0);
+            IEnumerable<KeyValuePair<string, WeaponUpgrade>> defUpgrades = _sharedLogic.Defs.weaponUpgrades.Where(u => u.Value.weaponId == weaponId && u.Value.parameters.ContainsKey(paramName) && u.Value.parameters[paramName] > 0);
             var fullValue = weaponDef.parameters[paramName];
             foreach (var defUpgrade in defUpgrades)
             {

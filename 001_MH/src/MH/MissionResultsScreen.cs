@@ -13,7 +13,6 @@ using Elravan.Gui;
 using Elravan.SharedLogic;
 using Elravan.Locale;
 using Evtedor.SharedLogic;
-using Evtedor.UnityLogic;
 
 using evtedor.slapi.defTypes;
 

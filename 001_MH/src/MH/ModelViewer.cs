@@ -148,7 +148,7 @@ namespace MH
             //       исходя из коэффициента пропорции и вертикального поля обзора.
             if (_FitCameraToWidth)
             {
-                _camera.fieldOfView *= 1.7777778f / (_camera.pixelWidth / _camera.pixelHeight);
+                _camera.fieldOfView *= 1.7777778f / ((float)_camera.pixelWidth / _camera.pixelHeight);
             }
 
             // Selects the starting model only when the list already reaches _currIndex. Otherwise

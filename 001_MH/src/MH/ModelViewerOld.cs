@@ -138,7 +138,7 @@ namespace MH
             //       исходя из коэффициента пропорции и вертикального поля обзора.
             if (_FitCameraToWidth)
             {
-                _camera.fieldOfView *= 1.7777778f / (_camera.pixelWidth / _camera.pixelHeight);
+                _camera.fieldOfView *= 1.7777778f / ((float)_camera.pixelWidth / _camera.pixelHeight);
             }
 
             // With an empty list at Start, _currModel stays null and rotation input has no visible

@@ -11,7 +11,6 @@ using UnityEngine;
 using System.Collections;
 using UnityDI;
 using DG.Tweening;
-using SharedLogic.Telemetry;
 using System.Collections.Generic;
 using Evtedor.Gui;
 

@@ -7,10 +7,10 @@
  * all key off the shared _offerId and _endTime, and OnDestroy undoes the subscriptions made in
  * Init.
  */
+using System.Collections.Generic;
 using System;
 using System.Globalization;
 using System.Linq;
-using UI;
 using JsonFx.Json;
 using MH;
 using MH.PacksShop;
@@ -156,7 +156,7 @@ public class OfferController : GuiController
         _sponsorPayManager.OnAdsAvailableChanged += OnAdsAvailableChanged;
 
 
-        var gameEvent = MellanoStats.CreateEvent<PurchasePackShownEvent>(addDefaultParameters: false);
+        var gameEvent = MellanoStats.CreateEvent<PurchasePackShownEvent>(false);
         gameEvent.PackName = _offerDef.name;
 
         gameEvent.TimeTillEnd = 0;
@@ -167,11 +167,11 @@ public class OfferController : GuiController
             // 2.
             gameEvent.TimeTillEnd = (int)TimeSpan.FromMilliseconds(timeDelta).TotalHours;
         }
-        gameEvent.Cost = _offerDef.price["hard"];
+        gameEvent.Cost = _offerDef.price.GetValueOrDefault("hard");
 
-        // The analytics discount uses only the "hard" entries. Profit 20 and price 80 give 20 /
-        // 100 = 0.2, which is rounded to two decimals.
-        var discount2 = _offerDef.profit["hard"] / (float)(_offerDef.profit["hard"] + _offerDef.price["hard"]);
+        // The analytics discount uses only the "hard" entries, which an offer may lack (read as
+        // 0). Profit 20 and price 80 give 20 / 100 = 0.2, which is rounded to two decimals.
+        var discount2 = _offerDef.profit.GetValueOrDefault("hard") / (float)Math.Max(1, _offerDef.profit.GetValueOrDefault("hard") + _offerDef.price.GetValueOrDefault("hard"));
         gameEvent.Discount = Mathf.Round(discount2 * 100) / 100.0f;
         gameEvent.OfferName = _offerId;
         gameEvent.WindowName = _guiManager.GetPrevWindowName();
@@ -214,7 +214,7 @@ public class OfferController : GuiController
     /// </summary>
     private void OnDestroy()
     {
-        var gameEvent = MellanoStats.CreateEvent<BankExitEvent>(addDefaultParameters: false);
+        var gameEvent = MellanoStats.CreateEvent<BankExitEvent>(false);
         gameEvent.WindowName = _guiManager.GetPrevWindowName();
         gameEvent.OfferName = _offerId;
         MellanoStats.SendEvent(gameEvent);
@@ -349,7 +349,7 @@ public class OfferController : GuiController
                 {
                     _sharedLogic.Commands.BuyOffer(_offerId);
                 
-                    var gameEvent = MellanoStats.CreateEvent<PurchasePackBoughtEvent>(addDefaultParameters: false);
+                    var gameEvent = MellanoStats.CreateEvent<PurchasePackBoughtEvent>(false);
                     gameEvent.PackName = _offerDef.name;
 
                     gameEvent.TimeTillEnd = 0;
@@ -357,9 +357,9 @@ public class OfferController : GuiController
                         var timeDelta = _endTime.Value - needProlongCurrentTime;
                         gameEvent.TimeTillEnd = (int)TimeSpan.FromMilliseconds(timeDelta).TotalHours;
                     }
-                    gameEvent.Cost = _offerDef.price["hard"];
+                    gameEvent.Cost = _offerDef.price.GetValueOrDefault("hard");
 
-                    var discount = _offerDef.profit["hard"] / (float)(_offerDef.profit["hard"] + _offerDef.price["hard"]);
+                    var discount = _offerDef.profit.GetValueOrDefault("hard") / (float)Math.Max(1, _offerDef.profit.GetValueOrDefault("hard") + _offerDef.price.GetValueOrDefault("hard"));
                     gameEvent.Discount = Mathf.Round(discount * 100) / 100.0f;
                     gameEvent.OfferName = _offerId;
                     gameEvent.WindowName = _guiManager.GetPrevWindowName();
@@ -391,7 +391,7 @@ public class OfferController : GuiController
                 {
                     _sharedLogic.Commands.BuyOffer(_offerId);
                 
-                    var gameEvent = MellanoStats.CreateEvent<PurchasePackBoughtEvent>(addDefaultParameters: false);
+                    var gameEvent = MellanoStats.CreateEvent<PurchasePackBoughtEvent>(false);
                     gameEvent.PackName = _offerDef.name;
 
                     if (_endTime != null) {
@@ -399,9 +399,9 @@ public class OfferController : GuiController
                         var timeDelta = _endTime.Value - serverTime;
                         gameEvent.TimeTillEnd = (int)TimeSpan.FromMilliseconds(timeDelta).TotalHours;
                     }
-                    gameEvent.Cost = _offerDef.price["hard"];
+                    gameEvent.Cost = _offerDef.price.GetValueOrDefault("hard");
 
-                    var discount = _offerDef.profit["hard"] / (float)(_offerDef.profit["hard"] + _offerDef.price["hard"]);
+                    var discount = _offerDef.profit.GetValueOrDefault("hard") / (float)Math.Max(1, _offerDef.profit.GetValueOrDefault("hard") + _offerDef.price.GetValueOrDefault("hard"));
                     gameEvent.Discount = Mathf.Round(discount * 100) / 100.0f;
                     gameEvent.OfferName = _offerId;
                     gameEvent.WindowName = _guiManager.GetPrevWindowName();

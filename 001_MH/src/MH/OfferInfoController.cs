@@ -16,11 +16,10 @@ using evtedor.slapi;
 using evtedor.slapi.defTypes;
 using evtedor.slapi.stateTypes;
 using MH.Ui.ModalWindow;
-using UI;
 using UnityDI;
 using UnityEngine;
 using UnityEngine.UI;
-using TimeUtils = UI.TimeUtils;
+using TimeUtils = MH.TimeUtils;
 
 namespace MH {
 

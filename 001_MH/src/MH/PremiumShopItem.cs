@@ -6,6 +6,7 @@
  * a matching analytics event. Data.type picks the branch in both steps: "Consumable" uses
  * productValues, any other type uses packs.
  */
+using System.Collections.Generic;
 using elravan.clientapi;
 using Elravan.Locale;
 using Elravan.Evtedor.Resources;
@@ -106,11 +107,11 @@ namespace MH
                     var @event = MellanoStats.CreateEvent<PurchasePackBoughtEvent> (false);
                     @event.PackName = PackDef.name;
                     @event.TimeTillEnd = 0;
-                    @event.Cost = PackDef.price ["hard"];
+                    @event.Cost = PackDef.price.GetValueOrDefault ("hard");
                     // The discount is profit over profit plus price, rounded to two places; for
                     // example, profit 1 and price 2 give 1/3 = 0.333, then 33.33, rounded to 33,
                     // so 0.33.
-                    float discount = (float)PackDef.profit ["hard"] / (PackDef.profit ["hard"] + PackDef.price ["hard"]);
+                    float discount = (float)PackDef.profit.GetValueOrDefault ("hard") / System.Math.Max (1, PackDef.profit.GetValueOrDefault ("hard") + PackDef.price.GetValueOrDefault ("hard"));
                     @event.Discount = Mathf.Round (discount * 100f) / 100f;
                     @event.WindowName = _guiManager.GetPrevWindowName ();
 

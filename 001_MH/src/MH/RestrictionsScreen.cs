@@ -14,15 +14,12 @@ using MH.WeaponSystem;
 using Elravan.Gui;
 using Evtedor.Gui.Controllers.Elements;
 using Elravan.Network;
-using Evtedor.Slapi;
 using Evtedor.SharedLogic;
 using Evtedor.Server;
 using MH.Missions;
 
 using UnityEngine;
 using UnityEngine.UI;
-using NullGameEntities.Static;
-using SharedLogic;
 using Evtedor.Gui.Controllers;
 using Evtedor.Gui;
 using HideInInspector = UnityEngine.HideInInspector;

@@ -262,7 +262,7 @@ namespace MH
             }
             else
             {
-                var window = _guiManager.Show<Evtedor.Gui.Controllers.SimpleDialog>(DisplayMode.MODAL);
+                var window = _guiManager.Show<Evtedor.Gui.Controllers.SimpleDialog>(DisplayMode.Modal);
                 window.InitYesNoDialog("buy_item_dialog_title",
                     Locale.TryGet("buy_item_dialog_question", Locale.TryGet("weapon_name_" + weapon.Id)),
                     Locale.TryGet("yes"), Locale.TryGet("no"));
@@ -313,7 +313,7 @@ namespace MH
                 evnt.OfferName = weapon.OfferId;
                 // The discount is the offer's profit in that currency divided by the regular price
                 // in the same currency.
-                evnt.Discount = weapon.OfferProfit[currencyId] /
+                evnt.Discount = (float)weapon.OfferProfit[currencyId] /
                                 (currencyId == "soft" ? weapon.SoftPrice : weapon.HardPrice);
             }
             else
@@ -370,7 +370,7 @@ namespace MH
         private void OnGuiUpgradeRequest()
         {
             var weapon = _data[SelectedIndex];
-            var upgradeScreen = _guiManager.Show<WeaponPanel.WeaponUpgradeScreen>(DisplayMode.WINDOW);
+            var upgradeScreen = _guiManager.Show<WeaponPanel.WeaponUpgradeScreen>(DisplayMode.Window);
             // The two nulls and false are passed as they stand.
             upgradeScreen.Init(weapon.Id, null, null, false);
         }
@@ -513,8 +513,11 @@ namespace MH
         {
             if (restoreParams.Length == 3)
             {
-                SelectedIndex = (int)restoreParams[0];
-                Init((List<string>)restoreParams[1], (bool)restoreParams[2], string.Empty);
+                // The saved index points into the saved keys, which are in display order; the
+                // weapon at it is handed to Init, which would otherwise pick one anew.
+                var keys = (List<string>)restoreParams[1];
+                var index = (int)restoreParams[0];
+                Init(keys, (bool)restoreParams[2], index >= 0 && index < keys.Count ? keys[index] : string.Empty);
                 OnGuiSelectionChanged(SelectedIndex);
             }
         }

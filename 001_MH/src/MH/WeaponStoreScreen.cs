@@ -10,7 +10,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using elravan.screens;
 using System.Collections.Generic;
 using System.Collections;
 using Elravan.Gui;
@@ -152,7 +151,7 @@ namespace MH
             // weapons are passed in.
             foreach (string itemParamName in WeaponParamsData.WEAPON_PARAMS_LIST)
             {
-                float value = GetParamValue(item.Id, itemParamName);
+                float value = GetParamValue(_sharedLogic, item.Id, itemParamName);
                 string valueTxt = string.Format("{0:0.#}", value);
 
                 WeaponParamsData param = new WeaponParamsData(
@@ -163,7 +162,7 @@ namespace MH
                     Color.white, // значку цвет
                     (float)weapon.parameters[itemParamName],
                     -1,
-                    GetParamMaxValue(itemParamName) //максимальное значение параметра
+                    GetParamMaxValue(_sharedLogic, itemParamName) //максимальное значение параметра
                 );
                 item.WeaponParams.Add(param);
             }
@@ -176,7 +175,7 @@ namespace MH
         /// parameter is the owned value plus an optional extra from upgradeParams. Base values
         /// already include finished upgrades through GetWeaponParameter.
         /// </summary>
-        float GetParamValue(string weaponId, string paramId, Dictionary<string, double> upgradeParams = null)
+        internal static float GetParamValue(ISharedLogic _sharedLogic, string weaponId, string paramId, Dictionary<string, double> upgradeParams = null)
         {
 
             WeaponDef weaponDef = _sharedLogic.Defs.weapons[weaponId];
@@ -184,8 +183,8 @@ namespace MH
             {
                 if (paramId == "rate_of_fire" || paramId == "reload_time")
                 {
-                    float rateOfFire = GetWeaponParameter(weaponId, "rate_of_fire");
-                    float reloadSpeed = GetWeaponParameter(weaponId, "reload_speed_boost");
+                    float rateOfFire = GetWeaponParameter(_sharedLogic, weaponId, "rate_of_fire");
+                    float reloadSpeed = GetWeaponParameter(_sharedLogic, weaponId, "reload_speed_boost");
 
                     if (upgradeParams != null)
                     {
@@ -218,8 +217,8 @@ namespace MH
             if (!weaponDef.fastReload && paramId == "reload_time")
             {
 
-                float reloadTime = GetWeaponParameter(weaponId, "reload_time");
-                float reloadSpeed = GetWeaponParameter(weaponId, "reload_speed_boost");
+                float reloadTime = GetWeaponParameter(_sharedLogic, weaponId, "reload_time");
+                float reloadSpeed = GetWeaponParameter(_sharedLogic, weaponId, "reload_speed_boost");
 
                 if (upgradeParams != null)
                 {
@@ -241,11 +240,11 @@ namespace MH
             }
 
 
-            float paramValue = GetWeaponParameter(weaponId, paramId);
-            // If upgradeParams is given it must hold paramId, because the indexer is used without
-            // ContainsKey and throws on a missing key.
-            float upgradeValue = (upgradeParams != null) ? (float)upgradeParams[paramId] : 0.0f;
-            return (paramValue + upgradeValue);
+            float paramValue = GetWeaponParameter(_sharedLogic, weaponId, paramId);
+            // Upgrade parameter maps are sparse: a missing key adds nothing.
+            double upgradeValue = 0;
+            if (upgradeParams != null) upgradeParams.TryGetValue(paramId, out upgradeValue);
+            return (paramValue + (float)upgradeValue);
         }
 
         /// <summary>
@@ -253,7 +252,7 @@ namespace MH
         /// starting from 0. Every definition must contain the key, since the indexer reads it
         /// directly.
         /// </summary>
-        protected float GetParamMaxValue(string paramId)
+        internal static float GetParamMaxValue(ISharedLogic _sharedLogic, string paramId)
         {
             float value = 0f;
             foreach (WeaponDef wpn in _sharedLogic.Defs.weapons.Values)
@@ -263,7 +262,7 @@ namespace MH
             return value;
         }
 
-        public float GetWeaponParameter(string weaponId, string parameter)
+        internal static float GetWeaponParameter(ISharedLogic _sharedLogic, string weaponId, string parameter)
         {
             WeaponDef weaponDef = _sharedLogic.Defs.weapons[weaponId];
             double defValue = weaponDef.parameters[parameter];

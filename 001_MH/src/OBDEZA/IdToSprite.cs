@@ -3,7 +3,7 @@
  */
 using UnityEngine;
 
-namespace OBDEZA
+namespace MH
 {
     [System.Serializable]
     public class IdToSprite

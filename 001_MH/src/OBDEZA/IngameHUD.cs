@@ -12,7 +12,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityDI;
 
-namespace OBDEZA {
+namespace MH {
 
     public class IngameHUD : GuiController {
 

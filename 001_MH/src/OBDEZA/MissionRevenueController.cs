@@ -14,7 +14,7 @@ using UnityDI;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace OBDEZA
+namespace MH
 {
     public class MissionRevenueController : MonoBehaviour
     {

@@ -30,7 +30,6 @@ using Elravan.Resources;
 using Elravan.Tween;
 using Evtedor.Configuration;
 using Evtedor.Social;
-using evtedor.slapi.events.processing;
 using evtedor.slapi.stateTypes;
 using evtedor.slapi.stateTypes.common;
 using Evtedor.SharedLogic;
@@ -41,7 +40,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
-namespace OBDEZA
+namespace MH
 {
 	public class OptionsDialog : GuiController
 	{

@@ -4,7 +4,7 @@
  */
 using UnityEngine;
 
-namespace OBDEZA
+namespace MH
 {
     public class PageIndicatorController : MonoBehaviour
     {

@@ -8,7 +8,7 @@
  */
 using System;
 using System.Collections.Generic;
-using OBDEZA.Tutorial;
+using MH.Tutorial;
 using Elravan.Gui;
 using Elravan.Locale;
 using evtedor.slapi;
@@ -20,7 +20,7 @@ using Evtedor.SharedLogic;
 using UnityDI;
 using UnityEngine;
 
-namespace OBDEZA
+namespace MH
 {
     public class RegionController : MonoBehaviour
     {
@@ -106,6 +106,9 @@ namespace OBDEZA
                         Locale.TryGet("ok_button")
                     );
                     message.OnCloseCallback += () => { };
+                    // The later mission is skipped, so the slot keeps its first mission and the
+                    // region still builds.
+                    continue;
                 }
 
 

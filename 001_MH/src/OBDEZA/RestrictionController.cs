@@ -10,19 +10,20 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using OBDEZA.Trigger;
-using OBDEZA.Utilities;
-using OBDEZA.WeaponSystem;
+using MH.Trigger;
+using MH.Utilities;
+using MH.WeaponSystem;
 using Elravan.Locale;
 using evtedor.slapi;
 using evtedor.slapi.defTypes;
 using Evtedor.SharedLogic;
 using UnityDI;
 using UnityEngine;
+using Vector2 = UnityEngine.Vector2;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-namespace OBDEZA
+namespace MH
 {
     public class RestrictionController : MonoBehaviour
     {
@@ -246,7 +247,7 @@ namespace OBDEZA
                 // all, even when that requirement has no item.
                 restrictionController.Init(missionId, weaponPreset, minWeaponParam.Key, OnRestrictionItemClick,
                     _missionDef.minWeaponParams.ContainsKey("damage"));
-                isHard = restrictionController.IsHard;
+                isHard = isHard || restrictionController.IsHard;
 
                 Restrictions.Add(restrictionController);
             }

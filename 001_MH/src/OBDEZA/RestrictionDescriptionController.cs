@@ -2,7 +2,7 @@
  * Fills the shared description panel from one restriction item: a colour set by its level, a
  * caption, the restriction text and the action button's label.
  */
-using OBDEZA.WeaponSystem;
+using MH.WeaponSystem;
 using Elravan.Locale;
 using evtedor.slapi;
 using evtedor.slapi.defTypes;
@@ -10,7 +10,7 @@ using UnityDI;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace OBDEZA
+namespace MH
 {
     public class RestrictionDescriptionController : MonoBehaviour
     {

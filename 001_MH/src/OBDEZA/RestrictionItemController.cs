@@ -3,7 +3,7 @@
  * and always uses the hard look. The other compares a weapon parameter with the mission's min and
  * max values and sets Level and IsHard from the result.
  */
-using OBDEZA.WeaponSystem;
+using MH.WeaponSystem;
 using Elravan.Locale;
 using evtedor.slapi;
 using evtedor.slapi.defTypes;
@@ -11,7 +11,7 @@ using UnityDI;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace OBDEZA
+namespace MH
 {
     public class RestrictionItemController : MonoBehaviour
     {

@@ -6,7 +6,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace OBDEZA
+namespace MH
 {
     public class ScrollButtons : MonoBehaviour
     {

@@ -4,9 +4,9 @@
  * Its handlers open options, the global map, achievements, news, events, login and friends screens
  * through the GUI manager. The Android back key asks before quitting.
  */
-using OBDEZA;
-using OBDEZA.Achievements;
-using OBDEZA.Presents;
+using MH;
+using MH.Achievements;
+using MH.Presents;
 using Elravan.Gui;
 using Elravan.Social;
 using Evtedor;
@@ -16,7 +16,7 @@ using UnityDI;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace OBDEZA
+namespace MH
 {
     public class StartMenu : GuiController
     {
@@ -57,7 +57,7 @@ namespace OBDEZA
 
         public void OnGoButton()
         {
-            _guiManager.Show<GlobalMapController>(DisplayMode.PopUp).Init();
+            _guiManager.Show<GlobalMapController>(DisplayMode.Popup).Init();
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace OBDEZA
         {
             if (SocialManager.Instance.IsLoggedIn(SocialPlatform.FACEBOOK))
             {
-                var friendsController = _guiManager.Show<FriendsController>(DisplayMode.PopUp);
+                var friendsController = _guiManager.Show<FriendsController>(DisplayMode.Popup);
                 // The friends screen opens in gift-exchange mode with an empty string argument.
                 friendsController.Init(FriendsController.FriendsControllerMode.GiftsExchange, string.Empty);
             }
@@ -110,7 +110,7 @@ namespace OBDEZA
 
         public void OnAchievementsButton()
         {
-            _guiManager.Show<AchievementsScreen>(DisplayMode.PopUp);
+            _guiManager.Show<AchievementsScreen>(DisplayMode.Popup);
         }
 
         public void OnNewsButton()

@@ -3,10 +3,10 @@
  * initialised normally or with consumables. The offers button opens the offers shop, and the
  * Android back key goes back through the GUI manager.
  */
-using OBDEZA;
+using MH;
 using UnityDI;
 
-namespace OBDEZA
+namespace MH
 {
     public class WeaponPanelSelectCategoryScreen : GuiController
     {
@@ -22,19 +22,19 @@ namespace OBDEZA
 
         public void OnPurchaseClick()
         {
-            var shopScreen = _guiManager.Show<PremiumShop.PremiumShopScreen>(Elravan.Gui.DisplayMode.PopUp);
+            var shopScreen = _guiManager.Show<PremiumShop.PremiumShopScreen>(Elravan.Gui.DisplayMode.Popup);
             shopScreen.Init();
         }
 
         public void OnArtifactsClick()
         {
-            var shopScreen = _guiManager.Show<PremiumShop.PremiumShopScreen>(Elravan.Gui.DisplayMode.PopUp);
+            var shopScreen = _guiManager.Show<PremiumShop.PremiumShopScreen>(Elravan.Gui.DisplayMode.Popup);
             shopScreen.InitWithConsumables();
         }
 
         public void OnOffersClick()
         {
-            var pack = _guiManager.Show<OBDEZA.PacksShop.OffersShopScreen>(Elravan.Gui.DisplayMode.PopUp);
+            var pack = _guiManager.Show<MH.PacksShop.OffersShopScreen>(Elravan.Gui.DisplayMode.Popup);
         }
         #endregion
 

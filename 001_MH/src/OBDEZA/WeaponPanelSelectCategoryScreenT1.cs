@@ -7,9 +7,9 @@
  */
 using System;
 using System.Collections.Generic;
-using OBDEZA.Achievements;
-using OBDEZA.PacksShop;
-using OBDEZA.PeriodCounters;
+using MH.Achievements;
+using MH.PacksShop;
+using MH.PeriodCounters;
 using elravan.clientapi;
 using Elravan.Common;
 using Evtedor;
@@ -17,16 +17,16 @@ using UnityDI;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace OBDEZA
+namespace MH
 {
     public class DeliveryPanel : MonoBehaviour
     {
         [Dependency]
         private TimeProvider _timeProvider;
         [Dependency]
-        private global::OBDEZA.PeriodCounters.PeriodCountersManager _periodCounters;
+        private global::MH.PeriodCounters.PeriodCountersManager _periodCounters;
         [Dependency]
-        private OBDEZA.SponsorPay.SponsorPayManager _sponsorPayManager;
+        private MH.SponsorPay.SponsorPayManager _sponsorPayManager;
         [Dependency]
         private Evtedor.SharedLogic.ISharedLogic _sharedLogic;
 

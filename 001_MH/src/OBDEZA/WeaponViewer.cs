@@ -12,7 +12,7 @@ using System.Linq;
 using UnityEngine;
 using DG.Tweening;
 using System.Collections;
-using OBDEZA.WeaponSystem;
+using MH.WeaponSystem;
 using Elravan.Resources;
 using Elravan.SharedLogic;
 using Evtedor.SharedLogic;
@@ -21,7 +21,7 @@ using GetAPI = evtedor.slapi.QueryAPI;
 using DefData = evtedor.slapi.defTypes.DefData;
 using GameData = evtedor.slapi.stateTypes.GameData;
 
-namespace OBDEZA
+namespace MH
 {
 	public class WeaponViewer : ModelViewer
 	{

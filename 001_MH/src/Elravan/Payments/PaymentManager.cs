@@ -208,8 +208,8 @@ namespace Elravan.Payments
 			protected virtual void OnRequestFailed(Elravan.Server.HttpRequest r)
 			{
 				UninitRequest();
-				var errCode = new Evtedor.Utils.ComplexErrorCode(Evtedor.Utils.GameErrorCode.PaymentError, r.ErrorCode);
-				Evtedor.GameStateManager.ReloadAppDialog(errCode);
+				var errCode = new global::Evtedor.Utils.ComplexErrorCode(global::Evtedor.Utils.GameErrorCode.PaymentError, r.ErrorCode);
+				global::Evtedor.GameStateManager.ReloadAppDialog(errCode);
 				OnFailed();
 			}
 

@@ -587,7 +587,7 @@ namespace Elravan.Social
                 try
                 {
                     var newFriends = new List<SocialUserData>(); 
-                    var dataObj = Facebook.MiniJSON.Json.Deserialize(response) as Dictionary<string, object>;
+                    var dataObj = global::Facebook.MiniJSON.Json.Deserialize(response) as Dictionary<string, object>;
 
                     object obj;
                     if (dataObj.TryGetValue("data", out obj))

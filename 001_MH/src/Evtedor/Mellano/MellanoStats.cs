@@ -66,6 +66,7 @@ namespace Evtedor.Mellano {
         public static void Setup(FpsMeter fpsMeter, IDeviceInfoProvider deviceInfo) {
             SessionStarTime = DateTime.UtcNow;
 			IsFirstSession = (!PlayerPrefs.HasKey(_isNotFirstSessionKey));
+			PlayerPrefs.SetInt(_isNotFirstSessionKey, 1);
             SocialManager.Instance.LoggedIn += UpdateSocialProfile;
             _factory = new MellanoEventFactory(fpsMeter, deviceInfo, SessionStarTime);
             // A cached id lets later init calls skip the server round trip.
@@ -94,7 +95,7 @@ namespace Evtedor.Mellano {
             SendGetDistinctRequest(userId);
         }
 
-        public static void InitWithData(ISharedLogic logic, string[] abGroup) {
+        public static void InitWithData(ISharedLogic logic, string[] abGroup = null) {
             _factory.SetData(logic, abGroup);
             _logic = logic;
             if (Config.Instance.MellanoDisabled) {

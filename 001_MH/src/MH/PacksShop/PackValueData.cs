@@ -5,7 +5,6 @@
  * constructor passes everything to the base class. These constructors assign price, sale and
  * oldPrice only when the definition's price map has a "hard" entry.
  */
-using DataAPI;
 using Elravan.Payments;
 using Evtedor.SharedLogic;
 using evtedor.slapi;

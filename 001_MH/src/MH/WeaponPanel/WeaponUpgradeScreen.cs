@@ -554,7 +554,7 @@ namespace MH.WeaponPanel
 			    var offerDef = _sharedLogic.Defs.offers[upgrade.OfferId];
                 var evt = MellanoStats.CreateEvent<PurchaseWeaponBoughtEvent>(false);
 			    evt.OfferName = upgrade.OfferId;
-                evt.Discount = offerDef.profit["hard"] / offerDef.price["hard"];
+                evt.Discount = (float)offerDef.profit["hard"] / offerDef.price["hard"];
 			    MellanoStats.SendEvent(evt);
 			}
 			else

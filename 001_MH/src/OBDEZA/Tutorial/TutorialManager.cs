@@ -19,7 +19,6 @@ using evtedor.slapi.defTypes;
 using evtedor.slapi.stateTypes;
 using UnityEngine;
 using UnityDI;
-using RT;
 using System.Collections.Generic;
 using System.Linq;
 using System;
@@ -28,7 +27,7 @@ using Evtedor.Gui;
 using Elravan.Configuration;
 using Elravan.Utils;
 
-namespace OBDEZA.Tutorial
+namespace MH.Tutorial
 {
     public class TutorialManager : IDisposable
     {
@@ -41,7 +40,7 @@ namespace OBDEZA.Tutorial
         private GuiManager _guiManager;
 
         [Dependency]
-        private OBDEZA.Trigger.TriggerManager _triggerManager;
+        private MH.Trigger.TriggerManager _triggerManager;
 
         [Dependency]
         PlayerModel _playerModel = null;
@@ -69,6 +68,11 @@ namespace OBDEZA.Tutorial
         /// </summary>
         Dictionary<string, TutorialState> _sessionTutorials;
 
+        /// <summary>
+        /// The session-tutorial map whose ItemChanged is hooked, so a replacement can unhook it.
+        /// </summary>
+        DispatchingDictionary<string, TutorialState, TutorialState> _hookedSessionTutorials;
+
         #region Public
 
         public TutorialManager()
@@ -80,7 +84,8 @@ namespace OBDEZA.Tutorial
             _sessionTutorials = new Dictionary<string, TutorialState>();
 
             _sharedLogic.Data.self.sessionTutorialsChanged += OnSessionTutorialsChanged;
-            _sharedLogic.Data.self.sessionTutorials.ItemChanged += OnSessionTutorialsItemChanged;
+            _hookedSessionTutorials = _sharedLogic.Data.self.sessionTutorials;
+            _hookedSessionTutorials.ItemChanged += OnSessionTutorialsItemChanged;
 
             _triggerManager.OnTrigger += OnTrigger;
 
@@ -118,12 +123,16 @@ namespace OBDEZA.Tutorial
         }
 
         /// <summary>
-        /// Receives the replacement dictionary, hooks its ItemChanged event and resyncs the local
-        /// snapshot against it.
+        /// Receives the replacement dictionary, moves the ItemChanged hook from the old one to it
+        /// and resyncs the local snapshot against it.
         /// </summary>
         void OnSessionTutorialsChanged(DispatchingDictionary<string, TutorialState, TutorialState> sessionTutorials)
         {
-            _sharedLogic.Data.self.sessionTutorialsChanged += OnSessionTutorialsChanged;
+            if (_hookedSessionTutorials != null)
+            {
+                _hookedSessionTutorials.ItemChanged -= OnSessionTutorialsItemChanged;
+            }
+            _hookedSessionTutorials = sessionTutorials;
             sessionTutorials.ItemChanged += OnSessionTutorialsItemChanged;
             UpdateSteps();
         }

@@ -6,7 +6,7 @@ using evtedor.slapi.stateTypes;
 using Evtedor;
 using Evtedor.SharedLogic;
 
-namespace OBDEZA.WeaponPanel
+namespace MH.WeaponPanel
 {
     public static class ShopUtils
     {

@@ -6,7 +6,7 @@
  */
 using UnityEngine;
 
-namespace OBDEZA.WeaponSystem {
+namespace MH.WeaponSystem {
     public class ProjectileHitPosition {
         public ProjectileHitPosition(Vector3 positionInWorldSpace, Transform hitbox = null, GameObject victim = null, GameObject victimOwner = null) {
             PositionInWorldSpace = positionInWorldSpace;

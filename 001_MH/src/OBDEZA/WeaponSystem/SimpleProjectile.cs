@@ -9,12 +9,12 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using OBDEZA;
-using OBDEZA.WeaponSystem;
+using MH;
+using MH.WeaponSystem;
 using System;
 using UnityDI;
 
-namespace OBDEZA.WeaponSystem {
+namespace MH.WeaponSystem {
     public class SimpleProjectile : MonoBehaviour, IPoolableObject, IAmmoItem {
         /// <summary>
         /// Caps the extra particle simulation per frame at one 60 fps frame, about 0.0167 s.

@@ -9,7 +9,7 @@ using System.Linq;
 using evtedor.slapi.defTypes;
 using evtedor.slapi.stateTypes;
 
-namespace OBDEZA.WeaponSystem
+namespace MH.WeaponSystem
 {
 	public static class UpgradeSystem
 	{

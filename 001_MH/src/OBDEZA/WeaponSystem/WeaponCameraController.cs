@@ -12,7 +12,7 @@ using Evtedor.UI;
 using UnityDI;
 using UnityEngine;
 
-namespace OBDEZA.WeaponSystem
+namespace MH.WeaponSystem
 {
 	public class WeaponCameraController : MonoBehaviour
 	{

@@ -5,7 +5,7 @@
 using System;
 using UnityEngine;
 
-namespace OBDEZA.WeaponSystem
+namespace MH.WeaponSystem
 {
 	public class WeaponClip : MonoBehaviour
 	{

@@ -13,7 +13,7 @@ using Evtedor;
 using Evtedor.Configuration;
 using UnityEngine;
 
-namespace OBDEZA.WeaponSystem
+namespace MH.WeaponSystem
 {
 	[Serializable]
 	public class WeaponConstructor

@@ -7,7 +7,7 @@ namespace UnityEngine.UI
 {
     using UnityEngine.EventSystems;
 
-    [RequireComponent(typeof(Graphics))]
+    [RequireComponent(typeof(Graphic))]
     [ExecuteInEditMode]
     public class InhearitColor : MonoBehaviour
     {

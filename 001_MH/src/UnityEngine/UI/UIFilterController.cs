@@ -40,7 +40,7 @@ namespace UnityEngine.UI
             set 
             {
                 _inverse = value;
-                SetFilter(_filters.ToArray());
+                SetFilter(_filters.ToArray(), value);
             }
         }
 

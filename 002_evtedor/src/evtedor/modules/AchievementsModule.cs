@@ -12,13 +12,13 @@ namespace evtedor.modules
 		}
 		
 		
-		public AchievementsModule(evtedor.modules.Context context) : this(haxe.lang.EmptyObject.EMPTY)
+		public AchievementsModule(evtedor.Context context) : this(haxe.lang.EmptyObject.EMPTY)
 		{
 			global::evtedor.modules.AchievementsModule.__hx_ctor_evtedor_modules_AchievementsModule(this, context);
 		}
 		
 		
-		public static   void __hx_ctor_evtedor_modules_AchievementsModule(global::evtedor.modules.AchievementsModule __temp_me42, evtedor.modules.Context context)
+		public static   void __hx_ctor_evtedor_modules_AchievementsModule(global::evtedor.modules.AchievementsModule __temp_me42, evtedor.Context context)
 		{
 			__temp_me42.context = context;
 		}
@@ -32,11 +32,11 @@ namespace evtedor.modules
 		
 		public static new object __hx_create(haxe.root.Array arr)
 		{
-			return new global::evtedor.modules.AchievementsModule(((global::evtedor.modules.Context) (arr.__get(0)) ));
+			return new global::evtedor.modules.AchievementsModule(((global::evtedor.Context) (arr.__get(0)) ));
 		}
 		
 		
-		public  evtedor.modules.Context context;
+		public  evtedor.Context context;
 		
 		/// <summary>
 		/// Walks every level definition under achievementLevels, in orderedKeys order. A null
@@ -487,11 +487,14 @@ namespace evtedor.modules
 			{
 				throw haxe.lang.HaxeException.wrap("Field \"resourceType\" is missing");
 			}
-			// Only "Energy" is accepted here. Any other name throws, which stops the whole
-			// processAchievements pass.
+			// Energy (gifts) and the currencies (spending) are accepted here. Any other name
+			// throws, which stops the whole processAchievements pass.
 			switch (resourceType1)
 			{
 				case "Energy":
+				case "hard":
+				case "soft":
+				case "souls":
 				{
 					break;
 				}
@@ -753,9 +756,10 @@ namespace evtedor.modules
 			object currentNewLevel = new haxe.lang.DynamicObject(new int[]{1147072639, 1659936475}, new object[]{new haxe.root.Array<object>(), new haxe.root.Array<object>()}, new int[]{103479213, 116192081, 1919096196}, new double[]{progress, targetProgress, 0});
 			if (( global::haxe.root.Reflect.hasField(achievedLevels, global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(level, "achievementId", 398539306, true))) && ! (global::haxe.lang.Runtime.eq(global::haxe.root.Reflect.field(achievedLevels, global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(level, "achievementId", 398539306, true))), default(object))) ))
 			{
-				// Unchanged progress writes nothing. This also means a changed targetCount alone
-				// does not update the stored target.
-				if (( ((int) (global::haxe.lang.Runtime.getField_f(global::haxe.root.Reflect.field(achievedLevels, global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(level, "achievementId", 398539306, true))), "progress", 103479213, true)) ) == progress ))
+				// Unchanged progress below the target writes nothing. This also means a changed
+				// targetCount alone does not update the stored target. Progress that already meets
+				// this level's target still raises the level, so one pass can cross several levels.
+				if (( ((int) (global::haxe.lang.Runtime.getField_f(global::haxe.root.Reflect.field(achievedLevels, global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(level, "achievementId", 398539306, true))), "progress", 103479213, true)) ) == progress && progress < targetProgress ))
 				{
 					return;
 				}
@@ -848,7 +852,7 @@ namespace evtedor.modules
 			{
 				case 427267567:
 				{
-					this.context = ((evtedor.modules.Context) (@value) );
+					this.context = ((evtedor.Context) (@value) );
 					return @value;
 				}
 				

@@ -21,7 +21,7 @@ namespace evtedor.modules
         {
             int newCurrentAmount = getCurrentAmount(time);
             // Time-based refill is written back first, so the later read sees the refilled value.
-            context.storage._set(path("self", "player", "energy", "amount"), newCurrentAmount);
+            storeCurrentAmount(time, newCurrentAmount);
             object storedExtraEnergy = context.storage._get(path("self", "player", "extraEnergy")); if (storedExtraEnergy == null) throw haxe.lang.HaxeException.wrap("Value is null! (at src/evtedor/modules/EnergyModule.hx:20: characters 26-77)");
             int extraEnergy = haxe.lang.Runtime.toInt(storedExtraEnergy);
             if (newCurrentAmount + extraEnergy < amount) throw haxe.lang.HaxeException.wrap("Not enough energy!");
@@ -52,7 +52,7 @@ namespace evtedor.modules
         /// <summary>
         /// Anything above the maximum overflows into extraEnergy. Example: max 10, current 8, extra
         /// 0, add 5: the amount becomes 10 and extra becomes 3. The existing extra is folded into
-        /// the sum, so with no overflow it stays unchanged.
+        /// the sum, so with no overflow it moves into the amount.
         /// </summary>
         public virtual void addExtraEnergy(double time, int amount)
         {
@@ -67,7 +67,9 @@ namespace evtedor.modules
             }
             else
             {
+                storeCurrentAmount(time, getCurrentAmount(time));
                 context.storage._set(path("self", "player", "energy", "amount"), clampedAmount);
+                context.storage._set(path("self", "player", "extraEnergy"), 0);
             }
         }
 
@@ -102,6 +104,7 @@ namespace evtedor.modules
             if (currentAmount < maximumEnergy(energyDef)
                 && context.modules.periodCounters.decrease(time, "EnergyVideoAd"))
             {
+                storeCurrentAmount(time, currentAmount);
                 context.storage._set(path("self", "player", "energy", "amount"), currentAmount + 1);
             }
         }
@@ -123,6 +126,20 @@ namespace evtedor.modules
             double newAmount = addEnergy + currentAmount;
             currentAmount = clamp(newAmount, 0d, maximumEnergy(energyDef));
             return (int)currentAmount;
+        }
+
+        /// <summary>
+        /// Writes the refilled amount back and moves lastSpentTimestamp on by the whole points
+        /// that refill added (to time once the pool is full), so they are not counted again.
+        /// </summary>
+        private void storeCurrentAmount(double time, int currentAmount)
+        {
+            object energyDef = context.defs._get(path("energy"));
+            int storedAmount = haxe.lang.Runtime.toInt(context.storage._get(path("self", "player", "energy", "amount")));
+            double lastSpentTimestamp = haxe.lang.Runtime.toDouble(context.storage._get(path("self", "player", "energy", "lastSpentTimestamp")));
+            double refilledUntil = lastSpentTimestamp + (currentAmount - storedAmount) * haxe.lang.Runtime.getField_f(energyDef, "onePointRefillDuration", OnePointRefillDurationHash, true);
+            context.storage._set(path("self", "player", "energy", "amount"), currentAmount);
+            context.storage._set(path("self", "player", "energy", "lastSpentTimestamp"), currentAmount >= maximumEnergy(energyDef) ? time : refilledUntil);
         }
 
         public virtual double clamp(double val, double min, double max)

@@ -13,13 +13,13 @@ namespace evtedor.modules
         }
 
 
-        public GiftsModule(global::evtedor.modules.Context context)
+        public GiftsModule(global::evtedor.Context context)
         {
             global::evtedor.modules.GiftsModule.__hx_ctor_evtedor_modules_GiftsModule(this, context);
         }
 
 
-        public static void __hx_ctor_evtedor_modules_GiftsModule(global::evtedor.modules.GiftsModule __temp_me47, global::evtedor.modules.Context context)
+        public static void __hx_ctor_evtedor_modules_GiftsModule(global::evtedor.modules.GiftsModule __temp_me47, global::evtedor.Context context)
         {
             __temp_me47.context = context;
         }
@@ -33,11 +33,11 @@ namespace evtedor.modules
 
         public static object __hx_create(haxe.root.Array arr)
         {
-            return new global::evtedor.modules.GiftsModule(((global::evtedor.modules.Context) (arr.__get(0))));
+            return new global::evtedor.modules.GiftsModule(((global::evtedor.Context) (arr.__get(0))));
         }
 
 
-        public global::evtedor.modules.Context context;
+        public global::evtedor.Context context;
 
         /// <summary>
         /// Get daily bonus
@@ -447,7 +447,7 @@ namespace evtedor.modules
         {
             if (hash == 427267567)
             {
-                this.context = ((global::evtedor.modules.Context) (value) );
+                this.context = ((global::evtedor.Context) (value) );
                 return value;
             }
 

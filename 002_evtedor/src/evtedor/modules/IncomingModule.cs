@@ -12,13 +12,13 @@ namespace evtedor.modules
         }
 
 
-        public IncomingModule(global::evtedor.modules.Context context)
+        public IncomingModule(global::evtedor.Context context)
         {
             global::evtedor.modules.IncomingModule.__hx_ctor_evtedor_modules_IncomingModule(this, context);
         }
 
 
-        public static void __hx_ctor_evtedor_modules_IncomingModule(global::evtedor.modules.IncomingModule __temp_me48, global::evtedor.modules.Context context)
+        public static void __hx_ctor_evtedor_modules_IncomingModule(global::evtedor.modules.IncomingModule __temp_me48, global::evtedor.Context context)
         {
             __temp_me48.context = context;
         }
@@ -32,11 +32,11 @@ namespace evtedor.modules
 
         public static object __hx_create(haxe.root.Array arr)
         {
-            return new global::evtedor.modules.IncomingModule(((global::evtedor.modules.Context) (arr.__get(0))));
+            return new global::evtedor.modules.IncomingModule(((global::evtedor.Context) (arr.__get(0))));
         }
 
 
-        public global::evtedor.modules.Context context;
+        public global::evtedor.Context context;
 
         /// <summary>
         /// Set isNew false for type of incomings
@@ -227,7 +227,7 @@ namespace evtedor.modules
         {
             if (hash == 427267567)
             {
-                this.context = ((global::evtedor.modules.Context) (value) );
+                this.context = ((global::evtedor.Context) (value) );
                 return value;
             }
 

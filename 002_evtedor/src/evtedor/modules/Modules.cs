@@ -86,7 +86,7 @@ namespace evtedor.modules
 	/// Builds every module from the same context. Calling init again replaces all modules with
 	/// fresh instances built from the new context, dropping any state the old ones held.
 	/// </summary>
-	public virtual   void init(global::evtedor.modules.Context context)
+	public virtual   void init(global::evtedor.Context context)
 	{
 		// Modules are created in this fixed order. If a module constructor ever reads another
 		// module through the context, it can see only those created above it.
@@ -404,7 +404,7 @@ namespace evtedor.modules
 			{
 				// The argument is cast to Context, so a missing argument or one of the wrong type
 				// fails here before any module is replaced.
-				this.init(((global::evtedor.modules.Context) (dynargs.__get(0)) ));
+				this.init(((global::evtedor.Context) (dynargs.__get(0)) ));
 				break;
 			}
 			

@@ -18,7 +18,7 @@ namespace evtedor.modules
 		{
 		}
 		
-		public OffersModule(evtedor.modules.Context context)
+		public OffersModule(evtedor.Context context)
 		{
 			unchecked
 			{
@@ -31,7 +31,7 @@ namespace evtedor.modules
 		/// The real constructor body; the public constructor delegates here so both construction
 		/// paths can share it.
 		/// </summary>
-		public static   void __hx_ctor_evtedor_modules_OffersModule(evtedor.modules.OffersModule __temp_me51, evtedor.modules.Context context)
+		public static   void __hx_ctor_evtedor_modules_OffersModule(evtedor.modules.OffersModule __temp_me51, evtedor.Context context)
 		{
 			unchecked
 			{
@@ -56,12 +56,12 @@ namespace evtedor.modules
 		{
 			unchecked
 			{
-				return new evtedor.modules.OffersModule(((evtedor.modules.Context) (arr.__get(0)) ));
+				return new evtedor.modules.OffersModule(((evtedor.Context) (arr.__get(0)) ));
 			}
 		}
 		
 		
-		public  evtedor.modules.Context context;
+		public  evtedor.Context context;
 		
 		/// <summary>
 		/// Rebuilds the per-session offer lists from definitions each call; the time argument is
@@ -953,7 +953,7 @@ namespace evtedor.modules
 						object __temp_expr736 = ((object) (this.context.defs._get(new haxe.root.Array(new object[]{"offerProducts"}))) );
 						object defs1 = ((object) (global::haxe.root.Reflect.field(((object) (__temp_expr736) ), ((string) (product) ))) );
 						object productDef = ((object) (defs1) );
-						this.context.modules.gifts.collectProduct(((double) (time) ), global::haxe.lang.Runtime.toString(((object) (global::haxe.lang.Runtime.getField(((object) (productDef) ), "type", 1292432058, true)) )), global::haxe.lang.Runtime.toString(((object) (global::haxe.lang.Runtime.getField(((object) (productDef) ), "id", 23515, true)) )), ((int) (global::haxe.lang.Runtime.getField_f(((object) (productDef) ), "amount", 1426264536, true)) ), ResourceChangeReason.Offer(((string) (product) )));
+						this.context.modules.gifts.collectProduct(((double) (time) ), global::haxe.lang.Runtime.toString(((object) (global::haxe.lang.Runtime.getField(((object) (productDef) ), "type", 1292432058, true)) )), global::haxe.lang.Runtime.toString(((object) (global::haxe.lang.Runtime.getField(((object) (productDef) ), "id", 23515, true)) )), ((int) (global::haxe.lang.Runtime.getField_f(((object) (productDef) ), "amount", 1426264536, true)) ), ResourceChangeReason.Pack(((string) (product) )));
 					}
 					
 				}
@@ -1039,7 +1039,7 @@ namespace evtedor.modules
 				{
 					case 427267567:
 					{
-						this.context = ((evtedor.modules.Context) (value) );
+						this.context = ((evtedor.Context) (value) );
 						return value;
 					}
 					

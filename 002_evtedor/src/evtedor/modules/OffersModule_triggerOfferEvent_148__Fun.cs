@@ -42,13 +42,13 @@ namespace evtedor.modules
 		}
 		
 		
-		public PeriodCounterModule(global::evtedor.modules.Context context)
+		public PeriodCounterModule(global::evtedor.Context context)
 		{
 			global::evtedor.modules.PeriodCounterModule.__hx_ctor_evtedor_modules_PeriodCounterModule(this, context);
 		}
 		
 		
-		public static void __hx_ctor_evtedor_modules_PeriodCounterModule(global::evtedor.modules.PeriodCounterModule __temp_me52, global::evtedor.modules.Context context)
+		public static void __hx_ctor_evtedor_modules_PeriodCounterModule(global::evtedor.modules.PeriodCounterModule __temp_me52, global::evtedor.Context context)
 		{
 			__temp_me52.context = context;
 		}
@@ -62,11 +62,11 @@ namespace evtedor.modules
 		
 		public static object __hx_create(global::haxe.root.Array arr)
 		{
-			return new global::evtedor.modules.PeriodCounterModule(((global::evtedor.modules.Context) (arr.__get(0)) ));
+			return new global::evtedor.modules.PeriodCounterModule(((global::evtedor.Context) (arr.__get(0)) ));
 		}
 		
 		
-		public global::evtedor.modules.Context context;
+		public global::evtedor.Context context;
 		
 		public virtual void initializePeriodCounters(double time)
 		{
@@ -311,7 +311,7 @@ namespace evtedor.modules
 			switch (hash) {
 				case 427267567:
 				{
-					this.context = ((global::evtedor.modules.Context) (value) );
+					this.context = ((global::evtedor.Context) (value) );
 					return value;
 				}
 				
@@ -447,13 +447,13 @@ namespace evtedor.modules
 		}
 		
 		
-		public PlayerModule(global::evtedor.modules.Context context)
+		public PlayerModule(global::evtedor.Context context)
 		{
 			global::evtedor.modules.PlayerModule.__hx_ctor_evtedor_modules_PlayerModule(this, context);
 		}
 		
 		
-		public static void __hx_ctor_evtedor_modules_PlayerModule(global::evtedor.modules.PlayerModule __temp_me54, global::evtedor.modules.Context context)
+		public static void __hx_ctor_evtedor_modules_PlayerModule(global::evtedor.modules.PlayerModule __temp_me54, global::evtedor.Context context)
 		{
 			__temp_me54.context = context;
 		}
@@ -467,11 +467,11 @@ namespace evtedor.modules
 		
 		public static object __hx_create(global::haxe.root.Array arr)
 		{
-			return new global::evtedor.modules.PlayerModule(((global::evtedor.modules.Context) (arr.__get(0)) ));
+			return new global::evtedor.modules.PlayerModule(((global::evtedor.Context) (arr.__get(0)) ));
 		}
 		
 		
-		public global::evtedor.modules.Context context;
+		public global::evtedor.Context context;
 		
 		public virtual int getLevel(int exp)
 		{
@@ -617,21 +617,28 @@ namespace evtedor.modules
 			object stats = this.context.createResourceChangeStat(((global::evtedor.modules.ResourceChangeType) (global::evtedor.modules.ResourceChangeType.Spend) ), ((global::evtedor.modules.ResourceChangeReason) (reason) ));
 			object have = ((object) (this.haveResources(((object) (resources) ))) );
 			// When a shortfall exists, the missing amounts are converted to hard currency and
-			// spent through a recursive call. Only after that is the original request removed in
-			// full. If hard currency is also short, the recursion throws because it cannot convert
-			// further. Without spendReal, a shortfall throws before anything changes.
+			// spent through a recursive call that may not convert again, so a hard shortfall
+			// throws there. Only the part in stock is then removed. Without spendReal, a
+			// shortfall throws before anything changes.
+			object inStock = resources;
 			if (( have != null )) {
 				if (( ! (spendReal1) )) {
 					throw global::haxe.lang.HaxeException.wrap("Недостаточно ресурсов");
 				}
 				
 				object resourcesCost = this.context.modules.resourceExchange.getResourcesCost(((object) (have) ));
-				this.spendResources(((object) (resourcesCost) ), ((global::evtedor.modules.ResourceChangeReason) (reason) ), ((object) (spendReal1) ));
+				this.spendResources(((object) (resourcesCost) ), ((global::evtedor.modules.ResourceChangeReason) (reason) ), ((object) (false) ));
+				inStock = global::elravan.core.CopyObject.copyObjectDynamic(resources);
+				global::haxe.root.Array shortKeys = global::haxe.root.Reflect.fields(have);
+				for (int i = 0; i < shortKeys.length; i++) {
+					string key = global::haxe.lang.Runtime.toString(shortKeys.__get(i));
+					global::haxe.root.Reflect.setField(inStock, key, global::haxe.lang.Runtime.toInt(global::haxe.root.Reflect.field(inStock, key)) - global::haxe.lang.Runtime.toInt(global::haxe.root.Reflect.field(have, key)));
+				}
 			}
 			
 			// Removal happens resource by resource and does not roll back. If a later key throws,
 			// the earlier keys stay deducted.
-			this.doRemoveResources(((object) (resources) ), ((object) (stats) ));
+			this.doRemoveResources(((object) (inStock) ), ((object) (stats) ));
 			if (( stats != null )) {
 				this.context.storage.changes.push(elravan.core.Change.Stat(stats));
 			}
@@ -783,7 +790,7 @@ namespace evtedor.modules
 			switch (hash) {
 				case 427267567:
 				{
-					this.context = ((global::evtedor.modules.Context) (value) );
+					this.context = ((global::evtedor.Context) (value) );
 					return value;
 				}
 				
@@ -970,13 +977,13 @@ namespace evtedor.modules
 		}
 		
 		
-		public RandomModule(global::evtedor.modules.Context context)
+		public RandomModule(global::evtedor.Context context)
 		{
 			global::evtedor.modules.RandomModule.__hx_ctor_evtedor_modules_RandomModule(this, context);
 		}
 		
 		
-		public static void __hx_ctor_evtedor_modules_RandomModule(global::evtedor.modules.RandomModule __temp_me55, global::evtedor.modules.Context context)
+		public static void __hx_ctor_evtedor_modules_RandomModule(global::evtedor.modules.RandomModule __temp_me55, global::evtedor.Context context)
 		{
 			__temp_me55.context = context;
 		}
@@ -990,11 +997,11 @@ namespace evtedor.modules
 		
 		public static object __hx_create(global::haxe.root.Array arr)
 		{
-			return new global::evtedor.modules.RandomModule(((global::evtedor.modules.Context) (arr.__get(0)) ));
+			return new global::evtedor.modules.RandomModule(((global::evtedor.Context) (arr.__get(0)) ));
 		}
 		
 		
-		public global::evtedor.modules.Context context;
+		public global::evtedor.Context context;
 		
 		public virtual double random()
 		{
@@ -1082,7 +1089,7 @@ namespace evtedor.modules
 			switch (hash) {
 				case 427267567:
 				{
-					this.context = ((global::evtedor.modules.Context) (value) );
+					this.context = ((global::evtedor.Context) (value) );
 					return value;
 				}
 				
@@ -1178,13 +1185,13 @@ namespace evtedor.modules
 		}
 		
 		
-		public ResourceExchangeModule(global::evtedor.modules.Context context)
+		public ResourceExchangeModule(global::evtedor.Context context)
 		{
 			global::evtedor.modules.ResourceExchangeModule.__hx_ctor_evtedor_modules_ResourceExchangeModule(this, context);
 		}
 		
 		
-		public static void __hx_ctor_evtedor_modules_ResourceExchangeModule(global::evtedor.modules.ResourceExchangeModule __temp_me56, global::evtedor.modules.Context context)
+		public static void __hx_ctor_evtedor_modules_ResourceExchangeModule(global::evtedor.modules.ResourceExchangeModule __temp_me56, global::evtedor.Context context)
 		{
 			__temp_me56.context = context;
 		}
@@ -1199,11 +1206,11 @@ namespace evtedor.modules
 		
 		public static object __hx_create(global::haxe.root.Array arr)
 		{
-			return new global::evtedor.modules.ResourceExchangeModule(((global::evtedor.modules.Context) (arr.__get(0)) ));
+			return new global::evtedor.modules.ResourceExchangeModule(((global::evtedor.Context) (arr.__get(0)) ));
 		}
 		
 		
-		public global::evtedor.modules.Context context;
+		public global::evtedor.Context context;
 		
 		public virtual int getSpeedUpHardCost(int remainTime)
 		{
@@ -1363,7 +1370,7 @@ namespace evtedor.modules
 			switch (hash) {
 				case 427267567:
 				{
-					this.context = ((global::evtedor.modules.Context) (value) );
+					this.context = ((global::evtedor.Context) (value) );
 					return value;
 				}
 				

@@ -182,8 +182,8 @@ namespace evtedor.modules {
 			// Runs after all counters and containers above exist, since these modules may read
 			// them.
 			this.context.modules.periodCounters.initializePeriodCounters(time);
-			// Called with a null list argument.
-			this.context.modules.achievements.processAchievements(default(global::haxe.root.Array));
+			// A null type runs every achievement processor.
+			this.context.modules.achievements.processAchievements(default(string));
 			bool hasCurrentMissionState = ( this.context.storage._get(new global::haxe.root.Array(new object[]{"self", "currentMissionState"})) != default(object) );
 			// An unfinished mission is put back to "Intro" with its consumables, earned reward and
 			// monster stats cleared; other fields in the state are kept.

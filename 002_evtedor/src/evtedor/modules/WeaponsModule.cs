@@ -587,9 +587,8 @@ namespace evtedor.modules {
                 }
                 object _this = def;
                 if (object.Equals(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(global::haxe.lang.Runtime.getField(_this, "state", 67859985, true), "stateId", 912399436, true)), "Delivering")) {
-                    // Uses a strict comparison, so endTime equal to time still counts as not ready
-                    // here, while finishDeliveringWeapon would accept it.
-                    if (global::haxe.lang.Runtime.compare(((object) (global::haxe.lang.Runtime.getField_f(global::haxe.lang.Runtime.getField(_this, "state", 67859985, true), "endTime", 790726024, true)) ), ((object) (time) )) < 0) {
+                    // endTime equal to time counts as ready, as finishDeliveringWeapon accepts it.
+                    if (global::haxe.lang.Runtime.compare(((object) (global::haxe.lang.Runtime.getField_f(global::haxe.lang.Runtime.getField(_this, "state", 67859985, true), "endTime", 790726024, true)) ), ((object) (time) )) <= 0) {
                         this.finishDeliveringWeapon(time, weaponId, false);
                     } else {
                         return false;

@@ -127,7 +127,7 @@ namespace evtedor.services {
 					throw haxe.lang.HaxeException.wrap(((string) ("Field \"amount\" is missing") ));
 				}
 				
-				((global::evtedor.Context) (this.context) ).modules.player.addResource(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(product, "id", 23515, true)), ((int) (__temp_amount55) ), global::ResourceChangeReason.PaymentService(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(paymentData1, "productId", 1698535658, true))));
+				((global::evtedor.Context) (this.context) ).modules.player.addResource(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(product, "id", 23515, true)), ((int) (__temp_amount55) ), global::evtedor.modules.ResourceChangeReason.PaymentService(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(paymentData1, "productId", 1698535658, true))));
 			}
 			else {
 				// Region-priced products need a current region in storage. If it is missing the
@@ -155,7 +155,7 @@ namespace evtedor.services {
 				// regionsAmount {r1: 50, r2: 80} and region r2, 80 is credited. The missing-key
 				// case depends on how the runtime's toInt handles a null field value.
 				amount = global::haxe.lang.Runtime.toInt(global::haxe.root.Reflect.field(__temp_regionsAmount57, __temp_field58));
-				((global::evtedor.Context) (this.context) ).modules.player.addResource(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(product, "id", 23515, true)), ((int) (amount) ), global::ResourceChangeReason.PaymentService(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(paymentData1, "productId", 1698535658, true))));
+				((global::evtedor.Context) (this.context) ).modules.player.addResource(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(product, "id", 23515, true)), ((int) (amount) ), global::evtedor.modules.ResourceChangeReason.PaymentService(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(paymentData1, "productId", 1698535658, true))));
 			}
 			
 			// The counters are only written after addResource returns, so a credit that throws

@@ -84,9 +84,9 @@ namespace evtedor.services {
 				
 			}
 			
-			// The pool size cap comes from defs.commonVariables.maxIncomingWishes and is passed on
-			// to pushInPool, which applies it.
-			int __temp_maxIncomingWishes69 = ((int) (global::haxe.lang.Runtime.getField_f(((global::evtedor.Context) (this.context) ).defs._get(new haxe.root.Array<object>(new object[]{"commonVariables"})), "maxIncomingWishes", 412647583, true)) );
+			// The pool size cap comes from defs.commonVariables.maxIncomingHelpRequests and is passed
+			// on to pushInPool, which applies it.
+			int __temp_maxIncomingWishes69 = ((int) (global::haxe.lang.Runtime.getField_f(((global::evtedor.Context) (this.context) ).defs._get(new haxe.root.Array<object>(new object[]{"commonVariables"})), "maxIncomingHelpRequests", 1812139247, true)) );
 			// The entry takes its id from missionQueueId, so two requests with the same mission
 			// queue id carry the same id. The literal true and userId go in the other fields, set
 			// by hash.

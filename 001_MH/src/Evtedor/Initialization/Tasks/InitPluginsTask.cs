@@ -10,7 +10,7 @@ using Elravan.Native.Dialogs;
 
 namespace Evtedor.Initialization.Tasks
 {
-    public class InitPluginsTask : ITask<ILoadingTask>
+    public class InitPluginsTask : ITask<ILoadingTask>, ILoadingTask
     {
 	    public int Weight
 	    {

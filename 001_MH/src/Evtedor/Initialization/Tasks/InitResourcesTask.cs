@@ -16,7 +16,7 @@ using UnityEngine;
 
 namespace Evtedor.Initialization.Tasks
 {
-	public class InitResourcesTask : ITask<ILoadingTask>
+	public class InitResourcesTask : ITask<ILoadingTask>, ILoadingTask
 	{
 		/// <summary>
 		/// Maps each loader type to its provider class; a configured type missing here makes the

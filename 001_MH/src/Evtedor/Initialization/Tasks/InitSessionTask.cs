@@ -17,7 +17,7 @@ using UnityEngine;
 
 namespace Evtedor.Initialization.Tasks
 {
-	class InitSessionTask : ITask<ILoadingTask>
+	class InitSessionTask : ITask<ILoadingTask>, ILoadingTask
 	{
 		private InitSharedLogicTask _initSharedLogicTask;
 		private InitPluginsTask _initPluginsTask;

@@ -16,7 +16,7 @@ using UnityEngine;
 
 namespace Evtedor.Initialization.Tasks
 {
-    public class InitSharedLogicTask : ITask<ILoadingTask>
+    public class InitSharedLogicTask : ITask<ILoadingTask>, ILoadingTask
     {
         private readonly LoadDefinitionsTask _definitionsTask;
         private readonly TimeProvider _timeProvider;

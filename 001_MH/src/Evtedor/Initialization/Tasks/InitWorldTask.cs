@@ -21,7 +21,7 @@ using UnityEngine;
 
 namespace Evtedor.Initialization.Tasks
 {
-    public class InitWorldTask : ITask<ILoadingTask>
+    public class InitWorldTask : ITask<ILoadingTask>, ILoadingTask
     {
 	    private readonly InitSharedLogicTask _sharedLogicTask;
 	    private readonly AuthTask _authTask;

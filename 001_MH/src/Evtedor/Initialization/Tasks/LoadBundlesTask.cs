@@ -2,8 +2,8 @@
  * First loads the shared shader, texture and cubemap bundles. Only after all three have delivered
  * their assets does it start the common bundles from the storage's preload list. Progress is the
  * byte-weighted average of per-bundle progress, and Weight shrinks as Progress rises. Complete
- * fires when the last listed bundle reports loaded. Stop disposes shared resources still pending
- * and unloads bundles not yet finished.
+ * fires when the last listed bundle reports loaded, or at once when none is listed. Stop disposes
+ * shared resources still pending and unloads bundles not yet finished.
  */
 using System;
 using System.Collections.Generic;
@@ -15,7 +15,7 @@ using UnityEngine;
 
 namespace Evtedor.Initialization.Tasks
 {
-    public class LoadBundlesTask : ITask<ILoadingTask>
+    public class LoadBundlesTask : ITask<ILoadingTask>, ILoadingTask
     {
         private long _totalSize;
         private string _loadingTextLocale;
@@ -116,7 +116,15 @@ namespace Evtedor.Initialization.Tasks
                 _totalSize += _bundlesSize[bundle];
             }
 
-            foreach (string bundle in _toLoad)
+            if (_toLoad.Count == 0)
+            {
+                if (Complete != null)
+                {
+                    Complete(this);
+                }
+                return;
+            }
+            foreach (string bundle in new List<string>(_toLoad))
             {
                 ResourceStorage.Instance.LoadBundle(bundle, BundlesLoaded, OnBunbleLoadingProgressChanged);
             }

@@ -14,7 +14,7 @@ using UnityEngine;
 
 namespace Evtedor.Initialization.Tasks
 {
-	public class LoadDefinitionsTask : ITask<ILoadingTask>
+	public class LoadDefinitionsTask : ITask<ILoadingTask>, ILoadingTask
 	{
 		private HttpRequest _request;
 

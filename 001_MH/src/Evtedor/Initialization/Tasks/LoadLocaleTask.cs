@@ -16,7 +16,7 @@ using UnityEngine;
 
 namespace Evtedor.Initialization.Tasks
 {
-    public class LoadLocaleTask : ITask<ILoadingTask>
+    public class LoadLocaleTask : ITask<ILoadingTask>, ILoadingTask
     {
 	    /// <summary>
 	    /// Holds the request only while it is in flight; both callbacks clear it, so Stop leaves a

@@ -13,7 +13,7 @@ using UnityEngine;
 
 namespace Evtedor.Initialization.Tasks
 {
-	public class LoadManifestTask : ITask<ILoadingTask>
+	public class LoadManifestTask : ITask<ILoadingTask>, ILoadingTask
 	{
 		private HttpRequest _request;
 		

@@ -6,7 +6,7 @@ using Elravan.Common;
 
 namespace Evtedor.Initialization.Tasks
 {
-    public class MagicTask : ITask<ILoadingTask>
+    public class MagicTask : ITask<ILoadingTask>, ILoadingTask
     {
         public System.Action<ILoadingTask> Complete
         {

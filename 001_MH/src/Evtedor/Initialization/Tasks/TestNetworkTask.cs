@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace Evtedor.Initialization.Tasks
 {
-    public class TestNetworkTask : ITask<ILoadingTask>
+    public class TestNetworkTask : ITask<ILoadingTask>, ILoadingTask
     {
 	    private readonly InitPluginsTask _initPluginsTask;
 

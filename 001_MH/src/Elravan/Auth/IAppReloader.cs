@@ -1,0 +1,10 @@
+/*
+ * Restarts the game, when the account it runs has changed.
+ */
+namespace Elravan.Auth
+{
+    public interface IAppReloader
+    {
+        void ReloadApp();
+    }
+}

@@ -1,0 +1,267 @@
+/*
+ * Boots the game: builds the GUI manager on the scene's canvas, the server clock and the tick
+ * scheduler, and runs the boot tasks one after another in one LoadingQueue, which stops at the
+ * first failure. The order is what each task needs from the ones before: config, locales (the
+ * error dialog's texts), network, plugins, server status, CDN content (locale, manifest, bundles,
+ * definitions), the account, the shared logic and the player's state, then payments, GUI and
+ * session. Then the first location is queued into the same queue: the menu, or with isLoadMenu
+ * off the configured contract mission or the current mission. While that is set up,
+ * GameStateManager.CurrentLoadingQueue is the boot queue, so the location's scene tasks land in
+ * its BlankSpaceTask and HiddenBlankSpaceTask; it is cleared again when the queue ends. What later
+ * code resolves from the DI container at boot level is registered as soon as it exists. Done
+ * reports the device info when the whole queue, first location included, has run; Error reports
+ * the task that failed.
+ */
+using System;
+using Elravan.Auth;
+using Elravan.Common;
+using Elravan.Gui;
+using Elravan.Native.DeviceInfo;
+using Elravan.Server;
+using Evtedor.Auth;
+using Evtedor.Configuration;
+using Evtedor.Gui;
+using Evtedor.Initialization.Tasks;
+using Evtedor.Models;
+using Evtedor.SharedLogic;
+using Evtedor.Social;
+using Evtedor.Utils;
+using Elravan.Resources;
+using Server;
+using MH;
+using MH.Trigger;
+using MH.Tutorial;
+using UnityEngine;
+
+namespace Evtedor.Initialization
+{
+	public class Initializer
+	{
+		private LoadingQueue _queue;
+		private InitPluginsTask _pluginsTask;
+		private AuthTask _authTask;
+		private InitSharedLogicTask _sharedLogicTask;
+		private InitPlayerInfoTask _playerInfoTask;
+		private HiddenBlankSpaceTask _hiddenBlankSpaceTask;
+
+		public event Action<IDeviceInfoProvider> Done;
+		public event Action<ILoadingTask> Error;
+
+		public GuiManager GuiManager { get; private set; }
+
+		public IAuthManager AuthManager
+		{
+			get { return _authTask != null ? _authTask.AuthManager : null; }
+		}
+
+		public ProcessingQueue ProcessingQueue
+		{
+			get { return _authTask != null ? _authTask.ProcessingQueue : null; }
+		}
+
+		public ISharedLogic SharedLogic
+		{
+			get { return _sharedLogicTask != null ? _sharedLogicTask.Logic : null; }
+		}
+
+		public void Init(FpsMeter fpsMeter)
+		{
+			GuiManager = new GuiManager(GameObject.Find("Canvas").transform);
+			// The screens come from their prefabs from the start, so that a failure before
+			// InitGuiTask still shows the reload dialog as it is made.
+			GuiManager.Init(new GameGuiFactory(new BasicResourceSystem(), new GuiMap()));
+			GameStateManager.SetGuiManager(GuiManager);
+			GameStateManager._tickScheduler = UpdateProvider.Instance;
+			var timeProvider = new TimeProvider();
+
+			var container = ContainerHolder.Container;
+			container.RegisterInstance(GuiManager);
+			container.RegisterInstance(timeProvider);
+			RegisterNew(typeof(NewsModel));
+			RegisterNew(typeof(TriggerManager));
+			RegisterNew(typeof(TutorialActionsManager));
+			RegisterNew(typeof(TutorialManager));
+			RegisterNew(typeof(StoriesManager));
+			RegisterNew(typeof(CameraStack));
+
+			_pluginsTask = new InitPluginsTask();
+			var manifestTask = new LoadManifestTask();
+			var definitionsTask = new LoadDefinitionsTask();
+			_authTask = new AuthTask(_pluginsTask, new InitSocialTask(), new AuthUiFactory(GuiManager), new AuthChangedReloader());
+			_sharedLogicTask = new InitSharedLogicTask(timeProvider, _authTask, definitionsTask);
+			var dataCenterTask = new InitDataCenterTask(_sharedLogicTask, GuiManager);
+			var worldTask = new InitWorldTask(timeProvider, _authTask, _sharedLogicTask, dataCenterTask);
+			var paymentsTask = new InitPaymentsTask(_sharedLogicTask, _authTask, worldTask, timeProvider, GuiManager);
+			_playerInfoTask = new InitPlayerInfoTask(_sharedLogicTask);
+			_hiddenBlankSpaceTask = new HiddenBlankSpaceTask();
+
+			_queue = new LoadingQueue(1, false, TaskQueueMode.StopOnError);
+			_queue.Add(new InitConfigTask());
+			_queue.Add(new InitLocalesTask());
+			_queue.Add(new InitNetworkTask());
+			_queue.Add(_pluginsTask);
+			_queue.Add(new TestNetworkTask(_pluginsTask));
+			_queue.Add(new InitMellanoTask(fpsMeter, _pluginsTask));
+			_queue.Add(new InitDebugChartsTask(_pluginsTask, fpsMeter));
+			_queue.Add(new InitLocationFpsMeterTask());
+			_queue.Add(new GetStatusTask());
+			_queue.Add(new LoadLocaleTask());
+			_queue.Add(manifestTask);
+			_queue.Add(new InitResourcesTask(manifestTask));
+			_queue.Add(new LoadBundlesTask());
+			_queue.Add(definitionsTask);
+			_queue.Add(_authTask);
+			_queue.Add(_sharedLogicTask);
+			_queue.Add(new MagicTask());
+			_queue.Add(dataCenterTask);
+			_queue.Add(worldTask);
+			_queue.Add(new InitAdvertisingIds(_sharedLogicTask));
+			_queue.Add(_playerInfoTask);
+			_queue.Add(paymentsTask);
+			_queue.Add(new InitHelpshiftTask(_sharedLogicTask));
+			_queue.Add(new InitGuiTask(GuiManager, dataCenterTask, _sharedLogicTask, paymentsTask, _playerInfoTask, _authTask, _pluginsTask));
+			_queue.Add(new InitSessionTask(_sharedLogicTask, _pluginsTask));
+			_queue.Add(new StartGameTask(this));
+			_queue.Add(new BlankSpaceTask());
+			_queue.Add(_hiddenBlankSpaceTask);
+
+			_queue.Complete += OnQueueComplete;
+			_queue.Error += OnQueueError;
+			_queue.Start();
+		}
+
+		public void Uninit()
+		{
+			if (_queue != null)
+			{
+				_queue.Complete -= OnQueueComplete;
+				_queue.Error -= OnQueueError;
+				_queue.StopImmediately();
+			}
+			if (ProcessingQueue != null)
+			{
+				ProcessingQueue.Stop();
+			}
+			if (GameStateManager.CurrentLoadingQueue == _queue)
+			{
+				GameStateManager.CurrentLoadingQueue = null;
+			}
+		}
+
+		/// <summary>
+		/// Registers a new object of the type: a component on its own kept object for scene
+		/// scripts, a plain instance otherwise.
+		/// </summary>
+		private static void RegisterNew(Type type)
+		{
+			object instance;
+			if (typeof(Component).IsAssignableFrom(type))
+			{
+				var go = new GameObject(type.Name);
+				GameObject.DontDestroyOnLoad(go);
+				instance = go.AddComponent(type);
+			}
+			else
+			{
+				instance = Activator.CreateInstance(type, true);
+			}
+			ContainerHolder.Container.RegisterInstance(type, instance);
+		}
+
+		/// <summary>
+		/// Everything the boot made that later code resolves, once the player's state is in, then
+		/// the first location.
+		/// </summary>
+		private void StartGame()
+		{
+			var container = ContainerHolder.Container;
+			container.RegisterInstance(SharedLogic);
+			container.RegisterInstance(SharedLogic.Defs);
+			container.RegisterInstance(AuthManager);
+			container.RegisterInstance(_playerInfoTask.PlayerInfoManager);
+
+			GameStateManager.CurrentLoadingQueue = _queue;
+			if (Config.Instance.IsLoadMenu)
+			{
+				GameStateManager.InitMenu();
+				// Loaded into the boot queue, the location adds no screens of its own for the
+				// menu, so the menu's screens are queued here, as a menu load on its own shows them.
+				var screens = _hiddenBlankSpaceTask.LoadingQueue;
+				screens.Add(new ShowGuiTask<StartMenu>(GuiManager, true, DisplayMode.MenuLayer, true));
+				screens.Add(new ShowGuiTask<GameInfoPanel>(GuiManager, true, DisplayMode.CameraLinked, false, panel => panel.Init()));
+				screens.Add(new ShowGuiTask<CheatsPanel>(GuiManager, true, DisplayMode.CameraLinked, false));
+				screens.Add(new ShowNewsTask());
+			}
+			else if (!string.IsNullOrEmpty(Config.Instance.ContractMission))
+			{
+				GameStateManager.LoadMission(Config.Instance.ContractMission);
+			}
+			else
+			{
+				GameStateManager.InitLocation();
+			}
+		}
+
+		private void OnQueueComplete(ILoadingTask task)
+		{
+			_queue.Complete -= OnQueueComplete;
+			_queue.Error -= OnQueueError;
+			GameStateManager.CurrentLoadingQueue = null;
+			if (Config.Instance.ForceCrash == Config.CrashType.AfterInit)
+			{
+				UncaughtExceptionManager.ForceCrash();
+			}
+			if (Done != null)
+			{
+				Done(_pluginsTask.DeviceInfo);
+			}
+		}
+
+		private void OnQueueError(ILoadingTask task)
+		{
+			_queue.Complete -= OnQueueComplete;
+			_queue.Error -= OnQueueError;
+			GameStateManager.CurrentLoadingQueue = null;
+			Debug.LogWarning("Initialization failed at " + task.GetType().Name + " (" + task.ErrorCode + "): " + task.ErrorMsg);
+			if (Error != null)
+			{
+				Error(task);
+			}
+		}
+
+		/// <summary>
+		/// The boot queue's step that starts the game proper.
+		/// </summary>
+		private class StartGameTask : ITask<ILoadingTask>, ILoadingTask
+		{
+			private readonly Initializer _initializer;
+
+			public StartGameTask(Initializer initializer)
+			{
+				_initializer = initializer;
+			}
+
+			public Action<ILoadingTask> Complete { get; set; }
+			public Action<ILoadingTask> Error { get; set; }
+			public int Priority { get; private set; }
+			public int Weight { get { return 0; } }
+			public float Progress { get { return -1; } }
+			public string LoadingText { get { return null; } }
+			public string ErrorMsg { get; private set; }
+			public string ErrorCode { get { return "SGT"; } }
+
+			public void Start()
+			{
+				_initializer.StartGame();
+				if (Complete != null)
+				{
+					Complete(this);
+				}
+			}
+
+			public void Stop()
+			{
+			}
+		}
+	}
+}

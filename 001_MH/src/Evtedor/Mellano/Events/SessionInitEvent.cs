@@ -1,0 +1,10 @@
+/*
+ * Analytics event: a session started, on a device that has played before.
+ */
+namespace Evtedor.Mellano.Events
+{
+	[TalbenoEventType(MellanoEventType.SessionInit)]
+	public class SessionInitEvent : TrackEventRequest
+	{
+	}
+}

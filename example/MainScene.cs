@@ -1,0 +1,36 @@
+/*
+ * The objects of the game's "main" scene, as the scene file holds them: the object with Core and
+ * its FpsMeter, the GUI canvas with its scaler, and the modal canvas with its Modal overlay.
+ */
+using Evtedor;
+using Evtedor.Utils;
+using MH;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Example
+{
+    public static class MainScene
+    {
+        public static void Build()
+        {
+            var canvas = new GameObject("Canvas");
+            canvas.AddComponent<RectTransform>();
+            canvas.AddComponent<Canvas>();
+            canvas.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1920, 1080);
+
+            var modalCanvas = new GameObject("ModalCanvas");
+            modalCanvas.AddComponent<RectTransform>();
+            modalCanvas.AddComponent<Canvas>();
+            modalCanvas.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1920, 1080);
+            modalCanvas.AddComponent<ModalCanvas>();
+            var modal = new GameObject("Modal");
+            modal.AddComponent<RectTransform>();
+            modal.transform.SetParent(modalCanvas.transform, false);
+
+            var core = new GameObject("Core");
+            core.AddComponent<FpsMeter>();
+            core.AddComponent<Core>();
+        }
+    }
+}

@@ -1,0 +1,199 @@
+/*
+ * Stands in for the Facebook SDK 6.x (global FB), in the form the game calls it (Logout takes a
+ * callback). Nothing leaves this machine: init succeeds, a login signs in the one local user with
+ * the asked permissions granted, and Graph queries about that user are answered from the sign-in
+ * (profile, permissions, and a friend list that is empty). Requests and feed posts reach no one and
+ * answer cancelled. Answers arrive on the next frame, as the SDK's do.
+ */
+using System;
+using System.Collections.Generic;
+using JsonFx.Json;
+using Plugins.Common;
+
+public sealed class FB
+{
+    private const string LocalUserId = "100000000000001";
+    private const string LocalUserName = "Local Player";
+
+    private static readonly List<string> _permissions = new List<string>();
+
+    public static bool IsInitialized { get; private set; }
+    public static bool IsLoggedIn { get; private set; }
+    public static string UserId { get; private set; }
+    public static string AccessToken { get; private set; }
+
+    public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null, string authResponse = null)
+    {
+        IsInitialized = true;
+        if (onInitComplete != null)
+        {
+            StandIn.Later(() => onInitComplete());
+        }
+    }
+
+    public static void ActivateApp()
+    {
+        StandIn.Log("FB", "app activated");
+    }
+
+    public static void Login(string scope = "", FacebookDelegate callback = null)
+    {
+        if (!IsInitialized)
+        {
+            Answer(callback, null, "FB.Init has not been called");
+            return;
+        }
+        IsLoggedIn = true;
+        UserId = LocalUserId;
+        AccessToken = AccessToken ?? Guid.NewGuid().ToString("N");
+        Grant("public_profile");
+        foreach (var permission in (scope ?? string.Empty).Split(','))
+        {
+            Grant(permission.Trim());
+        }
+        Answer(callback, new Dictionary<string, object>
+        {
+            { "is_logged_in", true },
+            { "user_id", UserId },
+            { "access_token", AccessToken },
+            { "granted_permissions", _permissions.ToArray() }
+        }, null);
+    }
+
+    public static void Logout(FacebookDelegate callback)
+    {
+        IsLoggedIn = false;
+        UserId = null;
+        AccessToken = null;
+        _permissions.Clear();
+        Answer(callback, new Dictionary<string, object> { { "is_logged_in", false } }, null);
+    }
+
+    /// <summary>
+    /// Answers "me" (the fields asked), "me/permissions" and "me/friends" for the signed-in user.
+    /// </summary>
+    public static void API(string query, HttpMethod method, FacebookDelegate callback = null, Dictionary<string, string> formData = null)
+    {
+        if (!IsLoggedIn)
+        {
+            Answer(callback, null, "Not logged in");
+            return;
+        }
+
+        string path = query ?? string.Empty;
+        string fields = string.Empty;
+        int q = path.IndexOf('?');
+        if (q >= 0)
+        {
+            foreach (var parameter in path.Substring(q + 1).Split('&'))
+            {
+                if (parameter.StartsWith("fields="))
+                {
+                    fields = parameter.Substring("fields=".Length);
+                }
+            }
+            path = path.Substring(0, q);
+        }
+        path = path.Trim('/');
+
+        switch (path)
+        {
+            case "me":
+                var me = new Dictionary<string, object> { { "id", UserId } };
+                foreach (var field in fields.Split(','))
+                {
+                    string name = field.Split('.')[0];
+                    if (name == "name")
+                    {
+                        me["name"] = LocalUserName;
+                    }
+                    else if (name == "permissions")
+                    {
+                        me["permissions"] = PermissionList();
+                    }
+                    else if (name == "picture")
+                    {
+                        me["picture"] = new Dictionary<string, object>
+                        {
+                            { "data", new Dictionary<string, object> { { "url", string.Empty }, { "is_silhouette", true } } }
+                        };
+                    }
+                    else if (name == "token_for_business")
+                    {
+                        me["token_for_business"] = "local-" + UserId;
+                    }
+                }
+                Answer(callback, me, null);
+                break;
+            case "me/permissions":
+                Answer(callback, PermissionList(), null);
+                break;
+            case "me/friends":
+                Answer(callback, new Dictionary<string, object> { { "data", new object[0] } }, null);
+                break;
+            default:
+                Answer(callback, null, "Unsupported Graph query: " + query);
+                break;
+        }
+    }
+
+    public static void AppRequest(string message, OGActionType actionType, string objectId, string[] to, string data = "", string title = "", FacebookDelegate callback = null)
+    {
+        StandIn.Log("FB", "app request " + actionType + " (no one to reach)");
+        Answer(callback, new Dictionary<string, object> { { "cancelled", true } }, null);
+    }
+
+    public static void AppRequest(string message, string[] to = null, List<object> filters = null, string[] excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate callback = null)
+    {
+        StandIn.Log("FB", "app request (no one to reach)");
+        Answer(callback, new Dictionary<string, object> { { "cancelled", true } }, null);
+    }
+
+    public static void Feed(string toId = "", string link = "", string linkName = "", string linkCaption = "", string linkDescription = "", string picture = "", string mediaSource = "", string actionName = "", string actionLink = "", string reference = "", Dictionary<string, string[]> properties = null, FacebookDelegate callback = null)
+    {
+        StandIn.Log("FB", "feed post " + linkName + " (no one to reach)");
+        Answer(callback, new Dictionary<string, object> { { "cancelled", true } }, null);
+    }
+
+    private static void Grant(string permission)
+    {
+        if (permission.Length > 0 && !_permissions.Contains(permission))
+        {
+            _permissions.Add(permission);
+        }
+    }
+
+    private static Dictionary<string, object> PermissionList()
+    {
+        var data = new List<Dictionary<string, object>>();
+        foreach (var permission in _permissions)
+        {
+            data.Add(new Dictionary<string, object> { { "permission", permission }, { "status", "granted" } });
+        }
+        return new Dictionary<string, object> { { "data", data } };
+    }
+
+    private static void Answer(FacebookDelegate callback, object body, string error)
+    {
+        if (callback == null)
+        {
+            return;
+        }
+        var text = body == null ? string.Empty : JsonWriter.Serialize(body);
+        var result = new FBResult(text, error);
+        StandIn.Later(() => callback(result));
+    }
+
+    public static class AppEvents
+    {
+        public static void LogEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null)
+        {
+            StandIn.Log("FB", "app event " + logEvent + (valueToSum.HasValue ? " " + valueToSum.Value : string.Empty));
+        }
+
+        public static void LogPurchase(float logPurchase, string currency = "USD", Dictionary<string, object> parameters = null)
+        {
+            StandIn.Log("FB", "purchase event " + logPurchase + " " + currency);
+        }
+    }
+}

@@ -1,0 +1,34 @@
+// Stand-in for the engine's Android Java bridge: there is no Java VM on this host; calls do nothing and answer defaults.
+using System;
+
+namespace UnityEngine
+{
+    public class AndroidJavaObject : IDisposable
+    {
+        public AndroidJavaObject(string className, params object[] args) { }
+        public void Call(string methodName, params object[] args) { }
+        public T Call<T>(string methodName, params object[] args) { return default(T); }
+        public void CallStatic(string methodName, params object[] args) { }
+        public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+        public T Get<T>(string fieldName) { return default(T); }
+        public void Set<T>(string fieldName, T val) { }
+        public T GetStatic<T>(string fieldName) { return default(T); }
+        public void SetStatic<T>(string fieldName, T val) { }
+        public IntPtr GetRawObject() { return IntPtr.Zero; }
+        public void Dispose() { }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+
+    public class AndroidJavaProxy
+    {
+        public readonly string javaInterfaceName;
+        public AndroidJavaProxy(string javaInterface) { javaInterfaceName = javaInterface; }
+        public virtual AndroidJavaObject Invoke(string methodName, object[] args) { return null; }
+    }
+
+    public class AndroidJavaRunnable { }
+}

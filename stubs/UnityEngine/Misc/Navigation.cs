@@ -1,0 +1,138 @@
+// Stand-in for the engine's navigation (the 5.x NavMeshAgent in UnityEngine): no mesh; an agent walks straight at its
+// destination at its speed and stops within the stopping distance.
+using UnityEngine.Headless;
+
+namespace UnityEngine
+{
+    public enum ObstacleAvoidanceType { NoObstacleAvoidance = 0, LowQualityObstacleAvoidance = 1, MedQualityObstacleAvoidance = 2, GoodQualityObstacleAvoidance = 3, HighQualityObstacleAvoidance = 4 }
+    public enum NavMeshPathStatus { PathComplete = 0, PathPartial = 1, PathInvalid = 2 }
+
+    public sealed class NavMeshPath
+    {
+        internal Vector3[] m_Corners = new Vector3[0];
+        public Vector3[] corners { get { return m_Corners; } }
+        public NavMeshPathStatus status { get; internal set; }
+        public void ClearCorners() { m_Corners = new Vector3[0]; }
+    }
+
+    public struct NavMeshHit
+    {
+        public Vector3 position { get; set; }
+        public Vector3 normal { get; set; }
+        public float distance { get; set; }
+        public int mask { get; set; }
+        public bool hit { get; set; }
+    }
+
+    public static class NavMesh
+    {
+        public const int AllAreas = -1;
+
+        public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
+        {
+            hit = new NavMeshHit { position = sourcePosition, normal = Vector3.up, distance = 0, mask = areaMask, hit = true };
+            return true;
+        }
+
+        public static bool CalculatePath(Vector3 sourcePosition, Vector3 targetPosition, int areaMask, NavMeshPath path)
+        {
+            path.m_Corners = new[] { sourcePosition, targetPosition };
+            path.status = NavMeshPathStatus.PathComplete;
+            return true;
+        }
+
+        public static bool Raycast(Vector3 sourcePosition, Vector3 targetPosition, out NavMeshHit hit, int areaMask)
+        {
+            hit = new NavMeshHit { position = targetPosition, hit = false };
+            return false;
+        }
+
+        public static int GetAreaFromName(string areaName) { return areaName == "Walkable" ? 0 : areaName == "Not Walkable" ? 1 : areaName == "Jump" ? 2 : -1; }
+    }
+
+    public sealed class NavMeshAgent : Behaviour, IEngineTick
+    {
+        Vector3 m_Destination;
+        bool m_HasPath, m_Stopped;
+        public float radius = 0.5f;
+        public float height = 2f;
+        public float speed = 3.5f;
+        public float angularSpeed = 120f;
+        public float acceleration = 8f;
+        public float stoppingDistance;
+        public bool autoBraking = true;
+        public bool autoRepath = true;
+        public bool updatePosition = true;
+        public bool updateRotation = true;
+        public float baseOffset;
+        public int avoidancePriority = 50;
+        public int areaMask = -1;
+        public ObstacleAvoidanceType obstacleAvoidanceType = ObstacleAvoidanceType.HighQualityObstacleAvoidance;
+        public Vector3 velocity { get; set; }
+        public Vector3 nextPosition { get { return transform.position; } set { transform.position = value; } }
+        public bool pathPending { get { return false; } }
+        public bool hasPath { get { return m_HasPath; } }
+        public bool isOnNavMesh { get { return true; } }
+        public bool isOnOffMeshLink { get { return false; } }
+        public bool isPathStale { get { return false; } }
+        public NavMeshPathStatus pathStatus { get { return NavMeshPathStatus.PathComplete; } }
+        public Vector3 steeringTarget { get { return m_HasPath ? m_Destination : transform.position; } }
+        public bool isStopped { get { return m_Stopped; } set { m_Stopped = value; } }
+
+        public Vector3 destination
+        {
+            get { return m_HasPath ? m_Destination : transform.position; }
+            set { SetDestination(value); }
+        }
+
+        public float remainingDistance { get { return m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0f; } }
+
+        public Vector3 desiredVelocity
+        {
+            get
+            {
+                if (!m_HasPath || m_Stopped) return Vector3.zero;
+                Vector3 d = m_Destination - transform.position;
+                return d.magnitude <= stoppingDistance ? Vector3.zero : d.normalized * speed;
+            }
+        }
+
+        public bool SetDestination(Vector3 target) { m_Destination = target; m_HasPath = true; return true; }
+
+        public bool SetPath(NavMeshPath path)
+        {
+            if (path.corners.Length == 0) return false;
+            return SetDestination(path.corners[path.corners.Length - 1]);
+        }
+
+        public bool CalculatePath(Vector3 targetPosition, NavMeshPath path) { return NavMesh.CalculatePath(transform.position, targetPosition, areaMask, path); }
+        public void ResetPath() { m_HasPath = false; velocity = Vector3.zero; }
+        public void Stop() { m_Stopped = true; velocity = Vector3.zero; }
+        public void Stop(bool stopUpdates) { Stop(); }
+        public void Resume() { m_Stopped = false; }
+        public bool Warp(Vector3 newPosition) { transform.position = newPosition; return true; }
+        public void Move(Vector3 offset) { transform.position += offset; }
+
+        void IEngineTick.Tick(float dt)
+        {
+            Vector3 v = desiredVelocity;
+            velocity = v;
+            if (v == Vector3.zero || !updatePosition) return;
+            Vector3 pos = transform.position;
+            float left = Vector3.Distance(pos, m_Destination) - stoppingDistance;
+            transform.position = Vector3.MoveTowards(pos, m_Destination, Mathf.Min(speed * dt, Mathf.Max(0f, left)));
+            Vector3 flat = new Vector3(v.x, 0, v.z);
+            if (updateRotation && flat.sqrMagnitude > 1e-6f)
+                transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(flat), angularSpeed * dt);
+        }
+    }
+
+    public sealed class NavMeshObstacle : Behaviour
+    {
+        public bool carving;
+        public float radius = 0.5f;
+        public float height = 2f;
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
+    }
+}

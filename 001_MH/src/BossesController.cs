@@ -15,6 +15,7 @@ using evtedor.slapi.defTypes;
 using Evtedor.SharedLogic;
 using UnityDI;
 using UnityEngine;
+using Vector2 = UnityEngine.Vector2;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 

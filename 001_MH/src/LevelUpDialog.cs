@@ -31,7 +31,7 @@ public class LevelUpDialog : MH.GuiController
 	[Dependency]
 	private ISharedLogic _sharedLogic;
 
-	public void Init(int level, int reward, Action okAction)
+	public void Init(int level, int reward, Action okAction = null)
 	{
 		MH.ContainerHolder.Container.BuildUp(this);
 

@@ -2,7 +2,7 @@
  * Binds the sound, music and touch-sensitivity sliders to the audio levels and input sensitivity.
  * Each change is saved to PlayerPrefs, and the prefs are flushed when the panel is disabled.
  */
-using OBDEZA;
+using MH;
 using UnityDI;
 using UnityEngine;
 using UnityEngine.UI;

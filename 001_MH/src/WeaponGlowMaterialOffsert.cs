@@ -25,9 +25,10 @@ public class WeaponGlowMaterialOffsert : MonoBehaviour
 			material.shader = EffectShader;
 			// Clears the main texture on the copy only, leaving the source material untouched.
 			material.SetTexture ("_MainTex", null);
-			GetComponent<Renderer>().material = material;
 			materials.Add (material);
 		}
+		// Every slot gets its own glow copy, in slot order.
+		GetComponent<Renderer>().materials = materials.ToArray();
     }
 
     // Update is called once per frame

@@ -6,6 +6,7 @@
  * that Start subscribes and OnDestroy removes.
  */
 using UnityEngine;
+using evtedor.slapi.stateTypes;
 using Evtedor.SharedLogic;
 using Evtedor.Gui;
 using UnityDI;

@@ -9,6 +9,7 @@ using System;
 using System.Linq;
 using UnityDI;
 using UnityEngine;
+using evtedor.slapi.stateTypes;
 using Evtedor.SharedLogic;
 using Evtedor.Mellano;
 using Elravan.Common;

@@ -20,8 +20,8 @@ namespace MH
         {
             if (FadeValue <= 0.0f) return;
 
-            GUI.color = new Color(0.0f, 0.0f, 0.0f, FadeValue);
-            GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), _fadeTexture);
+            UnityEngine.GUI.color = new Color(0.0f, 0.0f, 0.0f, FadeValue);
+            UnityEngine.GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), _fadeTexture);
         }
     }
 }

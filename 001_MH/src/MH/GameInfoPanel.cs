@@ -14,6 +14,7 @@ using Elravan.Resources;
 using Evtedor.Models;
 using UnityDI;
 using UnityEngine;
+using evtedor.slapi.stateTypes;
 using UnityEngine.UI;
 using Evtedor.SharedLogic;
 using Evtedor.Gui;

@@ -110,7 +110,7 @@ namespace MH {
 
                 // FailReason.None is reported as the lose reason Cancel.
                 missionEvent = MellanoStats.CreateEvent<MissionFailEvent>(resolveFields: false);
-                ((MissionFailEvent) missionEvent).LoseReason = _missionLogic.FailReason == FailReason.None
+                ((MissionFailEvent) missionEvent).LoseReason = _missionLogic.FailReason == MissionFailReason.None
                     ? "Cancel"
                     : _missionLogic.FailReason.ToString();
             } else if (missionState == MissionState.Win) {

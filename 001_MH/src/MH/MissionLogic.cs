@@ -22,7 +22,6 @@ using evtedor.modules.util;
 using evtedor.slapi.defTypes;
 using evtedor.slapi.stateTypes;
 using UnityEngine;
-using TimeProvider = Elravan.Common.TimeProvider;
 
 
 namespace MH
@@ -112,8 +111,8 @@ namespace MH
 			private set
 			{
 				// OnMissionStarted runs before the new value is stored, and only for the step from
-				// Created to InProgress.
-				if (_state == MissionState.Created && value == MissionState.InProgress)
+				// Intro to InProgress.
+				if (_state == MissionState.Intro && value == MissionState.InProgress)
 				{
 					_gameController.OnMissionStarted();
 				}

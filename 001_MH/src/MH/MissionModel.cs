@@ -374,7 +374,7 @@ namespace MH
 					break;
 
 				case MissionState.Defeat:
-					_context.MissionState = "missino_lose";
+					_context.MissionState = "mission_lose";
 					_context.MissionSuccess = false;
 					enabled = false;
 					break;
@@ -460,7 +460,7 @@ namespace MH
 
 			if (introWindow != null)
 			{
-				introWindow.GetComponent<Evtedor.Intro>().CloseIntro();
+				introWindow.GetComponent<Intro>().CloseIntro();
 			}
 
 			_gameInput.Enabled = true;
@@ -662,13 +662,8 @@ namespace MH
 
 				var curMission = _logic.Data.self.currentMissionType;
 				var curRegion = _logic.Data.self.currentRegionId;				
-				_logic.Commands.NextMission((int)_missionAchievementManager.MissionStats);
-
-			    _triggerManager.Trigger("FinishMission");
-				_logic.Commands.CheckCurrentOffers();			    
-
-                _progressManager.ProcessRegionMission();
-
+				// The win already moved the region on (OnMissionCompleted), so only its next
+				// mission is read here.
 				var nextMission = _logic.Data.self.regions[curRegion].missions[curMission];
 				if (nextMission != "__LastMission__")
 				{

@@ -332,7 +332,7 @@ namespace MH
         protected virtual void OnDestroy()
         {
             RestoreAmbient();
-            if (_hideMainCamera && (bool)_cameraStack)
+            if (_hideMainCamera && _cameraStack != null)
             {
                 _cameraStack.Pop();
             }

@@ -281,7 +281,7 @@ namespace MH
             // Restores the ambient even if OnDisable already did, and stops any slide still
             // running.
             RestoreAmbient();
-            if (_hideMainCamera && (bool)_cameraStack)
+            if (_hideMainCamera && _cameraStack != null)
             {
                 _cameraStack.Pop();
             }

@@ -13,7 +13,7 @@ using MH.WeaponSystem;
 
 namespace MH
 {
-    public class MonsterSoundSystem : CharacterSoundSystem
+    public class MonsterSoundSystem : CharacterSoundSystem, IReusable
     {
         [SerializeField]
         MonsterAttack _monsterAttack;
@@ -127,6 +127,13 @@ namespace MH
             yield return new WaitForSeconds(0.7f);
 
             MasterAudio.PlaySound3DFollowTransform(_deathSound, transform);
+        }
+        /// <summary>
+        /// A pooled monster comes back not attacking, so its hit sounds play again.
+        /// </summary>
+        public void Reset()
+        {
+            _isAttacking = false;
         }
         void OnAttackStarted()
         {

@@ -19,6 +19,7 @@ using Evtedor.Mellano.Events;
 using Evtedor.SharedLogic;
 using UnityDI;
 using UnityEngine;
+using Vector2 = UnityEngine.Vector2;
 using UnityEngine.UI;
 
 namespace MH

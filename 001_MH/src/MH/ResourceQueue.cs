@@ -115,7 +115,7 @@ namespace MH
         {
             get
             {
-                return _totalResourcesCount == 0 ? 1 : 1 - _loadedResourcesCount / (float) _totalResourcesCount;
+                return _totalResourcesCount == 0 ? 1 : _loadedResourcesCount / (float) _totalResourcesCount;
             }
         }
     }

@@ -194,11 +194,11 @@ namespace MH
         }
 
         /// <summary>
-        /// Hides the hideOnShootEffects list. OnWeaponReady shows it again.
+        /// Hides the hideOnReloadEffects list. OnWeaponReady shows it again.
         /// </summary>
         private void OnReloadStarted()
         {
-            foreach (var effect in hideOnShootEffects)
+            foreach (var effect in hideOnReloadEffects)
             {
                 effect.SetActive(false);
             }
@@ -206,7 +206,7 @@ namespace MH
 
         private void OnWeaponReady()
         {
-            foreach (var effect in hideOnShootEffects)
+            foreach (var effect in hideOnReloadEffects)
             {
                 effect.SetActive(true);
             }

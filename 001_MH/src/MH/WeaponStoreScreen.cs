@@ -8,6 +8,7 @@
  * the category picker or the upgrade popup.
  */
 using System;
+using elravan.clientapi;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;

@@ -21,6 +21,7 @@ using UnityDI;
 using UnityEngine;
 using Vector2 = UnityEngine.Vector2;
 using UnityEngine.EventSystems;
+using RaycastResult = UnityEngine.EventSystems.RaycastResult;
 using UnityEngine.UI;
 
 namespace MH

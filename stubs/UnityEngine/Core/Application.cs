@@ -13,7 +13,6 @@ namespace UnityEngine
 
     public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
 
-    public enum SystemLanguage { English = 10, Russian = 30, Unknown = 42 }
 
     public static class Application
     {
@@ -34,7 +33,6 @@ namespace UnityEngine
             if (handler != null) s_Handlers += handler;
         }
 
-        public static void RegisterLogCallbackThreaded(LogCallback handler) { RegisterLogCallback(handler); }
 
         [ThreadStatic] static bool s_InLog;
 
@@ -61,32 +59,15 @@ namespace UnityEngine
             }
         }
 
-        public static string temporaryCachePath
-        {
-            get { string p = Path.Combine(Path.GetDirectoryName(persistentDataPath), "cache"); Directory.CreateDirectory(p); return p; }
-        }
-
-        public static string dataPath { get { return Host.AssetsRoot; } }
-        public static string streamingAssetsPath { get { return Path.Combine(Host.AssetsRoot, "StreamingAssets"); } }
 
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static bool isEditor { get { return false; } }
         public static bool isMobilePlatform { get { return false; } }
-        public static bool isPlaying { get { return true; } }
-        public static bool isLoadingLevel { get { return false; } }
-        public static bool runInBackground { get; set; }
         public static int targetFrameRate { get; set; } = -1;
-        public static string version { get { return "1.0"; } }
-        public static string unityVersion { get { return "5.4.0f3"; } }
-        public static string bundleIdentifier { get { return "com.headless.game"; } }
-        public static string productName { get { return "Game"; } }
-        public static string companyName { get { return "Headless"; } }
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
         public static string loadedLevelName { get; private set; } = "";
         public static int loadedLevel { get; private set; }
-        public static int levelCount { get { return 0; } }
 
         internal static void SetLoadedLevel(string name, int index) { loadedLevelName = name; loadedLevel = index; }
 
@@ -108,7 +89,6 @@ namespace UnityEngine
             PlayerPrefs.Save();
         }
 
-        public static void CaptureScreenshot(string filename) { }
 
         internal static void Reset()
         {

@@ -17,15 +17,5 @@ namespace UnityEngine
         public MissingReferenceException(string message, Exception innerException) : base(message, innerException) { }
     }
 
-    public class MissingComponentException : Exception
-    {
-        public MissingComponentException() { }
-        public MissingComponentException(string message) : base(message) { }
-    }
 
-    public class UnassignedReferenceException : Exception
-    {
-        public UnassignedReferenceException() { }
-        public UnassignedReferenceException(string message) : base(message) { }
-    }
 }

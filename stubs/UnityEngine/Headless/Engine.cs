@@ -93,8 +93,6 @@ namespace UnityEngine.Headless
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                     if (t != null && (object)go.FindComponent(t) == null && Concrete(t) != null) AddComponent(go, Concrete(t));
-            if (type.GetCustomAttributes(typeof(DisallowMultipleComponent), true).Length > 0 && (object)go.FindComponent(type) != null)
-                return go.FindComponent(type);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = go;
             go.m_Components.Add(c);

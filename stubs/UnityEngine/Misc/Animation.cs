@@ -9,8 +9,6 @@ namespace UnityEngine
 {
     public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-    public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-    public enum AnimationBlendMode { Blend = 0, Additive = 1 }
     public enum AnimationCullingType { AlwaysAnimate = 0, BasedOnRenderers = 1, BasedOnClipBounds = 2, BasedOnUserBounds = 3 }
     public enum AnimatorCullingMode { AlwaysAnimate = 0, CullUpdateTransforms = 1, CullCompletely = 2, BasedOnRenderers = 1 }
     public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
@@ -19,23 +17,9 @@ namespace UnityEngine
     {
         [SerializeField] float m_Length = 1f;
         public float length { get { return m_Length; } set { m_Length = value; } }
-        public float frameRate { get; set; } = 30f;
         public WrapMode wrapMode { get; set; }
-        public bool legacy { get; set; } = true;
-        public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
-        public void AddEvent(AnimationEvent evt) { List<AnimationEvent> l = new List<AnimationEvent>(events) { evt }; events = l.ToArray(); }
-        public void SampleAnimation(GameObject go, float time) { }
     }
 
-    public sealed class AnimationEvent
-    {
-        public string functionName;
-        public float time;
-        public float floatParameter;
-        public int intParameter;
-        public string stringParameter;
-        public Object objectReferenceParameter;
-    }
 
     public class TrackedReference
     {
@@ -59,14 +43,9 @@ namespace UnityEngine
         public float speed { get; set; } = 1f;
         public int layer { get; set; }
         public WrapMode wrapMode { get; set; }
-        public AnimationBlendMode blendMode { get; set; }
         public float length { get { return clip != null ? clip.length : 1f; } }
         public float normalizedTime { get { return length > 0 ? time / length : 1f; } set { time = value * length; } }
-        public float normalizedSpeed { get { return length > 0 ? speed / length : 0; } set { speed = value * length; } }
         internal override bool IsGone { get { return m_Removed; } }
-        public void AddMixingTransform(Transform mix) { }
-        public void AddMixingTransform(Transform mix, bool recursive) { }
-        public void RemoveMixingTransform(Transform mix) { }
 
         internal bool Playing
         {
@@ -80,9 +59,7 @@ namespace UnityEngine
         public AnimationClip clip;
         public bool playAutomatically = true;
         public WrapMode wrapMode;
-        public bool animatePhysics;
         public AnimationCullingType cullingType;
-        public Bounds localBounds;
 
         AnimationState Find(string name) { return m_States.Find(s => s.name == name); }
 
@@ -100,8 +77,6 @@ namespace UnityEngine
 
         public AnimationState this[string name] { get { return State(name); } }
 
-        public int GetClipCount() { return m_States.Count; }
-        public AnimationClip GetClip(string name) { AnimationState s = Find(name); return s == null ? null : s.clip; }
 
         public void AddClip(AnimationClip clip, string newName)
         {
@@ -120,7 +95,6 @@ namespace UnityEngine
 
         public void RemoveClip(AnimationClip clip) { foreach (AnimationState s in m_States.ToArray()) if (s.clip == clip) RemoveClip(s.name); }
 
-        public bool isPlaying { get { return m_States.Exists(s => s.Playing); } }
         public bool IsPlaying(string name) { AnimationState s = Find(name); return s != null && s.Playing; }
 
         public bool Play() { return clip != null && Play(clip.name); }
@@ -141,16 +115,8 @@ namespace UnityEngine
         public void Blend(string animation) { Blend(animation, 1f, 0.3f); }
         public void Blend(string animation, float targetWeight) { Blend(animation, targetWeight, 0.3f); }
         public void Blend(string animation, float targetWeight, float fadeLength) { AnimationState s = State(animation); if (!s.enabled) { s.enabled = true; s.time = 0; } s.weight = targetWeight; }
-        public AnimationState PlayQueued(string animation) { Play(animation); return State(animation); }
-        public AnimationState PlayQueued(string animation, QueueMode queue) { Play(animation); return State(animation); }
-        public AnimationState CrossFadeQueued(string animation) { Play(animation); return State(animation); }
-        public AnimationState CrossFadeQueued(string animation, float fadeLength) { Play(animation); return State(animation); }
-        public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { Play(animation); return State(animation); }
         public void Stop() { foreach (AnimationState s in m_States) { s.enabled = false; s.time = 0; } }
         public void Stop(string name) { AnimationState s = Find(name); if (s != null) { s.enabled = false; s.time = 0; } }
-        public void Rewind() { foreach (AnimationState s in m_States) s.time = 0; }
-        public void Rewind(string name) { AnimationState s = Find(name); if (s != null) s.time = 0; }
-        public void Sample() { }
 
         public IEnumerator GetEnumerator() { return m_States.ToArray().GetEnumerator(); }
 
@@ -197,11 +163,6 @@ namespace UnityEngine
 
         public AnimationClip this[string name] { get { AnimationClip c; return m_Overrides.TryGetValue(name, out c) ? c : null; } set { m_Overrides[name] = value; } }
         public AnimationClip this[AnimationClip clip] { get { return clip == null ? null : this[clip.name]; } set { if (clip != null) this[clip.name] = value; } }
-        public AnimationClipPair[] clips
-        {
-            get { List<AnimationClipPair> l = new List<AnimationClipPair>(); foreach (var p in m_Overrides) l.Add(new AnimationClipPair { originalClip = new AnimationClip { name = p.Key }, overrideClip = p.Value }); return l.ToArray(); }
-            set { foreach (AnimationClipPair p in value) if (p.originalClip != null) m_Overrides[p.originalClip.name] = p.overrideClip; }
-        }
     }
 
     public sealed class AnimationClipPair { public AnimationClip originalClip; public AnimationClip overrideClip; }
@@ -212,23 +173,10 @@ namespace UnityEngine
         internal float m_Length, m_Time, m_Speed;
         internal bool m_Loop;
         public bool IsName(string name) { return Animator.StringToHash(name) == m_Name || (name.Contains(".") && Animator.StringToHash(name.Substring(name.LastIndexOf('.') + 1)) == m_Name); }
-        public bool IsTag(string tag) { return Animator.StringToHash(tag) == m_Tag; }
-        public int fullPathHash { get { return m_Name; } }
-        public int nameHash { get { return m_Name; } }
-        public int shortNameHash { get { return m_Name; } }
-        public int tagHash { get { return m_Tag; } }
         public float normalizedTime { get { return m_Length > 0 ? m_Time / m_Length : 1f; } }
         public float length { get { return m_Length; } }
-        public float speed { get { return m_Speed; } }
-        public float speedMultiplier { get { return 1f; } }
-        public bool loop { get { return m_Loop; } }
     }
 
-    public struct AnimatorClipInfo
-    {
-        public AnimationClip clip { get; internal set; }
-        public float weight { get; internal set; }
-    }
 
     public class Animator : Behaviour, IEngineTick
     {
@@ -236,14 +184,9 @@ namespace UnityEngine
         readonly Dictionary<int, Layer> m_Layers = new Dictionary<int, Layer>();
         readonly Dictionary<int, object> m_Params = new Dictionary<int, object>();
         public RuntimeAnimatorController runtimeAnimatorController;
-        public Avatar avatar;
         public float speed = 1f;
-        public bool applyRootMotion;
         public AnimatorCullingMode cullingMode;
         public AnimatorUpdateMode updateMode;
-        public bool isInitialized { get { return true; } }
-        public bool hasRootMotion { get { return false; } }
-        public int layerCount { get { return Math.Max(1, m_Layers.Count); } }
 
         public static int StringToHash(string name) { unchecked { int h = 23; foreach (char c in name) h = h * 31 + c; return h; } }
 
@@ -263,8 +206,6 @@ namespace UnityEngine
         public void CrossFade(string stateName, float transitionDuration) { CrossFade(stateName, transitionDuration, -1, 0f); }
         public void CrossFade(string stateName, float transitionDuration, int layer) { CrossFade(stateName, transitionDuration, layer, 0f); }
         public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime) { Play(stateName, layer, float.IsNegativeInfinity(normalizedTime) ? 0 : normalizedTime); }
-        public void CrossFadeInFixedTime(string stateName, float transitionDuration) { Play(stateName); }
-        public void PlayInFixedTime(string stateName) { Play(stateName); }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
@@ -274,34 +215,15 @@ namespace UnityEngine
         }
 
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
-        public bool IsInTransition(int layerIndex) { return false; }
-        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) { return new AnimatorClipInfo[0]; }
-        public float GetLayerWeight(int layerIndex) { return L(layerIndex).weight; }
-        public void SetLayerWeight(int layerIndex, float weight) { L(layerIndex).weight = weight; }
-        public int GetLayerIndex(string layerName) { return 0; }
-        public string GetLayerName(int layerIndex) { return "Base Layer"; }
 
         T Get<T>(int id) { object v; return m_Params.TryGetValue(id, out v) && v is T ? (T)v : default(T); }
         public void SetBool(string name, bool value) { m_Params[StringToHash(name)] = value; }
         public void SetBool(int id, bool value) { m_Params[id] = value; }
-        public bool GetBool(string name) { return Get<bool>(StringToHash(name)); }
-        public bool GetBool(int id) { return Get<bool>(id); }
         public void SetFloat(string name, float value) { m_Params[StringToHash(name)] = value; }
         public void SetFloat(int id, float value) { m_Params[id] = value; }
         public void SetFloat(string name, float value, float dampTime, float deltaTime) { SetFloat(name, value); }
-        public float GetFloat(string name) { return Get<float>(StringToHash(name)); }
-        public float GetFloat(int id) { return Get<float>(id); }
-        public void SetInteger(string name, int value) { m_Params[StringToHash(name)] = value; }
-        public void SetInteger(int id, int value) { m_Params[id] = value; }
-        public int GetInteger(string name) { return Get<int>(StringToHash(name)); }
-        public int GetInteger(int id) { return Get<int>(id); }
         public void SetTrigger(string name) { m_Params[StringToHash(name)] = true; }
         public void SetTrigger(int id) { m_Params[id] = true; }
-        public void ResetTrigger(string name) { m_Params.Remove(StringToHash(name)); }
-        public void ResetTrigger(int id) { m_Params.Remove(id); }
-        public void Rebind() { m_Layers.Clear(); }
-        public void Update(float deltaTime) { ((IEngineTick)this).Tick(deltaTime); }
-        public void StopPlayback() { }
 
         void IEngineTick.Tick(float dt)
         {
@@ -310,14 +232,7 @@ namespace UnityEngine
         }
     }
 
-    public class Avatar : Object { public bool isValid { get { return true; } } public bool isHuman { get { return false; } } }
 
-    public abstract class StateMachineBehaviour : ScriptableObject
-    {
-        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-    }
 
     [Serializable]
     public struct Keyframe
@@ -332,14 +247,8 @@ namespace UnityEngine
     public class AnimationCurve
     {
         public Keyframe[] keys = new Keyframe[0];
-        public WrapMode preWrapMode, postWrapMode;
         public AnimationCurve() { }
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-        public int length { get { return keys.Length; } }
-        public Keyframe this[int index] { get { return keys[index]; } }
-        public static AnimationCurve Linear(float ts, float vs, float te, float ve) { return new AnimationCurve(new Keyframe(ts, vs), new Keyframe(te, ve)); }
-        public static AnimationCurve EaseInOut(float ts, float vs, float te, float ve) { return Linear(ts, vs, te, ve); }
-        public int AddKey(float time, float value) { List<Keyframe> l = new List<Keyframe>(keys) { new Keyframe(time, value) }; l.Sort((a, b) => a.time.CompareTo(b.time)); keys = l.ToArray(); return l.FindIndex(k => k.time == time); }
 
         public float Evaluate(float time)
         {

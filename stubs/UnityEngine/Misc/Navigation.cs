@@ -12,7 +12,6 @@ namespace UnityEngine
         internal Vector3[] m_Corners = new Vector3[0];
         public Vector3[] corners { get { return m_Corners; } }
         public NavMeshPathStatus status { get; internal set; }
-        public void ClearCorners() { m_Corners = new Vector3[0]; }
     }
 
     public struct NavMeshHit
@@ -26,28 +25,7 @@ namespace UnityEngine
 
     public static class NavMesh
     {
-        public const int AllAreas = -1;
 
-        public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
-        {
-            hit = new NavMeshHit { position = sourcePosition, normal = Vector3.up, distance = 0, mask = areaMask, hit = true };
-            return true;
-        }
-
-        public static bool CalculatePath(Vector3 sourcePosition, Vector3 targetPosition, int areaMask, NavMeshPath path)
-        {
-            path.m_Corners = new[] { sourcePosition, targetPosition };
-            path.status = NavMeshPathStatus.PathComplete;
-            return true;
-        }
-
-        public static bool Raycast(Vector3 sourcePosition, Vector3 targetPosition, out NavMeshHit hit, int areaMask)
-        {
-            hit = new NavMeshHit { position = targetPosition, hit = false };
-            return false;
-        }
-
-        public static int GetAreaFromName(string areaName) { return areaName == "Walkable" ? 0 : areaName == "Not Walkable" ? 1 : areaName == "Jump" ? 2 : -1; }
     }
 
     public sealed class NavMeshAgent : Behaviour, IEngineTick
@@ -61,23 +39,11 @@ namespace UnityEngine
         public float acceleration = 8f;
         public float stoppingDistance;
         public bool autoBraking = true;
-        public bool autoRepath = true;
         public bool updatePosition = true;
         public bool updateRotation = true;
-        public float baseOffset;
-        public int avoidancePriority = 50;
-        public int areaMask = -1;
         public ObstacleAvoidanceType obstacleAvoidanceType = ObstacleAvoidanceType.HighQualityObstacleAvoidance;
         public Vector3 velocity { get; set; }
-        public Vector3 nextPosition { get { return transform.position; } set { transform.position = value; } }
         public bool pathPending { get { return false; } }
-        public bool hasPath { get { return m_HasPath; } }
-        public bool isOnNavMesh { get { return true; } }
-        public bool isOnOffMeshLink { get { return false; } }
-        public bool isPathStale { get { return false; } }
-        public NavMeshPathStatus pathStatus { get { return NavMeshPathStatus.PathComplete; } }
-        public Vector3 steeringTarget { get { return m_HasPath ? m_Destination : transform.position; } }
-        public bool isStopped { get { return m_Stopped; } set { m_Stopped = value; } }
 
         public Vector3 destination
         {
@@ -99,19 +65,9 @@ namespace UnityEngine
 
         public bool SetDestination(Vector3 target) { m_Destination = target; m_HasPath = true; return true; }
 
-        public bool SetPath(NavMeshPath path)
-        {
-            if (path.corners.Length == 0) return false;
-            return SetDestination(path.corners[path.corners.Length - 1]);
-        }
-
-        public bool CalculatePath(Vector3 targetPosition, NavMeshPath path) { return NavMesh.CalculatePath(transform.position, targetPosition, areaMask, path); }
-        public void ResetPath() { m_HasPath = false; velocity = Vector3.zero; }
         public void Stop() { m_Stopped = true; velocity = Vector3.zero; }
         public void Stop(bool stopUpdates) { Stop(); }
         public void Resume() { m_Stopped = false; }
-        public bool Warp(Vector3 newPosition) { transform.position = newPosition; return true; }
-        public void Move(Vector3 offset) { transform.position += offset; }
 
         void IEngineTick.Tick(float dt)
         {
@@ -127,12 +83,4 @@ namespace UnityEngine
         }
     }
 
-    public sealed class NavMeshObstacle : Behaviour
-    {
-        public bool carving;
-        public float radius = 0.5f;
-        public float height = 2f;
-        public Vector3 center;
-        public Vector3 size = Vector3.one;
-    }
 }

@@ -3,41 +3,26 @@ using UnityEngine.Headless;
 
 namespace UnityEngine
 {
-    public enum ParticleSystemSimulationSpace { Local = 0, World = 1 }
-    public enum ParticleSystemRenderMode { Billboard = 0, Stretch = 1, HorizontalBillboard = 2, VerticalBillboard = 3, Mesh = 4 }
 
     public class ParticleSystem : Component, IEngineTick
     {
         bool m_Playing, m_Paused, m_Awoke;
         public float startSize = 1f;
         public float startLifetime = 5f;
-        public float startSpeed = 5f;
-        public float startDelay;
-        public float startRotation;
-        public Color startColor = Color.white;
         public float emissionRate = 10f;
         public bool enableEmission = true;
         public bool playOnAwake = true;
         public bool loop = true;
         public float duration = 5f;
         public float playbackSpeed = 1f;
-        public float gravityModifier;
-        public int maxParticles = 1000;
-        public ParticleSystemSimulationSpace simulationSpace;
         public float time { get; set; }
         public bool isPlaying { get { Awoke(); return m_Playing && !m_Paused; } }
-        public bool isStopped { get { Awoke(); return !m_Playing; } }
-        public bool isPaused { get { return m_Paused; } }
-        public bool isEmitting { get { return isPlaying && enableEmission; } }
-        public int particleCount { get { return 0; } }
 
-        public EmissionModule emission { get { return new EmissionModule(this); } }
 
         public struct EmissionModule
         {
             readonly ParticleSystem m_System;
             internal EmissionModule(ParticleSystem s) { m_System = s; }
-            public bool enabled { get { return m_System.enableEmission; } set { m_System.enableEmission = value; } }
         }
 
         void Awoke() { if (!m_Awoke) { m_Awoke = true; if (playOnAwake && gameObject.activeInHierarchy) m_Playing = true; } }
@@ -55,7 +40,6 @@ namespace UnityEngine
         public void Simulate(float t) { Simulate(t, true, true); }
         public void Simulate(float t, bool withChildren) { Simulate(t, withChildren, true); }
         public void Simulate(float t, bool withChildren, bool restart) { foreach (ParticleSystem p in Systems(withChildren)) { p.m_Awoke = true; p.time = restart ? t : p.time + t; } }
-        public void Emit(int count) { }
         public bool IsAlive() { return IsAlive(true); }
         public bool IsAlive(bool withChildren) { foreach (ParticleSystem p in Systems(withChildren)) if (p.isPlaying) return true; return false; }
 
@@ -71,9 +55,5 @@ namespace UnityEngine
     public class ParticleSystemRenderer : Renderer
     {
         public Mesh mesh;
-        public ParticleSystemRenderMode renderMode;
-        public float lengthScale = 2f;
-        public float velocityScale;
-        public float maxParticleSize = 0.5f;
     }
 }

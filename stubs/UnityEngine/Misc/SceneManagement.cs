@@ -10,17 +10,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         internal string m_Name; internal int m_Index;
-        public string name { get { return m_Name; } }
-        public int buildIndex { get { return m_Index; } }
-        public bool isLoaded { get { return m_Name != null; } }
-        public bool IsValid() { return m_Name != null; }
-        public string path { get { return m_Name; } }
-        public GameObject[] GetRootGameObjects()
-        {
-            System.Collections.Generic.List<GameObject> l = new System.Collections.Generic.List<GameObject>();
-            foreach (GameObject go in Engine.LiveObjects()) if (go.transform.parent == null) l.Add(go);
-            return l.ToArray();
-        }
     }
 
     public static class SceneManager
@@ -33,14 +22,6 @@ namespace UnityEngine.SceneManagement
             if (h != null) h(new Scene { m_Name = name, m_Index = index }, LoadSceneMode.Single);
         }
 
-        public static int sceneCount { get { return 1; } }
-        public static int sceneCountInBuildSettings { get { return 0; } }
-        public static Scene GetActiveScene() { return new Scene { m_Name = Application.loadedLevelName, m_Index = Application.loadedLevel }; }
-        public static void LoadScene(string sceneName) { Host.RequestLoad(sceneName); }
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { Host.RequestLoad(sceneName); }
-        public static void LoadScene(int sceneBuildIndex) { Application.LoadLevel(sceneBuildIndex); }
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return Host.RequestLoad(sceneName); }
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return Host.RequestLoad(sceneName); }
     }
 }
 

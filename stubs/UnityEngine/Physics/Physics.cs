@@ -15,9 +15,7 @@ namespace UnityEngine
     }
 
     public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-    public enum CollisionDetectionMode { Discrete = 0, Continuous = 1, ContinuousDynamic = 2 }
     public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
-    public enum PhysicMaterialCombine { Average = 0, Multiply = 1, Minimum = 2, Maximum = 3 }
 
     public struct LayerMask
     {
@@ -36,29 +34,15 @@ namespace UnityEngine
 
         public int value { get { return m_Mask; } set { m_Mask = value; } }
 
-        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-        public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
 
         public static int NameToLayer(string layerName) { return Array.IndexOf(s_Names, layerName); }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? s_Names[layer] ?? "" : ""; }
 
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) mask |= 1 << l; }
-            return mask;
-        }
     }
 
     public class PhysicMaterial : Object
     {
         public PhysicMaterial() { }
         public PhysicMaterial(string name) { this.name = name; }
-        public float dynamicFriction = 0.6f;
-        public float staticFriction = 0.6f;
-        public float bounciness;
-        public PhysicMaterialCombine frictionCombine;
-        public PhysicMaterialCombine bounceCombine;
     }
 
     public class Collider : Component
@@ -67,8 +51,6 @@ namespace UnityEngine
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public bool isTrigger;
         public PhysicMaterial sharedMaterial;
-        public PhysicMaterial material { get { return sharedMaterial ?? (sharedMaterial = new PhysicMaterial()); } set { sharedMaterial = value; } }
-        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
         internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
         internal virtual Vector3 LocalSize { get { return Vector3.one; } }
 
@@ -81,16 +63,7 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
 
-        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            hitInfo = new RaycastHit();
-            float d;
-            if (!bounds.IntersectRay(ray, out d) || d > maxDistance) return false;
-            hitInfo = Physics.Hit(this, ray, d);
-            return true;
-        }
     }
 
     public class BoxCollider : Collider
@@ -123,27 +96,8 @@ namespace UnityEngine
         }
     }
 
-    public class MeshCollider : Collider
-    {
-        public Mesh sharedMesh;
-        public bool convex;
-    }
 
-    public class CharacterController : Collider
-    {
-        public float radius = 0.5f;
-        public float height = 2f;
-        public Vector3 center;
-        public bool isGrounded { get { return true; } }
-        public Vector3 velocity { get; private set; }
-        internal override Vector3 LocalCenter { get { return center; } }
-        internal override Vector3 LocalSize { get { return new Vector3(radius * 2f, height, radius * 2f); } }
-        public CollisionFlags Move(Vector3 motion) { transform.position += motion; velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero; return CollisionFlags.None; }
-        public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return true; }
-    }
 
-    [Flags]
-    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
     public class Rigidbody : Component
     {
@@ -153,54 +107,22 @@ namespace UnityEngine
         public Vector3 velocity;
         public Vector3 angularVelocity;
         public float mass = 1f;
-        public float drag;
-        public float angularDrag = 0.05f;
-        public bool freezeRotation;
         public RigidbodyInterpolation interpolation;
         public RigidbodyConstraints constraints;
-        public CollisionDetectionMode collisionDetectionMode;
-        public Vector3 centerOfMass;
-        public float maxAngularVelocity = 7f;
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public bool IsSleeping() { return velocity == Vector3.zero; }
-        public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-        public void WakeUp() { }
-        public void MovePosition(Vector3 p) { transform.position = p; }
-        public void MoveRotation(Quaternion r) { transform.rotation = r; }
         public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
         public void AddForce(Vector3 force, ForceMode mode) { if (!isKinematic) velocity += mode == ForceMode.Force ? force / mass * Time.fixedDeltaTime : mode == ForceMode.Impulse ? force / mass : force; }
-        public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force); }
-        public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode) { AddForce(force, mode); }
-        public void AddExplosionForce(float force, Vector3 position, float radius) { }
-        public void AddExplosionForce(float force, Vector3 position, float radius, float upwardsModifier, ForceMode mode) { }
-        public void AddTorque(Vector3 torque) { }
-        public void AddTorque(Vector3 torque, ForceMode mode) { }
     }
 
     public class Joint : Component
     {
-        public Rigidbody connectedBody;
-        public Vector3 anchor;
-        public Vector3 axis = Vector3.right;
-        public Vector3 connectedAnchor;
-        public bool autoConfigureConnectedAnchor = true;
-        public float breakForce = float.PositiveInfinity;
-        public float breakTorque = float.PositiveInfinity;
-        public bool enableCollision;
-        public bool enablePreprocessing = true;
     }
 
     public class FixedJoint : Joint { }
 
     [Serializable]
-    public struct SoftJointLimit { public float limit; public float bounciness; public float contactDistance; }
 
     public class CharacterJoint : Joint
     {
-        public Vector3 swingAxis = Vector3.up;
-        public SoftJointLimit lowTwistLimit, highTwistLimit, swing1Limit, swing2Limit;
-        public bool enableProjection;
     }
 
     public struct RaycastHit
@@ -209,39 +131,25 @@ namespace UnityEngine
         public Vector3 point { get; set; }
         public Vector3 normal { get; set; }
         public float distance { get; set; }
-        public Vector2 textureCoord { get { return Vector2.zero; } }
         public Collider collider { get { return m_Collider; } }
         public Transform transform { get { return m_Collider == null ? null : m_Collider.transform; } }
-        public Rigidbody rigidbody { get { return m_Collider == null ? null : m_Collider.attachedRigidbody; } }
     }
 
     public class Collision
     {
-        public Collider collider { get; internal set; }
-        public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
-        public Vector3 relativeVelocity { get; internal set; }
-        public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
     }
 
     public struct ContactPoint
     {
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
     }
 
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~4;
         public const int AllLayers = -1;
-        public const int IgnoreRaycastLayer = 4;
         static readonly HashSet<int> s_Ignored = new HashSet<int>();
 
-        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
         public static float minPenetrationForPenalty { get; set; } = 0.01f;
-        public static float bounceThreshold { get; set; } = 2f;
-        public static int solverIterationCount { get; set; } = 6;
         public static bool queriesHitTriggers { get; set; } = true;
 
         public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
@@ -252,9 +160,6 @@ namespace UnityEngine
             if (ignore) s_Ignored.Add(key); else s_Ignored.Remove(key);
         }
 
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return s_Ignored.Contains(Math.Min(layer1, layer2) * 32 + Math.Max(layer1, layer2)); }
-        public static void IgnoreCollision(Collider a, Collider b) { }
-        public static void IgnoreCollision(Collider a, Collider b, bool ignore) { }
 
         internal static RaycastHit Hit(Collider c, Ray ray, float d)
         {
@@ -313,11 +218,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers) { return OverlapSphere(position, radius, layerMask).Length > 0; }
 
-        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(ray, out hitInfo, maxDistance, layerMask);
-        }
     }
 }

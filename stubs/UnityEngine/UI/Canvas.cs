@@ -5,10 +5,6 @@ using System;
 namespace UnityEngine
 {
     public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
-    public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, UpperRight = 2, MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5, LowerLeft = 6, LowerCenter = 7, LowerRight = 8 }
-    public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
-    public enum HorizontalWrapMode { Wrap = 0, Overflow = 1 }
-    public enum VerticalWrapMode { Truncate = 0, Overflow = 1 }
 
     public interface ICanvasRaycastFilter { bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera); }
 
@@ -16,26 +12,12 @@ namespace UnityEngine
     {
         public RenderMode renderMode;
         public Camera worldCamera;
-        public float planeDistance = 100f;
-        public bool pixelPerfect;
-        public bool overrideSorting;
-        public int sortingOrder;
-        public int sortingLayerID;
-        public string sortingLayerName = "Default";
-        public float scaleFactor = 1f;
-        public float referencePixelsPerUnit = 100f;
-        public bool isRootCanvas { get { Transform p = transform.parent; return p == null || p.GetComponentInParent<Canvas>() == null; } }
-        public Canvas rootCanvas { get { Canvas c = this; for (Transform t = transform.parent; t != null; t = t.parent) { Canvas p = t.GetComponent<Canvas>(); if (p != null) c = p; } return c; } }
-        public Rect pixelRect { get { return new Rect(0, 0, Screen.width, Screen.height); } }
-        public static void ForceUpdateCanvases() { }
     }
 
     public sealed class CanvasGroup : Behaviour, ICanvasRaycastFilter
     {
         [SerializeField] float m_Alpha = 1f;
-        public bool interactable = true;
         public bool blocksRaycasts = true;
-        public bool ignoreParentGroups;
         public float alpha { get { return m_Alpha; } set { m_Alpha = Mathf.Clamp01(value); } }
         public bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera) { return blocksRaycasts; }
     }
@@ -44,15 +26,7 @@ namespace UnityEngine
     {
         Color m_Color = Color.white;
         float m_Alpha = 1f;
-        public bool cull { get; set; }
-        public bool hasMoved { get { return false; } }
-        public void SetColor(Color color) { m_Color = color; }
-        public Color GetColor() { return m_Color; }
         public void SetAlpha(float alpha) { m_Alpha = alpha; }
-        public float GetAlpha() { return m_Alpha; }
-        public void Clear() { }
-        public void SetMaterial(Material material, Texture texture) { }
-        public void SetTexture(Texture texture) { }
     }
 
     public static class RectTransformUtility
@@ -62,7 +36,6 @@ namespace UnityEngine
             return cam == null ? new Vector2(world.x, world.y) : (Vector2)cam.WorldToScreenPoint(world);
         }
 
-        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) { return ToScreen(cam, worldPoint); }
 
         public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
         {
@@ -91,8 +64,6 @@ namespace UnityEngine
             return ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out local) && rect.rect.Contains(local);
         }
 
-        public static Rect PixelAdjustRect(RectTransform rectTransform, Canvas canvas) { return rectTransform.rect; }
-        public static Vector2 PixelAdjustPoint(Vector2 point, Transform elementTransform, Canvas canvas) { return point; }
 
         public static Bounds CalculateRelativeRectTransformBounds(Transform root, Transform child)
         {

@@ -13,6 +13,7 @@
  * the task that failed.
  */
 using System;
+using System.Collections.Generic;
 using Elravan.Auth;
 using Elravan.Common;
 using Elravan.Gui;
@@ -43,6 +44,7 @@ namespace Evtedor.Initialization
 		private InitSharedLogicTask _sharedLogicTask;
 		private InitPlayerInfoTask _playerInfoTask;
 		private HiddenBlankSpaceTask _hiddenBlankSpaceTask;
+		private readonly List<GameObject> _keptObjects = new List<GameObject>();
 
 		public event Action<IDeviceInfoProvider> Done;
 		public event Action<ILoadingTask> Error;
@@ -96,38 +98,44 @@ namespace Evtedor.Initialization
 			_hiddenBlankSpaceTask = new HiddenBlankSpaceTask();
 
 			_queue = new LoadingQueue(1, false, TaskQueueMode.StopOnError);
-			_queue.Add(new InitConfigTask());
-			_queue.Add(new InitLocalesTask());
-			_queue.Add(new InitNetworkTask());
-			_queue.Add(_pluginsTask);
-			_queue.Add(new TestNetworkTask(_pluginsTask));
-			_queue.Add(new InitMellanoTask(fpsMeter, _pluginsTask));
-			_queue.Add(new InitDebugChartsTask(_pluginsTask, fpsMeter));
-			_queue.Add(new InitLocationFpsMeterTask());
-			_queue.Add(new GetStatusTask());
-			_queue.Add(new LoadLocaleTask());
-			_queue.Add(manifestTask);
-			_queue.Add(new InitResourcesTask(manifestTask));
-			_queue.Add(new LoadBundlesTask());
-			_queue.Add(definitionsTask);
-			_queue.Add(_authTask);
-			_queue.Add(_sharedLogicTask);
-			_queue.Add(new MagicTask());
-			_queue.Add(dataCenterTask);
-			_queue.Add(worldTask);
-			_queue.Add(new InitAdvertisingIds(_sharedLogicTask));
-			_queue.Add(_playerInfoTask);
-			_queue.Add(paymentsTask);
-			_queue.Add(new InitHelpshiftTask(_sharedLogicTask));
-			_queue.Add(new InitGuiTask(GuiManager, dataCenterTask, _sharedLogicTask, paymentsTask, _playerInfoTask, _authTask, _pluginsTask));
-			_queue.Add(new InitSessionTask(_sharedLogicTask, _pluginsTask));
-			_queue.Add(new StartGameTask(this));
-			_queue.Add(new BlankSpaceTask());
-			_queue.Add(_hiddenBlankSpaceTask);
+			Add(new InitConfigTask());
+			Add(new InitLocalesTask());
+			Add(new InitNetworkTask());
+			Add(_pluginsTask);
+			Add(new TestNetworkTask(_pluginsTask));
+			Add(new InitMellanoTask(fpsMeter, _pluginsTask));
+			Add(new InitDebugChartsTask(_pluginsTask, fpsMeter));
+			Add(new InitLocationFpsMeterTask());
+			Add(new GetStatusTask());
+			Add(new LoadLocaleTask());
+			Add(manifestTask);
+			Add(new InitResourcesTask(manifestTask));
+			Add(new LoadBundlesTask());
+			Add(definitionsTask);
+			Add(_authTask);
+			Add(_sharedLogicTask);
+			Add(new MagicTask());
+			Add(dataCenterTask);
+			Add(worldTask);
+			Add(new InitAdvertisingIds(_sharedLogicTask));
+			Add(_playerInfoTask);
+			Add(paymentsTask);
+			Add(new InitHelpshiftTask(_sharedLogicTask));
+			Add(new InitGuiTask(GuiManager, dataCenterTask, _sharedLogicTask, paymentsTask, _playerInfoTask, _authTask, _pluginsTask));
+			Add(new InitSessionTask(_sharedLogicTask, _pluginsTask));
+			Add(new StartGameTask(this));
+			Add(new BlankSpaceTask());
+			Add(_hiddenBlankSpaceTask);
 
 			_queue.Complete += OnQueueComplete;
 			_queue.Error += OnQueueError;
 			_queue.Start();
+		}
+
+		private void Add(ILoadingTask task)
+		{
+			task.Complete += t => Debug.Log("Boot step done: " + t.GetType().Name);
+			_queue.Add(task);
 		}
 
 		public void Uninit()
@@ -146,19 +154,26 @@ namespace Evtedor.Initialization
 			{
 				GameStateManager.CurrentLoadingQueue = null;
 			}
+			foreach (var go in _keptObjects)
+			{
+				UnityEngine.Object.Destroy(go);
+			}
+			_keptObjects.Clear();
 		}
 
 		/// <summary>
 		/// Registers a new object of the type: a component on its own kept object for scene
-		/// scripts, a plain instance otherwise.
+		/// scripts (destroyed again by Uninit, before the reload makes new ones), a plain instance
+		/// otherwise.
 		/// </summary>
-		private static void RegisterNew(Type type)
+		private void RegisterNew(Type type)
 		{
 			object instance;
 			if (typeof(Component).IsAssignableFrom(type))
 			{
 				var go = new GameObject(type.Name);
 				GameObject.DontDestroyOnLoad(go);
+				_keptObjects.Add(go);
 				instance = go.AddComponent(type);
 			}
 			else

@@ -99,7 +99,7 @@ namespace MH.AI
             var shotsToFullAggro = shooter.ActiveWeapon.Preset.GetValue(WeaponParam.ShotsToFullAggro);
             if (shotsToFullAggro > 0)
             {
-                AddAggro(AggroMax / shotsToFullAggro);
+                AddAggro(AggroMax / (float)shotsToFullAggro);
             }
         }
 

@@ -63,7 +63,7 @@ namespace MH.AI
         [Dependency]
         private MonstersPool _monstersPool;
         [Dependency]
-        private Trigger _triggerManager;
+        private Trigger.TriggerManager _triggerManager;
 
         /// <summary>
         /// Radius of the disc on the ground plane around the point in which monsters appear; zero

@@ -15,21 +15,39 @@ namespace MH.Incomings
         private ISharedLogic _sharedLogic;
         private Dictionary<string, string> _incomings = new Dictionary<string, string>();
 
-        public event Action<string> OnIncomingsStateChanged = incomingType => { };
+        private Action<string> _onIncomingsStateChanged = incomingType => { };
+
+        public event Action<string> OnIncomingsStateChanged
+        {
+            add { Watch(); _onIncomingsStateChanged += value; }
+            remove { _onIncomingsStateChanged -= value; }
+        }
 
         [Dependency]
         public ISharedLogic SharedLogic
         {
-            get { return _sharedLogic; }
+            get { Watch(); return _sharedLogic; }
             set
             {
-                if (_sharedLogic == value)
+                if (_sharedLogic == value || value == null)
                     return;
                 if (_sharedLogic != null)
                     _sharedLogic.CommandExecuted -= CheckIncomings;
                 _sharedLogic = value;
                 _sharedLogic.CommandExecuted += CheckIncomings;
                 _incomings = ReadIncomings();
+            }
+        }
+
+        /// <summary>
+        /// Takes the shared logic from the container when nothing has handed it in yet, so the
+        /// manager follows it however it was registered.
+        /// </summary>
+        private void Watch()
+        {
+            if (_sharedLogic == null)
+            {
+                SharedLogic = ContainerHolder.Container.Resolve<ISharedLogic>();
             }
         }
 
@@ -54,7 +72,7 @@ namespace MH.Incomings
                 _incomings.TryGetValue(type, out newState);
                 if (oldState != newState)
                 {
-                    OnIncomingsStateChanged(type);
+                    _onIncomingsStateChanged(type);
                 }
             }
         }

@@ -17,15 +17,21 @@ namespace MH.Offers
         private ISharedLogic _sharedLogic;
         private HashSet<string> _offerIds = new HashSet<string>();
 
-        public event Action<string, bool> OnOfferChanged = (offerId, isAdded) => { };
+        private Action<string, bool> _onOfferChanged = (offerId, isAdded) => { };
+
+        public event Action<string, bool> OnOfferChanged
+        {
+            add { Watch(); _onOfferChanged += value; }
+            remove { _onOfferChanged -= value; }
+        }
 
         [Dependency]
         public ISharedLogic SharedLogic
         {
-            get { return _sharedLogic; }
+            get { Watch(); return _sharedLogic; }
             set
             {
-                if (_sharedLogic == value)
+                if (_sharedLogic == value || value == null)
                     return;
                 if (_sharedLogic != null)
                     _sharedLogic.CommandExecuted -= CheckOffers;
@@ -39,15 +45,27 @@ namespace MH.Offers
         {
             get
             {
-                if (_sharedLogic.Queries.IsOffersLocked())
+                if (SharedLogic.Queries.IsOffersLocked())
                 {
                     return null;
                 }
-                return _sharedLogic.Data.self.player.offers.currentOffers
+                return SharedLogic.Data.self.player.offers.currentOffers
                     .OrderBy(o => o.Value.endTime == null ? 1 : 0)
                     .ThenBy(o => o.Value.endTime ?? 0)
                     .Select(o => o.Key)
                     .FirstOrDefault();
+            }
+        }
+
+        /// <summary>
+        /// Takes the shared logic from the container when nothing has handed it in yet, so the
+        /// manager follows it however it was registered.
+        /// </summary>
+        private void Watch()
+        {
+            if (_sharedLogic == null)
+            {
+                SharedLogic = ContainerHolder.Container.Resolve<ISharedLogic>();
             }
         }
 
@@ -62,11 +80,11 @@ namespace MH.Offers
             _offerIds = ReadOfferIds();
             foreach (var id in _offerIds.Where(id => !old.Contains(id)).ToList())
             {
-                OnOfferChanged(id, true);
+                _onOfferChanged(id, true);
             }
             foreach (var id in old.Where(id => !_offerIds.Contains(id)).ToList())
             {
-                OnOfferChanged(id, false);
+                _onOfferChanged(id, false);
             }
         }
     }

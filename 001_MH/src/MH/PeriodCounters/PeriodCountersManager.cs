@@ -16,15 +16,21 @@ namespace MH.PeriodCounters
         private ISharedLogic _sharedLogic;
         private Dictionary<string, int> _counts = new Dictionary<string, int>();
 
-        public event Action<string, int> OnCounterChanged = (counterType, count) => { };
+        private Action<string, int> _onCounterChanged = (counterType, count) => { };
+
+        public event Action<string, int> OnCounterChanged
+        {
+            add { Watch(); _onCounterChanged += value; }
+            remove { _onCounterChanged -= value; }
+        }
 
         [Dependency]
         public ISharedLogic SharedLogic
         {
-            get { return _sharedLogic; }
+            get { Watch(); return _sharedLogic; }
             set
             {
-                if (_sharedLogic == value)
+                if (_sharedLogic == value || value == null)
                     return;
                 if (_sharedLogic != null)
                     _sharedLogic.CommandExecuted -= CheckCounters;
@@ -37,7 +43,7 @@ namespace MH.PeriodCounters
         public int GetCount(string counterType)
         {
             PeriodCounterState state;
-            if (_sharedLogic.Data.self.periodCounters.TryGetValue(counterType, out state))
+            if (SharedLogic.Data.self.periodCounters.TryGetValue(counterType, out state))
             {
                 return state.count;
             }
@@ -46,7 +52,19 @@ namespace MH.PeriodCounters
 
         public void Decrease(string counterType)
         {
-            _sharedLogic.Commands.DecreasePeriodCounter(counterType);
+            SharedLogic.Commands.DecreasePeriodCounter(counterType);
+        }
+
+        /// <summary>
+        /// Takes the shared logic from the container when nothing has handed it in yet, so the
+        /// manager follows it however it was registered.
+        /// </summary>
+        private void Watch()
+        {
+            if (_sharedLogic == null)
+            {
+                SharedLogic = ContainerHolder.Container.Resolve<ISharedLogic>();
+            }
         }
 
         private Dictionary<string, int> ReadCounts()
@@ -68,7 +86,7 @@ namespace MH.PeriodCounters
                 int oldCount;
                 if (!old.TryGetValue(counter.Key, out oldCount) || oldCount != counter.Value)
                 {
-                    OnCounterChanged(counter.Key, counter.Value);
+                    _onCounterChanged(counter.Key, counter.Value);
                 }
             }
         }

@@ -16,17 +16,28 @@ namespace MH.Presents
         private string _counters;
         private Dictionary<string, string> _exchanges = new Dictionary<string, string>();
 
-        public event Action OnPresentCounterChanged = () => { };
+        private Action _onPresentCounterChanged = () => { };
+        private Action<string> _onPresentStateChanged = userId => { };
 
-        public event Action<string> OnPresentStateChanged = userId => { };
+        public event Action OnPresentCounterChanged
+        {
+            add { Watch(); _onPresentCounterChanged += value; }
+            remove { _onPresentCounterChanged -= value; }
+        }
+
+        public event Action<string> OnPresentStateChanged
+        {
+            add { Watch(); _onPresentStateChanged += value; }
+            remove { _onPresentStateChanged -= value; }
+        }
 
         [Dependency]
         public ISharedLogic SharedLogic
         {
-            get { return _sharedLogic; }
+            get { Watch(); return _sharedLogic; }
             set
             {
-                if (_sharedLogic == value)
+                if (_sharedLogic == value || value == null)
                     return;
                 if (_sharedLogic != null)
                     _sharedLogic.CommandExecuted -= CheckPresents;
@@ -34,6 +45,18 @@ namespace MH.Presents
                 _sharedLogic.CommandExecuted += CheckPresents;
                 _counters = ReadCounters();
                 _exchanges = ReadExchanges();
+            }
+        }
+
+        /// <summary>
+        /// Takes the shared logic from the container when nothing has handed it in yet, so the
+        /// manager follows it however it was registered.
+        /// </summary>
+        private void Watch()
+        {
+            if (_sharedLogic == null)
+            {
+                SharedLogic = ContainerHolder.Container.Resolve<ISharedLogic>();
             }
         }
 
@@ -60,7 +83,7 @@ namespace MH.Presents
             if (counters != _counters)
             {
                 _counters = counters;
-                OnPresentCounterChanged();
+                _onPresentCounterChanged();
             }
 
             var old = _exchanges;
@@ -70,7 +93,7 @@ namespace MH.Presents
                 string oldState;
                 if (!old.TryGetValue(exchange.Key, out oldState) || oldState != exchange.Value)
                 {
-                    OnPresentStateChanged(exchange.Key);
+                    _onPresentStateChanged(exchange.Key);
                 }
             }
         }

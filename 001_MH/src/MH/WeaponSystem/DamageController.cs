@@ -255,7 +255,7 @@ namespace MH.WeaponSystem
                     // Looks up the multiplier by the body part enum name. A part missing from the
                     // defs throws here.
                     var bodyPartDamageMultiplier = _logic.Defs.monsterBodyPartValues.damageMultipliers[damageData.Detector.BodyPart.ToString()];
-                    damage = damageData.Amount * bodyPartDamageMultiplier;
+                    damage = (float)(damageData.Amount * bodyPartDamageMultiplier);
 
                     _damaged = true;
                     break;
@@ -567,7 +567,7 @@ namespace MH.WeaponSystem
         public readonly float Amount;
         public readonly DamageType DamageType;
 
-        public DamageData(GameObject target, WeaponDispatcher sender, IAmmoItem projectile, HitDetector detector, float amount, DamageType damageType = DamageType.Normal)
+        public DamageData(GameObject target, WeaponDispatcher sender, IAmmoItem projectile, HitDetector detector, float amount, DamageType damageType = DamageType.NotDefined)
         {
             this.Target = target;
             this.Sender = sender;

@@ -508,9 +508,9 @@ namespace MH.WeaponSystem
             if (Preset.ProjectilesNum <= 1 || Preset.BuckshotSpread <= 0) return origin;
 
             float offsetRadius = (isScope ? Preset.AimBuckshotSpread : Preset.BuckshotSpread) / 2;
-            // The Vector2 offset becomes world X/Y with zero Z, within half the spread. Example: a
+            // The offset lies in the camera's view plane, within half the spread. Example: a
             // spread of 2 gives a radius of 1.
-            var offset = (Vector3)(Random.insideUnitCircle * offsetRadius);
+            var offset = MainCamera.transform.rotation * (Vector3)(Random.insideUnitCircle * offsetRadius);
 
             return origin + offset;
         }

@@ -68,9 +68,9 @@ namespace WeaponSystem.NodeCanvasFSM
 
 			if (!IsInScope)
 			{
-				// insideUnitCircle is a Vector2, so the offset lies on world X and Y with a radius
-				// of up to half BlindShootSpread; a spread of 2 moves the point up to 1 unit.
-				Vector3 offset = Random.insideUnitCircle * (Weapon.Preset.BlindShootSpread / 2);
+				// The offset lies in the camera's view plane with a radius of up to half
+				// BlindShootSpread; a spread of 2 moves the point up to 1 unit.
+				Vector3 offset = camTransform.rotation * (Vector3)(Random.insideUnitCircle * (Weapon.Preset.BlindShootSpread / 2));
 				targetPoint += offset;
 			}
 			return targetPoint;

@@ -49,6 +49,15 @@ namespace Evtedor.Gui.Controllers
 			}
 		}
 
+		/// <summary>
+		/// A yes/no dialog whose yes runs onYes.
+		/// </summary>
+		public void InitYesNoDialog(string title, string message, string yesText, string noText, Action onYes)
+		{
+			InitYesNoDialog(title, message, yesText, noText);
+			OnYesCallback += onYes;
+		}
+
 		public void InitYesNoDialogWithArgs(string titleKey, string messageKey, string yesKey, string noKey, params object[] args)
 		{
 			InitYesNoDialog(Locale.TryGet(titleKey), Locale.TryGet(messageKey, args), yesKey, noKey);

@@ -1,6 +1,6 @@
 /*
  * Base for AI state-machine states. Execute records the owning AIFSM, pushes this state's
- * serialized main and health states to the owner's Mediator unless they are None, and returns the
+ * serialized main and health states to the owner's Mediator unless they are Unknown, and returns the
  * enumerator of the parameterless Execute. By default Stop does nothing, CanContinue is always
  * true and the next state is SuceessState. GetState clones a prefab state on first request and
  * hands back the same copy afterwards.
@@ -35,12 +35,12 @@ namespace MH.AI.SM
         public IEnumerator Execute(AIFSM owner) {
             Owner = owner;
 
-            // None leaves the Mediator's current value untouched.
-            if (MainState != BTMediator.MainFsmState.None) {
+            // Unknown leaves the Mediator's current value untouched.
+            if (MainState != BTMediator.MainFsmState.Unknown) {
                 Owner.Mediator.MainState = MainState;
             }
             
-            if (HealthState != BTMediator.HealthFsmState.None) {
+            if (HealthState != BTMediator.HealthFsmState.Unknown) {
                 Owner.Mediator.HealthState = HealthState;
             }
 

@@ -32,7 +32,7 @@ namespace MH.AI.SM
 
 			var missionAchievementManager = ContainerHolder.Container.Resolve<MissionAchievementManager>();
 
-			missionAchievementManager.AddStat(Owner.Blackboard.name, Owner.Blackboard.IsBrave ? MissionAchievementManager.MonsterDeathStatsMask.Brave : MissionAchievementManager.MonsterDeathStatsMask.Coward);
+			missionAchievementManager.AddStat(Owner.Mediator.name, Owner.Blackboard.IsBrave ? MissionAchievementManager.MonsterDeathStatsMask.Brave : MissionAchievementManager.MonsterDeathStatsMask.Coward);
 
 			// The true argument includes inactive children, so a disabled MonsterAttack is still
 			// found.

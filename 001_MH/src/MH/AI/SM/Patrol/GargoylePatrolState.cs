@@ -66,11 +66,12 @@ namespace MH.AI.SM.Patrol
 		}
 
 		/// <summary>
-		/// Stopping leaves the creature in the run state.
+		/// Stopping leaves the creature in the run state: the first step of the playback starts
+		/// the crossfade, and nothing waits for it to end.
 		/// </summary>
 		public override void Stop()
 		{
-			PlayState(_runState, false);
+			PlayState(_runState, false).MoveNext();
 		}
 	}
 }

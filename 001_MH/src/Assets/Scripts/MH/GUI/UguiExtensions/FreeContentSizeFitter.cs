@@ -119,8 +119,9 @@ namespace Assets.scripts.MH.GUI.UguiExtensions
                 allSizes.x = transf.GetWidth();
             }
 
-            allSizes.x += _margin.x * 2;
-            allSizes.y += _margin.y * 2;
+            // Margins go only on a resized axis; an axis kept at its current size stays as it is.
+            if (_resizeWidth) allSizes.x += _margin.x * 2;
+            if (_resizeHeight) allSizes.y += _margin.y * 2;
 
             transf.SetSize(allSizes);
         }

@@ -1,0 +1,85 @@
+/*
+ * A loading step that shows a screen (in the given display mode, optionally clearing the screen
+ * history, then handing the shown screen to a callback) or closes it if it is open.
+ */
+using System;
+using Elravan.Common;
+using Evtedor.Gui;
+using Evtedor.Initialization;
+
+namespace Elravan.Gui
+{
+    public class ShowGuiTask<T> : ITask<ILoadingTask>, ILoadingTask where T : GuiControllerBase
+    {
+        private readonly GuiManager _guiManager;
+        private readonly bool _show;
+        private readonly DisplayMode _mode;
+        private readonly bool _clearHistory;
+        private readonly Action<T> _onShown;
+
+        public ShowGuiTask(GuiManager guiManager, bool show, DisplayMode mode, bool clearHistory, Action<T> onShown = null)
+        {
+            _guiManager = guiManager;
+            _show = show;
+            _mode = mode;
+            _clearHistory = clearHistory;
+            _onShown = onShown;
+        }
+
+        public Action<ILoadingTask> Complete { get; set; }
+        public Action<ILoadingTask> Error { get; set; }
+        public int Priority { get; private set; }
+
+        public int Weight
+        {
+            get { return 0; }
+        }
+
+        public float Progress { get; private set; }
+
+        public string LoadingText
+        {
+            get { return null; }
+        }
+
+        public string ErrorMsg { get; private set; }
+
+        public string ErrorCode
+        {
+            get { return "SHOW_GUI"; }
+        }
+
+        public void Start()
+        {
+            if (_show)
+            {
+                var screen = _guiManager.Show<T>(_mode);
+                if (_clearHistory)
+                {
+                    _guiManager.ClearHistory();
+                }
+                if (_onShown != null)
+                {
+                    _onShown(screen);
+                }
+            }
+            else
+            {
+                var screen = _guiManager.TryGet<T>();
+                if (screen != null)
+                {
+                    _guiManager.Close(screen);
+                }
+            }
+            Progress = 1f;
+            if (Complete != null)
+            {
+                Complete(this);
+            }
+        }
+
+        public void Stop()
+        {
+        }
+    }
+}

@@ -1,6 +1,8 @@
 /*
  * The objects of the game's "main" scene, as the scene file holds them: the object with Core and
- * its FpsMeter, the GUI canvas with its scaler, and the modal canvas with its Modal overlay.
+ * its FpsMeter, the GUI canvas with its scaler, and the modal canvas with its Modal overlay. The
+ * canvases stay through the location scenes loaded after it, and a reload of the main scene finds
+ * them still there.
  */
 using Evtedor;
 using Evtedor.Utils;
@@ -13,6 +15,17 @@ namespace Example
     public static class MainScene
     {
         public static void Build()
+        {
+            if (GameObject.Find("Canvas") == null)
+            {
+                BuildCanvases();
+            }
+            var core = new GameObject("Core");
+            core.AddComponent<FpsMeter>();
+            core.AddComponent<Core>();
+        }
+
+        private static void BuildCanvases()
         {
             var canvas = new GameObject("Canvas");
             canvas.AddComponent<RectTransform>();
@@ -27,10 +40,8 @@ namespace Example
             var modal = new GameObject("Modal");
             modal.AddComponent<RectTransform>();
             modal.transform.SetParent(modalCanvas.transform, false);
-
-            var core = new GameObject("Core");
-            core.AddComponent<FpsMeter>();
-            core.AddComponent<Core>();
+            Object.DontDestroyOnLoad(canvas);
+            Object.DontDestroyOnLoad(modalCanvas);
         }
     }
 }

@@ -23,6 +23,7 @@ namespace Tests.Framework {
 		[Fact]
 		public void TheFirstBootTasksLayerTheConfigPickTheLanguageAndMergeTheServerStatus() {
 			string root = Path.Combine(Path.GetTempPath(), "fw-boot-" + Guid.NewGuid().ToString("N"));
+			Fresh.Start(root);
 			using (var server = new TestServer((path, body) => TestServer.Answer(200, "{\"version\":\"9\",\"params\":{\"linkUsersIdCount\":50},"
 				+ "\"routes\":{\"defsPath\":\"defs/main.77.json\"},\"strings\":{\"hello\":\"Hello\"}}"))) {
 				Write(root, "Config/config.json", "{\"buildType\":\"Develop\",\"baseUrl\":\"" + server.Url + "\",\"statusUrl\":\"/old\","
@@ -34,10 +35,6 @@ namespace Tests.Framework {
 				string local = Path.Combine(Application.persistentDataPath, "config.json");
 				Directory.CreateDirectory(Application.persistentDataPath);
 				File.WriteAllText(local, "{\"statusUrl\":\"/status\"}");
-				Host.AssetsRoot = root;
-				HttpRequest.SetHandler(null);
-				PlayerPrefs.DeleteKey("locale");
-				Locale.Uninit();
 				try {
 					var queue = new LoadingQueue(1, false, TaskQueueMode.EmulateNWorkers);
 					queue.Add(new InitConfigTask());

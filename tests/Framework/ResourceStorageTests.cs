@@ -13,6 +13,7 @@ namespace Tests.Framework {
 	public class ResourceStorageTests {
 		[Fact]
 		public void BootBundlesLoadFromTheCdnOnceAndAFailedBundleIsReported() {
+			Fresh.Start();
 			string dir = "b" + Guid.NewGuid().ToString("N");
 			using (var server = new TestServer((path, body) => path.EndsWith("bad.bundle") ? TestServer.Answer(404, "") : TestServer.Answer(200, "data"))) {
 				string manifest = "{\"bundles\":{\"one\":{\"file\":\"" + dir + "/one.bundle\",\"size\":4,\"preload\":true,\"assets\":[\"Hero\"]},"

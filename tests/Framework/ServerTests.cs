@@ -8,12 +8,12 @@ namespace Tests.Framework {
 	[Collection("Framework")]
 	public class ServerTests {
 		static Config Configure(TestServer server, string attempts) {
+			Fresh.Start();
 			var config = Config.Create();
 			config.AppendConfig("{\"buildType\":\"Develop\",\"baseUrl\":\"" + server.Url + "\",\"statusUrl\":\"/status\","
 				+ "\"init\":\"/init\",\"batch\":\"/batch\",\"requestAttemptsTime\":" + attempts + "}");
 			config.Lang = "en";
 			HttpRequest.SetHelper(config);
-			HttpRequest.SetHandler(null);
 			return config;
 		}
 

@@ -32,8 +32,12 @@ namespace Tests.Gameplay {
 		public readonly GamePause Pause;
 
 		/// <summary>The game's defs.json, found from this file wherever the build output goes.</summary>
-		static string DefsJson([System.Runtime.CompilerServices.CallerFilePath] string file = null) {
-			return System.IO.File.ReadAllText(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(file), "..", "..", "001_MH", "Assets", "Defs", "defs.json"));
+		static string Assets([System.Runtime.CompilerServices.CallerFilePath] string file = null) {
+			return System.IO.Path.GetFullPath(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(file), "..", "..", "001_MH", "Assets"));
+		}
+
+		static string DefsJson() {
+			return System.IO.File.ReadAllText(System.IO.Path.Combine(Assets(), "Defs", "defs.json"));
 		}
 
 		/// <summary>A new player's state as the server hands it over: the default progress and a first session.</summary>
@@ -49,9 +53,8 @@ namespace Tests.Gameplay {
 		}
 
 		public Mission(string missionId) {
-			Host.Reset();
+			Fresh.Start(Assets());
 			var container = ContainerHolder.Container;
-			container.ClearAll();
 
 			var type = typeof(ISharedLogic).Assembly.GetType("Evtedor.SharedLogic.NativeSharedLogic");
 			Logic = (ISharedLogic) Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,

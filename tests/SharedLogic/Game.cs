@@ -1,36 +1,62 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using elravan.core;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using Elravan.Server;
+using Evtedor.SharedLogic;
 using evtedor.slapi;
+using evtedor.slapi.stateTypes;
+using Tests.Gameplay;
 using Xunit;
-using HArray = haxe.root.Array<object>;
 
 namespace Tests.SharedLogic {
 	/// <summary>
-	/// The shared logic as the client's bridge drives it: the shipped defs.json, a new player's
-	/// state from the game's own default progress (ResetProgress) and a first StartSession, and each
-	/// command executed with the next id at the current Time (ms).
+	/// The shared logic through the client's bridge as the loading tasks join it: NativeSharedLogic
+	/// over the shipped defs.json, a clock moved by hand and a processing queue that sends nothing
+	/// (InitSharedLogicTask); Init with a new player's state as the server hands it over and no
+	/// services (InitWorldTask); a first StartSession (InitSessionTask).
 	/// </summary>
 	public class Game {
 		public static readonly string DefsJson = File.ReadAllText(Path.Combine(RepoRoot(), "001_MH", "Assets", "Defs", "defs.json"));
 
-		public readonly List<string> Log = new List<string>();
-		public readonly evtedor.Context Context;
-		public readonly CommandAPI Commands;
-		public readonly QueryAPI Queries;
-		public double Time = 1500000000000;
-		public object LastResult;
+		public readonly TestClock Clock = new TestClock();
+		public readonly ProcessingQueue Queue = new ProcessingQueue("me", "key");
+		public readonly ISharedLogic Logic;
 
 		public Game(int tzOffset = 0) {
-			Context = new evtedor.Context(Log.Add);
-			Context.setDefs(haxe.Json.parse(DefsJson));
-			Context.init(haxe.Json.parse("{\"self\":{\"userId\":\"me\",\"sessionNumber\":0,\"tzOffset\":" + tzOffset + ",\"options\":{\"lastCommandId\":0,\"lastCommandTime\":0}}}"),
-				Context.defs.data, new HArray());
-			Commands = new CommandAPI(Execute);
-			Queries = new QueryAPI(new Queries(Context));
-			Commands.ResetProgress();
+			// Stopped, the queue keeps every added batch item and never sends one.
+			Queue.Stop();
+			// The class is internal to the client; the loading task holds it as ISharedLogic.
+			Type type = typeof(ISharedLogic).Assembly.GetType("Evtedor.SharedLogic.NativeSharedLogic");
+			Logic = (ISharedLogic) Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
+				new object[] { DefsJson, Clock, Queue }, null);
+			Logic.Init(NewPlayerState(), "[]");
+			Commands.StoreServices();
 			Commands.StartSession(tzOffset);
+		}
+
+		public GameCommandAPI Commands {
+			get { return Logic.Commands; }
+		}
+
+		public QueryAPI Queries {
+			get { return Logic.Queries; }
+		}
+
+		/// <summary>
+		/// The client's typed view of the state, kept current by the bridge.
+		/// </summary>
+		public PlayerData Self {
+			get { return Logic.Data.self; }
+		}
+
+		/// <summary>
+		/// The server time in ms.
+		/// </summary>
+		public long Time {
+			get { return Clock.Now; }
+			set { Clock.Now = value; }
 		}
 
 		static string RepoRoot() {
@@ -41,35 +67,16 @@ namespace Tests.SharedLogic {
 			return dir.FullName;
 		}
 
-		object Execute(string name, haxe.root.Array args) {
-			LastResult = Context.execute(Context.getLastCommandId() + 1, Time, name, args);
-			return haxe.root.Reflect.field(LastResult, "result");
-		}
-
-		public object Get(params object[] path) {
-			return Context.storage._get(new HArray(path));
-		}
-
-		public int Int(params object[] path) {
-			return haxe.lang.Runtime.toInt(Get(path));
-		}
-
-		public string Str(params object[] path) {
-			return haxe.lang.Runtime.toString(Get(path));
-		}
-
 		/// <summary>
-		/// The first element of the array at path.
+		/// The game's default progress with the fields an account gives it, as the game server
+		/// stand-in stores it for a new player, but with no tzOffset: the first session stores it.
 		/// </summary>
-		public object At(params object[] path) {
-			return ((haxe.root.Array) Get(path))[0];
-		}
-
-		/// <summary>
-		/// The client's typed view of the state as it stands.
-		/// </summary>
-		public evtedor.slapi.stateTypes.GameData Data() {
-			return new evtedor.slapi.stateTypes.GameData(Context.storage.data);
+		static string NewPlayerState() {
+			FieldInfo field = typeof(evtedor.modules.DebugModule).GetField("DefaultProgressJson", BindingFlags.NonPublic | BindingFlags.Static);
+			JsonObject progress = JsonNode.Parse((string) field.GetRawConstantValue()).AsObject();
+			progress["userId"] = "me";
+			progress["lastMissionId"] = (string) progress["currentMissionId"];
+			return new JsonObject { ["self"] = progress }.ToJsonString();
 		}
 
 		public int Resource(string id) {
@@ -77,49 +84,39 @@ namespace Tests.SharedLogic {
 		}
 
 		/// <summary>
-		/// The whole saved state as text, to compare before and after.
+		/// The batch items queued since the last call, as the next batch would carry them.
 		/// </summary>
-		public string Snapshot() {
-			var buf = new haxe.root.StringBuf();
-			Context.storage.describeValue(Get("self"), buf);
-			return buf.b.ToString();
+		public List<BatchItem> Batch() {
+			return ((SendBatchTask) Queue.SendBatch(true)).Items;
 		}
 
 		/// <summary>
-		/// The command must throw and leave the state exactly as it was.
+		/// The change description of the last command, as the server gets it.
+		/// </summary>
+		public string LastChanges() {
+			List<BatchItem> items = Batch();
+			return items[items.Count - 1].ChangesDescription;
+		}
+
+		/// <summary>
+		/// The command must throw and reach neither the queue nor the typed view.
 		/// </summary>
 		public void Refused(Action command) {
-			string before = Snapshot();
+			Batch();
+			int lastId = Self.options.lastCommandId;
 			Assert.ThrowsAny<Exception>(command);
-			Assert.Equal(before, Snapshot());
+			Assert.Empty(Batch());
+			Assert.Equal(lastId, Self.options.lastCommandId);
 		}
 
 		/// <summary>
-		/// The changes of the last command of the given kind (Change index: 3 CreateService, 4 Stat).
-		/// </summary>
-		public List<object[]> Changes(int kind) {
-			var found = new List<object[]>();
-			var changes = (haxe.root.Array) haxe.root.Reflect.field(LastResult, "changes");
-			for (int i = 0; i < changes.length; i++) {
-				var change = (Change) changes[i];
-				if (change.index == kind) {
-					found.Add(change.@params);
-				}
-			}
-			return found;
-		}
-
-		/// <summary>
-		/// Pushes one server service result, stores it and uses it, as InitWorldTask does.
+		/// Pushes one server service result, stores it and uses it, as GameStateManager.UseServices
+		/// does after a batch.
 		/// </summary>
 		public void Service(string id, string type, string data) {
-			Context.addServices((haxe.root.Array) haxe.Json.parse("[{\"id\":\"" + id + "\",\"type\":\"" + type + "\",\"data\":" + data + "}]"));
-			Commands.StoreServices();
-			Commands.UseServiceResult(id);
-		}
-
-		public static object Field(object o, string name) {
-			return haxe.root.Reflect.field(o, name);
+			Logic.AddServices("[{\"id\":\"" + id + "\",\"type\":\"" + type + "\",\"data\":" + data + "}]");
+			Logic.StoreServices();
+			Logic.UseServiceResult(id);
 		}
 	}
 }

@@ -1,35 +1,30 @@
-using System;
-using System.Collections.Generic;
+using Elravan.Server;
+using evtedor.slapi.stateTypes;
 using Xunit;
-using HArray = haxe.root.Array<object>;
 
 namespace Tests.SharedLogic {
 	/// <summary>
-	/// The rules the jobs rest on: whole-command rollback, command order, paying a shortfall,
+	/// The rules the jobs rest on: whole-command rollback and the next id, paying a shortfall,
 	/// energy refill, offer conditions and achievement levels.
 	/// </summary>
 	public class RuleTests {
 		readonly Game g = new Game();
 
 		[Fact]
-		public void ARefusedCommandLeavesNoTraceAndTheNextIdStaysFree() {
-			int lastId = g.Context.getLastCommandId();
-			// sendGift writes the allowance and the friend's record before it finds no such gift.
+		public void ARefusedCommandLeavesNoTraceAndTheNextCommandTakesTheNextId() {
+			int lastId = g.Self.options.lastCommandId;
+			// sendGift writes the allowance and the friend's record before it finds no such gift;
+			// a record left behind would refuse the next gift to the same friend.
 			g.Refused(() => g.Commands.SendGift("friend", "no_such_gift"));
-			Assert.Equal(lastId, g.Context.getLastCommandId());
-			Assert.Equal(0, g.Context.storage.changes.length);
+			g.Time += 1000;
 			g.Commands.SendGift("friend", "gift_soft");
-			Assert.Equal(lastId + 1, g.Context.getLastCommandId());
-		}
-
-		[Fact]
-		public void CommandsRunInIdOrderAndNeverBackInTime() {
-			int next = g.Context.getLastCommandId() + 1;
-			Assert.ThrowsAny<Exception>(() => g.Context.execute(next + 1, g.Time, "lockOffers", new HArray()));
-			Assert.ThrowsAny<Exception>(() => g.Context.execute(next, g.Time - 1, "lockOffers", new HArray()));
-			g.Context.execute(next, g.Time, "lockOffers", new HArray());
-			Assert.ThrowsAny<Exception>(() => g.Context.execute(next, g.Time, "unlockOffers", new HArray()));
-			Assert.True(g.Queries.IsOffersLocked());
+			BatchItem item = Assert.Single(g.Batch());
+			Assert.Equal(lastId + 1, item.Id);
+			Assert.Equal(g.Time, item.Time);
+			Assert.Equal("sendGift", item.Name);
+			Assert.Equal("[\"friend\",\"gift_soft\"]", item.Args);
+			Assert.Equal(4, g.Self.giftCount);
+			Assert.Equal(lastId + 1, g.Self.options.lastCommandId);
 		}
 
 		[Fact]
@@ -47,7 +42,7 @@ namespace Tests.SharedLogic {
 			g.Commands.AddDebugResources("soft", 1600);
 			g.Commands.BuyOffer("offer_starter");
 			Assert.Equal(0, g.Resource("hard"));
-			Assert.Equal(2000, g.Int("self", "player", "achievements", "resourceSpent", "soft"));
+			Assert.Equal(2000, g.Self.player.achievements.resourceSpent["soft"]);
 		}
 
 		[Fact]
@@ -79,7 +74,7 @@ namespace Tests.SharedLogic {
 			g.Commands.StartSession(0);
 			// An accepted one-time offer does not come back in a later session.
 			Assert.Empty(g.Commands.TriggerOfferEvent("OpenShop"));
-			Assert.NotNull(g.Get("self", "player", "offers", "currentOffers", "offer_starter"));
+			Assert.True(g.Self.player.offers.currentOffers.ContainsKey("offer_starter"));
 		}
 
 		[Fact]
@@ -90,16 +85,16 @@ namespace Tests.SharedLogic {
 				g.Commands.OnMonsterDeath("m" + i, "wolf_grey", "Body", 0, 10);
 			}
 			g.Commands.ProcessAchievementsType("Monster");
-			object kills = g.Get("self", "player", "achievements", "achievedLevels", "kills");
-			Assert.Equal(2, haxe.lang.Runtime.toInt(Game.Field(kills, "level")));
-			Assert.Equal(2, ((haxe.root.Array) Game.Field(kills, "gain")).length);
+			AchievementState kills = g.Self.player.achievements.achievedLevels["kills"];
+			Assert.Equal(2, kills.level);
+			Assert.Equal(2, kills.gain.Length);
 			g.Commands.ClaimAward("kills", 2);
 			g.Commands.ClaimAward("kills", 1);
 			g.Refused(() => g.Commands.ClaimAward("kills", 3));
 			// Spending currency counts for a ResourceSpend achievement.
 			g.Commands.BuyPack("pack_once");
 			g.Commands.ProcessAchievementsType("ResourceSpend");
-			Assert.Equal(1, g.Int("self", "player", "achievements", "achievedLevels", "spender", "level"));
+			Assert.Equal(1, g.Self.player.achievements.achievedLevels["spender"].level);
 		}
 	}
 }

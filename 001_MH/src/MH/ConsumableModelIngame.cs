@@ -7,6 +7,7 @@
  */
 using MH.Achievements;
 using MH.Trigger;
+using evtedor.slapi.stateTypes;
 using Evtedor.Gui;
 using UnityEngine;
 using System.Linq;

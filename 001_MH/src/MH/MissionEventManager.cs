@@ -109,12 +109,12 @@ namespace MH {
                 _endTime = Time.time;
 
                 // FailReason.None is reported as the lose reason Cancel.
-                missionEvent = MellanoStats.CreateEvent<MissionFailEvent>(resolveFields: false);
+                missionEvent = MellanoStats.CreateEvent<MissionFailEvent>(skipLogicdata: true);
                 ((MissionFailEvent) missionEvent).LoseReason = _missionLogic.FailReason == MissionFailReason.None
                     ? "Cancel"
                     : _missionLogic.FailReason.ToString();
             } else if (missionState == MissionState.Win) {
-                missionEvent = MellanoStats.CreateEvent<MissionWinEvent>(resolveFields: false);
+                missionEvent = MellanoStats.CreateEvent<MissionWinEvent>(skipLogicdata: true);
             } else if (missionState == MissionState.Continue) {
                 // Example: the first attempt starts at 10 s and is defeated at 50 s, so Continue
                 // adds 40. The second starts at 60 s and is defeated at 90 s, giving MissionLength

@@ -22,7 +22,7 @@ namespace MH
         {
             _name.text = data.Title;
             _amount.text = "x" + data.Amount;
-            if (!string.IsNullOrEmpty(data.Icon))
+            if (!string.IsNullOrEmpty(data.Icon) && ResourceStorage.Instance != null)
             {
                 ResourceStorage.Instance.TryGet<Sprite>(data.Icon, sprite => { _icon.sprite = sprite; });
             }

@@ -15,7 +15,12 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) { Write(LogType.Warning, message, null); }
         public static void LogError(object message) { Write(LogType.Error, message, null); }
         public static void LogError(object message, Object context) { Write(LogType.Error, message, null); }
-        public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); }
+        /// <summary>Logs "Type: message"; the console also gets the inner exceptions.</summary>
+        public static void LogException(Exception exception)
+        {
+            string trace = exception.InnerException != null ? exception.ToString() : exception.StackTrace;
+            Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, trace);
+        }
         public static void LogException(Exception exception, Object context) { LogException(exception); }
 
 

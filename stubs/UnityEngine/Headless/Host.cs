@@ -57,7 +57,6 @@ namespace UnityEngine.Headless
                 finally { Engine.s_Deferring = false; Engine.FlushDeferred(); }
             }
             Engine.SendAll("OnLevelWasLoaded", index);
-            SceneManagement.SceneManager.RaiseLoaded(name, index);
         }
 
         internal static int SceneIndex(string name) { return s_Order.IndexOf(name); }

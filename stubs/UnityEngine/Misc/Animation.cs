@@ -165,7 +165,6 @@ namespace UnityEngine
         public AnimationClip this[AnimationClip clip] { get { return clip == null ? null : this[clip.name]; } set { if (clip != null) this[clip.name] = value; } }
     }
 
-    public sealed class AnimationClipPair { public AnimationClip originalClip; public AnimationClip overrideClip; }
 
     public struct AnimatorStateInfo
     {

@@ -5,28 +5,6 @@ using UnityEngine.Headless;
 namespace UnityEngine
 {
     public enum ObstacleAvoidanceType { NoObstacleAvoidance = 0, LowQualityObstacleAvoidance = 1, MedQualityObstacleAvoidance = 2, GoodQualityObstacleAvoidance = 3, HighQualityObstacleAvoidance = 4 }
-    public enum NavMeshPathStatus { PathComplete = 0, PathPartial = 1, PathInvalid = 2 }
-
-    public sealed class NavMeshPath
-    {
-        internal Vector3[] m_Corners = new Vector3[0];
-        public Vector3[] corners { get { return m_Corners; } }
-        public NavMeshPathStatus status { get; internal set; }
-    }
-
-    public struct NavMeshHit
-    {
-        public Vector3 position { get; set; }
-        public Vector3 normal { get; set; }
-        public float distance { get; set; }
-        public int mask { get; set; }
-        public bool hit { get; set; }
-    }
-
-    public static class NavMesh
-    {
-
-    }
 
     public sealed class NavMeshAgent : Behaviour, IEngineTick
     {

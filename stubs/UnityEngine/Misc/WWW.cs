@@ -112,7 +112,6 @@ namespace UnityEngine
         public string text { get { return m_Result.done ? Encoding.UTF8.GetString(m_Result.bytes).TrimStart('\uFEFF') : ""; } }
         public Dictionary<string, string> responseHeaders { get { return m_Result.headers; } }
         public Texture2D texture { get { return new Texture2D(2, 2); } }
-        public AudioClip audioClip { get { return new AudioClip(); } }
         public override bool keepWaiting { get { return !m_Result.done; } }
         public void Dispose() { }
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }

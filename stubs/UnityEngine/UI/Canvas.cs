@@ -1,5 +1,5 @@
 // Stand-in for the engine's canvas types in UnityEngine (Canvas, CanvasGroup, CanvasRenderer, RectTransformUtility,
-// ICanvasRaycastFilter, text enums): values kept, nothing drawn.
+// ICanvasRaycastFilter): values kept, nothing drawn.
 using System;
 
 namespace UnityEngine

@@ -8,7 +8,10 @@
  * off the configured contract mission or the current mission. While that is set up,
  * GameStateManager.CurrentLoadingQueue is the boot queue, so the location's scene tasks land in
  * its BlankSpaceTask and HiddenBlankSpaceTask; it is cleared again when the queue ends. What later
- * code resolves from the DI container at boot level is registered as soon as it exists. Done
+ * code resolves from the DI container at boot level is registered as soon as it exists (the shared
+ * logic and its defs, the account, the player info, and once the player's state is in, the
+ * player's models), or made on first use (the trigger bus, the camera stack, the stories, the
+ * tutorial, offers, presents and period counters). Done
  * reports the device info when the whole queue, first location included, has run; Error reports
  * the task that failed.
  */
@@ -30,6 +33,12 @@ using Evtedor.Utils;
 using Elravan.Resources;
 using Server;
 using MH;
+using MH.Achievements;
+using MH.Incomings;
+using MH.Offers;
+using MH.PeriodCounters;
+using MH.Presents;
+using MH.SponsorPay;
 using MH.Trigger;
 using MH.Tutorial;
 using UnityEngine;
@@ -79,12 +88,21 @@ namespace Evtedor.Initialization
 			var container = ContainerHolder.Container;
 			container.RegisterInstance(GuiManager);
 			container.RegisterInstance(timeProvider);
-			RegisterNew(typeof(NewsModel));
-			RegisterNew(typeof(TriggerManager));
-			RegisterNew(typeof(TutorialActionsManager));
-			RegisterNew(typeof(TutorialManager));
-			RegisterNew(typeof(StoriesManager));
-			RegisterNew(typeof(CameraStack));
+			container.RegisterSingleton<TriggerManager>();
+			container.RegisterSingleton<CameraStack>();
+			container.RegisterSingleton<StoriesManager>();
+			container.RegisterSingleton<TutorialManager>();
+			container.RegisterSingleton<SpendResourcesTool>();
+			container.RegisterSingleton<PeriodCountersManager>();
+			container.RegisterSingleton<OffersManager>();
+			container.RegisterSingleton<PresentsManager>();
+			container.RegisterSingleton<IncomingManager>();
+			container.RegisterSingleton<Localization>();
+			container.RegisterSingleton<GameInput>();
+			container.RegisterSingleton<MissionAchievementManager>();
+			container.RegisterSingleton<ProgressManager>();
+			RegisterComponent<NewsModel>();
+			RegisterComponent<TutorialActionsManager>();
 
 			_pluginsTask = new InitPluginsTask();
 			var manifestTask = new LoadManifestTask();
@@ -96,6 +114,20 @@ namespace Evtedor.Initialization
 			var paymentsTask = new InitPaymentsTask(_sharedLogicTask, _authTask, worldTask, timeProvider, GuiManager);
 			_playerInfoTask = new InitPlayerInfoTask(_sharedLogicTask);
 			_hiddenBlankSpaceTask = new HiddenBlankSpaceTask();
+			_sharedLogicTask.Complete += t =>
+			{
+				container.RegisterInstance(SharedLogic);
+				container.RegisterInstance(SharedLogic.Defs);
+			};
+			_authTask.Complete += t => container.RegisterInstance(AuthManager);
+			// The player's models follow the state, so they start once it is in.
+			worldTask.Complete += t =>
+			{
+				RegisterComponent<PlayerModel>();
+				RegisterComponent<EnergyModel>();
+				RegisterComponent<SponsorPayManager>();
+			};
+			_playerInfoTask.Complete += t => container.RegisterInstance(_playerInfoTask.PlayerInfoManager);
 
 			_queue = new LoadingQueue(1, false, TaskQueueMode.StopOnError);
 			Add(new InitConfigTask());
@@ -162,39 +194,22 @@ namespace Evtedor.Initialization
 		}
 
 		/// <summary>
-		/// Registers a new object of the type: a component on its own kept object for scene
-		/// scripts (destroyed again by Uninit, before the reload makes new ones), a plain instance
-		/// otherwise.
+		/// Registers a boot-level scene script on its own kept object, which Uninit destroys again
+		/// before the reload makes a new one.
 		/// </summary>
-		private void RegisterNew(Type type)
+		private void RegisterComponent<T>() where T : Component
 		{
-			object instance;
-			if (typeof(Component).IsAssignableFrom(type))
-			{
-				var go = new GameObject(type.Name);
-				GameObject.DontDestroyOnLoad(go);
-				_keptObjects.Add(go);
-				instance = go.AddComponent(type);
-			}
-			else
-			{
-				instance = Activator.CreateInstance(type, true);
-			}
-			ContainerHolder.Container.RegisterInstance(type, instance);
+			var go = new GameObject(typeof(T).Name);
+			GameObject.DontDestroyOnLoad(go);
+			_keptObjects.Add(go);
+			ContainerHolder.Container.RegisterInstance(go.AddComponent<T>());
 		}
 
 		/// <summary>
-		/// Everything the boot made that later code resolves, once the player's state is in, then
-		/// the first location.
+		/// The first location, once the player's state is in and the session is open.
 		/// </summary>
 		private void StartGame()
 		{
-			var container = ContainerHolder.Container;
-			container.RegisterInstance(SharedLogic);
-			container.RegisterInstance(SharedLogic.Defs);
-			container.RegisterInstance(AuthManager);
-			container.RegisterInstance(_playerInfoTask.PlayerInfoManager);
-
 			GameStateManager.CurrentLoadingQueue = _queue;
 			if (Config.Instance.IsLoadMenu)
 			{

@@ -26,7 +26,7 @@ namespace MH
             typeof(DeathCameraSetup), typeof(ElfVisionCamera), typeof(BulletTimeCutscene), typeof(RagdollManager),
             typeof(MonsterAttackSlowMo), typeof(VisibilityLayerSwitcher), typeof(PoolManager), typeof(IntroSetup),
             typeof(HostageDeathCutscene), typeof(EndEffectDataHolder),
-            typeof(PhysMaterialDataHolder), typeof(WeaponDispatcher), typeof(IngameHUD), typeof(SwipeInput),
+            typeof(PhysMaterialDataHolder), typeof(WeaponDispatcher), typeof(IngameHUD), typeof(SwipeInput), typeof(MissionEventManager),
         };
 
         public override void Start()

@@ -40,6 +40,7 @@ namespace MH.PremiumShop
 
         public void Init()
         {
+            ContainerHolder.Container.BuildUp(this);
             Fill(_sharedLogic.Defs.packs.Select(p => (ProductValueData)new PackValueData(p.Key, p.Value, _sharedLogic))
                 .Concat(_sharedLogic.Defs.productValues.Where(p => p.Value.type != "Consumable")
                     .Select(p => new ProductValueData(p.Key, p.Value, _sharedLogic, _paymentManager))));
@@ -47,13 +48,13 @@ namespace MH.PremiumShop
 
         public void InitWithConsumables()
         {
+            ContainerHolder.Container.BuildUp(this);
             Fill(_sharedLogic.Defs.productValues.Where(p => p.Value.type == "Consumable")
                 .Select(p => new ProductValueData(p.Key, p.Value, _sharedLogic)));
         }
 
         private void Fill(IEnumerable<ProductValueData> products)
         {
-            ContainerHolder.Container.BuildUp(this);
             foreach (var item in _items)
             {
                 Destroy(item.gameObject);

@@ -1,9 +1,11 @@
 /*
- * Base of a shop entry: shows a product's title and price, and on click buys a product sold for
- * real money through the store (the store's answer comes back through the payment manager's
- * events).
+ * Base of a shop entry: shows a product's title and price, and on click buys its product: a store
+ * product through the store for real money (the store's answer comes back through the payment
+ * manager's events), a pack for its in-game price once the price check passes.
  */
+using System.Linq;
 using Elravan.Payments;
+using Evtedor.SharedLogic;
 using MH.PremiumShop;
 using UnityDI;
 using UnityEngine;
@@ -15,6 +17,12 @@ namespace MH.Shop
     {
         [Dependency]
         private PaymentManager _paymentManager;
+
+        [Dependency]
+        private ISharedLogic _logic;
+
+        [Dependency]
+        private SpendResourcesTool _spendResourcesTool;
 
         [SerializeField]
         protected Image _priceIcon;
@@ -42,9 +50,21 @@ namespace MH.Shop
         public virtual void OnItemClick()
         {
             ContainerHolder.Container.BuildUp(this);
-            if (_paymentManager != null && _shopItemData.productId != null)
+            var productId = _shopItemData.productId;
+            if (_logic.Defs.packs.ContainsKey(productId))
             {
-                _paymentManager.Purchase(_shopItemData.productId);
+                var price = _logic.Defs.packs[productId].price;
+                _spendResourcesTool.CheckResource(price, price.Keys.First(), (enough, currencyId) =>
+                {
+                    if (enough)
+                    {
+                        _logic.Commands.BuyPack(productId);
+                    }
+                });
+            }
+            else if (_paymentManager != null)
+            {
+                _paymentManager.Purchase(productId);
             }
         }
     }

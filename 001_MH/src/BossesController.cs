@@ -124,7 +124,8 @@ public class BossesController : GuiController, IRestoreGUI
 		_onStart();
 	}
 
-	private int currentItemIndex;
+	// -1, so that the first Update also sets the button and lock text for the boss at index 0.
+	private int currentItemIndex = -1;
 
 	public void Update()
 	{

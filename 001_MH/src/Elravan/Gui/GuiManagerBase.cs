@@ -1,8 +1,9 @@
 /*
  * Opens and closes screens under a root transform and keeps the stack of open ones, newest last.
  * Show makes a new screen through the factory given to Init; before Init, or for a type the
- * factory doesn't know, the screen is a new GameObject with just that controller. The newest
- * manager is Current, the one the back button goes to.
+ * factory doesn't know, the screen is a new GameObject with just that controller. A Window screen
+ * first closes the open Window screen. The newest manager is Current, the one the back button
+ * goes to.
  */
 using System;
 using System.Collections.Generic;
@@ -32,6 +33,22 @@ namespace Elravan.Gui
 
         public virtual GuiControllerBase Show(Type guiType, DisplayMode mode = DisplayMode.Dialog)
         {
+            return Open(guiType, mode);
+        }
+
+        /// <summary>
+        /// Both Show forms open through here, so a subclass overriding both handles each screen once.
+        /// </summary>
+        private GuiControllerBase Open(Type guiType, DisplayMode mode)
+        {
+            // A Window screen takes the place of the open one, which Back reopens from history.
+            if (mode == DisplayMode.Window)
+            {
+                foreach (var item in _guiStack.Where(i => i.Mode == DisplayMode.Window).ToArray())
+                {
+                    Close(item.Controller);
+                }
+            }
             var controller = _factory != null ? _factory.Create(guiType) : null;
             if (controller == null)
             {
@@ -56,7 +73,7 @@ namespace Elravan.Gui
 
         public virtual T Show<T>(DisplayMode mode = DisplayMode.Dialog) where T : GuiControllerBase
         {
-            return (T)Show(typeof(T), mode);
+            return (T)Open(typeof(T), mode);
         }
 
         /// <summary>

@@ -126,6 +126,7 @@ namespace Evtedor.Initialization
 				RegisterComponent<PlayerModel>();
 				RegisterComponent<EnergyModel>();
 				RegisterComponent<SponsorPayManager>();
+				RegisterComponent<DeliveryNotification>();
 			};
 			_playerInfoTask.Complete += t => container.RegisterInstance(_playerInfoTask.PlayerInfoManager);
 

@@ -46,6 +46,9 @@ namespace MH
             }
             spawner.Init();
             RegisterLocation();
+            // The mission model was built up inside spawner.Init, before the HUD it opened and the
+            // spawned player were registered: fill in what it still lacks.
+            container.BuildUp(UnityEngine.Object.FindObjectOfType<MissionModel>());
             Finish();
         }
 

@@ -1,0 +1,236 @@
+using System.Collections.Generic;
+using System.Linq;
+using Elravan.Gui;
+using Evtedor;
+using Evtedor.Models;
+using MH;
+using MH.Achievements;
+using MH.PremiumShop;
+using MH.WeaponPanel;
+using UnityEngine;
+using UnityEngine.Headless;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests.Ui {
+	/// <summary>The menus' jobs around the global map, the weapon shop and upgrades, the level-up dialog, options and friends.</summary>
+	[Collection("Framework")]
+	public class MapShopFriendsTests {
+		readonly UiGame game = new UiGame();
+
+		/// <summary>
+		/// What the game's start and menu scene add for these screens (the bundle storage, the weapon
+		/// viewer, delivery notices, swipes, the tutorial), and the prefab links that a blank prefab lacks.
+		/// </summary>
+		public MapShopFriendsTests() {
+			ContainerHolder.Container.RegisterSingleton<ProgressManager>();
+			new Elravan.Resources.ResourceStorage(new Elravan.Evtedor.Resources.CDN.BundleProvider("http://127.0.0.1:1/",
+				new System.Text.StringBuilder("{\"bundles\":{}}"), new List<int> { 1 }, new List<float> { 0.01f })).InitStorage();
+			new GameObject("WeaponViewer").AddComponent<WeaponViewer>();
+			ContainerHolder.Container.RegisterInstance(new GameObject("DeliveryNotification").AddComponent<DeliveryNotification>());
+			ContainerHolder.Container.RegisterSingleton<CameraStack>();
+			ContainerHolder.Container.RegisterSingleton<MissionAchievementManager>();
+			ContainerHolder.Container.RegisterSingleton<MH.Tutorial.TutorialManager>();
+			ContainerHolder.Container.RegisterInstance(new GameObject("SwipeInput").AddComponent<SwipeInput>());
+			var dot = Field<GameObject>(Field<PageIndicatorController>(Resources.Load<GlobalMapController>("Gui/GlobalMapController"), "_pageIndicatorController"), "_indicatorItem");
+			new GameObject("Selected").transform.SetParent(dot.transform, false);
+			WirePanel("WeaponShopScreen");
+			WirePanel("WeaponUpgradeScreen");
+			Host.RunFrame();
+		}
+
+		static T Field<T>(object owner, string name) {
+			return (T) owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
+		}
+
+		static void Set(object owner, string name, object value) {
+			owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(owner, value);
+		}
+
+		/// <summary>A weapon screen's prefab, with its list and the list's snapping view pointing at each other as in the game's prefab.</summary>
+		static void WirePanel(string screen) {
+			var panel = Resources.Load<GameObject>("Gui/" + screen).GetComponentInChildren<WeaponPanelCommon>();
+			Set(Field<WeaponPanelScrollView>(panel.weaponList, "_scrollView"), "_panelList", panel.weaponList);
+		}
+
+		[Fact]
+		public void ALevelUpShowsItsDialogWithTheLevelAndPrizeUntilOk() {
+			new LevelUp(50, 2).Execute();
+			var dialog = game.Gui.TryGet<LevelUpDialog>();
+			Assert.Equal("2", Field<Text>(dialog, "_levelLabel").text);
+			Assert.Equal("+50", Field<Text>(dialog, "_reward").text);
+			dialog.OnOk();
+			Assert.Null(game.Gui.TryGet<LevelUpDialog>());
+		}
+
+		[Fact]
+		public void TheShopCategoryMenuOpensTheBankWithArtifactsAndTheOffersShop() {
+			var menu = game.Show<WeaponPanelSelectCategoryScreen>(DisplayMode.MenuLayer);
+			menu.OnArtifactsClick();
+			Assert.NotNull(game.Gui.TryGet<PremiumShopScreen>());
+			menu.OnOffersClick();
+			Assert.NotNull(game.Gui.TryGet<MH.PacksShop.OffersShopScreen>());
+		}
+
+		[Fact]
+		public void TheArmoryShowsThePrimaryWeaponAndOpensItsUpgrades() {
+			var store = game.Show<WeaponStoreScreen>(DisplayMode.MenuLayer);
+			Assert.Equal(Elravan.Locale.Locale.TryGet("weapon_name_crossbow_r1_standart"), Field<Text>(store, "_weponName").text);
+			store.UpgradeWeapon();
+			var upgrades = game.Gui.TryGet<WeaponUpgradeScreen>();
+			Assert.NotNull(upgrades);
+			store.ChangeWeapon();
+			Assert.NotNull(game.Gui.TryGet<WeaponPanelSelectCategoryScreen>());
+		}
+
+		[Fact]
+		public void TheWeaponShopBuysTheSelectedWeaponForSoft() {
+			var shop = game.Show<WeaponShopScreen>(DisplayMode.Screen);
+			shop.Init(new List<string> { "crossbow_r1_standart", "rifle_r1" }, false, "rifle_r1");
+			int soft = game.Resource("soft");
+			shop.GetComponentInChildren<WeaponPanelCommon>().buyPanel.OnBuySoftClick();
+			Assert.True(game.Logic.Data.self.player.ownedWeapons.ContainsKey("rifle_r1"));
+			Assert.Equal(soft - game.Logic.Defs.weapons["rifle_r1"].shopPrice["soft"], game.Resource("soft"));
+		}
+
+		[Fact]
+		public void EquipMakesTheSelectedOwnedWeaponPrimary() {
+			game.Logic.Commands.AddDebugResources("hard", 100);
+			game.Logic.Commands.BuyWeapon("rifle_r1", "soft");
+			game.Logic.Commands.FinishDeliveringWeapon("rifle_r1", true);
+			var shop = game.Show<WeaponShopScreen>(DisplayMode.Screen);
+			shop.Init(new List<string> { "crossbow_r1_standart", "rifle_r1" }, false, "rifle_r1");
+			shop.GetComponentInChildren<WeaponPanelCommon>().equipPanel.OnEquipClick();
+			Assert.Equal("rifle_r1", game.Logic.Data.self.player.primaryWeaponId);
+		}
+
+		[Fact]
+		public void TheUpgradeScreenBuysAPartAndSpeedsUpItsDelivery() {
+			game.Logic.Commands.AddDebugResources("hard", 20);
+			var screen = game.Show<WeaponUpgradeScreen>(DisplayMode.Popup);
+			var panel = screen.GetComponentInChildren<WeaponPanelCommon>();
+			screen.Init("crossbow_r1_standart");
+			screen.SelectItem("crossbow_damage_1");
+			int soft = game.Resource("soft");
+			panel.buyPanel.OnBuySoftClick();
+			var part = game.Logic.Data.self.player.ownedWeapons["crossbow_r1_standart"].upgrades["damage"];
+			Assert.Equal("crossbow_damage_1", part.upgradeId);
+			Assert.Equal(soft - 200, game.Resource("soft"));
+			Assert.NotEqual("Ready", part.state.stateId);
+			panel.deliveryPanel.SpeedUpClick();
+			Assert.Equal("Ready", game.Logic.Data.self.player.ownedWeapons["crossbow_r1_standart"].upgrades["damage"].state.stateId);
+			Assert.True(game.Resource("hard") < 20);
+		}
+
+		[Fact]
+		public void TheBossBriefingLetsOnlyTheCurrentBossStart() {
+			bool started = false;
+			var briefing = game.Gui.Show<BossesController>(DisplayMode.Screen);
+			Field<ScrollRect>(briefing, "_scrollRect").content = (RectTransform) Field<Transform>(briefing, "_container");
+			briefing.Init("S1_boss1", "region_a", () => started = true);
+			Host.RunFrame();
+			Assert.True(Field<Button>(briefing, "_startButton").gameObject.activeSelf);
+			Assert.False(Field<Text>(briefing, "_lockerText").gameObject.activeSelf);
+			briefing.StartBattle();
+			Assert.True(started);
+		}
+	
+		/// <summary>The map as a new game opens it: no region or mission type remembered from another test's map.</summary>
+		GlobalMapController OpenMap() {
+			typeof(GlobalMapController).GetProperty("LastSelectedRegionId").SetValue(null, null);
+			typeof(GlobalMapController).GetProperty("LastSelectedMissionType").SetValue(null, null);
+			var map = game.Show<GlobalMapController>(DisplayMode.PopUp);
+			map.Init();
+			Host.RunFrames(3);
+			return map;
+		}
+
+		[Fact]
+		public void TheGlobalMapSelectsTheRegionsMissionAndShowsTheNextRegionLocked() {
+			var map = OpenMap();
+			var page = Field<Dictionary<string, RegionController>>(map, "_regions")["region_a"];
+			Assert.Equal("S1_tutor2", page.SelectedMissionId);
+			Assert.Equal(Elravan.Locale.Locale.TryGet("region_a_name"), Field<Text>(map, "_regionName").text);
+			Assert.True(Field<MissionInfoController>(map, "_missionInfoController").gameObject.activeSelf);
+			map.NextRegion();
+			Assert.Equal(Elravan.Locale.Locale.TryGet("region_b_name"), Field<Text>(map, "_regionName").text);
+			Assert.False(Field<MissionInfoController>(map, "_missionInfoController").gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void PlayBeginsTheSelectedMissionOnlyWithEnoughEnergy() {
+			game.Time.Sync(1500000000000L); // after the new player's last energy spend
+			var energy = ContainerHolder.Container.Resolve<EnergyModel>();
+			energy.UpdateData();
+			energy.SpendAllEnergy();
+			GameStateManager._sharedLogic = game.Logic;
+			GameStateManager.SetGuiManager(game.Gui);
+			var map = OpenMap();
+			Field<Button>(map, "_playBtn").onClick.Invoke();
+			Assert.NotNull(game.Gui.TryGet<EnergyScreen>());
+			Assert.Equal(GameState.GlobalMap, GameStateManager.GameState);
+			game.Logic.Commands.AddDebugResources("hard", 100);
+			game.Logic.Commands.BuyFullEnergy();
+			Field<Button>(map, "_playBtn").onClick.Invoke();
+			// The mission's intro story plays first.
+			Assert.Equal(GameState.Episode, GameStateManager.GameState);
+			Assert.Equal(energy.MaxEnergy - game.Logic.Defs.missions["S1_tutor2"].energyCost, game.Logic.Data.self.player.energy.amount);
+		}
+	
+		[Fact]
+		public void OptionsShowTheVersionAndUserIdAndSaveAnotherLanguageOnConfirmation() {
+			// The log folder of a device, which the engine's reset empties under a logger that outlives it.
+			System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Application.persistentDataPath, "Logs"));
+			GameStateManager.InitLogger();
+			new Evtedor.Initialization.Tasks.InitConfigTask().Start();
+			new Evtedor.Initialization.Tasks.InitLocalesTask().Start();
+			new GameObject("QualityManager").AddComponent<QualityManager>();
+			// The saved sign-in of an earlier session.
+			PlayerPrefs.SetString("authData", JsonFx.Json.JsonWriter.Serialize(new Elravan.Auth.AuthData("u1", "key")));
+			ContainerHolder.Container.RegisterInstance<Elravan.Auth.IAuthManager>(new Elravan.Auth.AuthManager(null, null, null, Elravan.Social.SocialManager.Instance));
+			var players = new Evtedor.Social.PlayerInfoManager();
+			players.Init(game.Logic);
+			ContainerHolder.Container.RegisterInstance(players);
+
+			var options = game.Show<OptionsDialog>();
+			options.Init();
+			Assert.Contains(Evtedor.Configuration.Config.Instance.Version, Field<Text>(options, "_versionText").text);
+			Assert.Equal(Elravan.Locale.Locale.TryGet("user_id_label", "u1"), Field<Text>(options, "_userIdText").text);
+			var other = options.GetComponentsInChildren<LanguageItem>(true).Single(i => Field<Elravan.Locale.LocaleInfo>(i, "_info").Shortcut != Elravan.Locale.Locale.Current.Shortcut);
+			other.OnClick();
+			var dialog = game.Gui.TryGet<Evtedor.Gui.Controllers.SimpleDialog>();
+			dialog._controls._yesButton.onClick.Invoke();
+			Assert.Equal(Field<Elravan.Locale.LocaleInfo>(other, "_info").Shortcut, PlayerPrefs.GetString("locale"));
+			Assert.Null(game.Gui.TryGet<OptionsDialog>());
+		}
+	
+		[Fact]
+		public void TheFriendsScreenShowsGiftsAndWishesAndAFriendsProgressAndRefusesAGiftWithNoneLeft() {
+			var players = new Evtedor.Social.PlayerInfoManager();
+			players.Init(game.Logic);
+			ContainerHolder.Container.RegisterInstance(players);
+			var friends = game.Show<FriendsController>(DisplayMode.PopUp);
+			// The counters' locale keys, as the prefab sets them.
+			Set(Field<FormatTextLocalize>(friends, "_presentAmount"), "_key", "gifts_left");
+			Set(Field<FormatTextLocalize>(friends, "_requestAmount"), "_key", "wishes_left");
+			friends.Init(FriendsController.FriendsControllerMode.GiftsExchange);
+			Assert.True(Field<GameObject>(friends, "_giftPanel").activeSelf);
+			Assert.False(Field<GameObject>(friends, "_helpPanel").activeSelf);
+			Assert.NotNull(game.Gui.TryGet<GameInfoPanel>());
+
+			// A row as the list makes it for a friend the server reported.
+			var row = ((GameObject) Object.Instantiate(Field<GameObject>(friends, "_friendPresentItem"))).GetComponent<FriendItemController>();
+			row.Init(new Evtedor.Social.PlayerGameData { UserId = "u2", Name = "Friend", LastMissionId = "S1_m3" }, FriendsController.FriendsControllerMode.GiftsExchange);
+			Assert.StartsWith(Elravan.Locale.Locale.TryGet(game.Logic.Defs.missions["S1_m3"].name), Field<Text>(row, "_missionProgress").text);
+			while (game.Logic.Data.self.giftCount > 0) {
+				game.Logic.Commands.SendGift("u" + (10 + game.Logic.Data.self.giftCount), "gift_energy");
+			}
+			row.SendOneEnergy();
+			Assert.NotNull(game.Gui.TryGet<Evtedor.Gui.Controllers.SimpleDialog>());
+
+			game.Gui.Close(friends);
+			Host.RunFrame();
+			Assert.Null(game.Gui.TryGet<GameInfoPanel>());
+		}
+	}
+}

@@ -79,7 +79,7 @@ namespace Tests.Gameplay {
 			var effects = rig.AddComponent<EndEffectDataHolder>();
 			var effectsField = typeof(EndEffectDataHolder).GetField("_endEffects", BindingFlags.Instance | BindingFlags.NonPublic);
 			effectsField.SetValue(effects, Array.CreateInstance(effectsField.FieldType.GetElementType(), 0));
-			rig.AddComponent<WeaponDispatcher>();
+			Set(rig.AddComponent<WeaponDispatcher>(), "_cameraController", cameraController);
 		}
 
 		public Location(string missionId, bool armed = false) {
@@ -143,6 +143,7 @@ namespace Tests.Gameplay {
 			var deathCamera = rig.AddComponent<DeathCameraSetup>();
 			deathCamera.MainCamera = Part(rig, "MainCamera").AddComponent<Camera>().transform;
 			deathCamera.MainCamera.tag = "MainCamera";
+			deathCamera.MainCamera.gameObject.AddComponent<ElfVisionCamera>();
 			deathCamera.LevelQuad = Part(rig, "LevelQuad");
 			deathCamera.DeathArmsRoot = Part(rig, "DeathArms");
 			deathCamera.DeathArmsRoot.AddComponent<Animator>();
@@ -418,6 +419,34 @@ namespace Tests.Gameplay {
 				Assert.Equal(MissionFailReason.HostageKilled, l.Logic.FailReason);
 				Assert.Equal(MissionState.Defeat, l.Logic.State);
 				Assert.NotNull(l.Gui.TryGet<MissionResultsScreen>());
+			}
+		}
+	
+
+		/// <summary>
+		/// J8 and J9: the player's rig comes armed with the equipped weapon; aiming brings it into
+		/// the scope, which narrows the camera to the weapon's aim zoom, and the zoom slider takes
+		/// it on up to the weapon's max zoom.
+		/// </summary>
+		[Fact]
+		public void TheScopeZoomsTheCameraToTheWeaponsZoom() {
+			using (var l = new Location("S1_tutor2", true)) {
+				l.Start();
+				Host.FrameStep = 0.1f;
+				Host.RunFrames(40);
+				var dispatcher = ContainerHolder.Container.Resolve<WeaponDispatcher>();
+				var camera = GameObject.FindWithTag("MainCamera").GetComponent<Camera>();
+				float fov = camera.fieldOfView;
+				Assert.Equal("crossbow_r1_standart", dispatcher.ActiveWeapon.Id);
+				Assert.True(dispatcher.ActiveWeapon.gameObject.activeInHierarchy);
+
+				dispatcher.RequestToggleScope();
+				Host.RunFrames(40);
+				Assert.Equal(WeaponSystem.WeaponFSM.State.Scope, dispatcher.ActiveWeapon.GetComponent<WeaponSystem.WeaponFSM>().CurrentState);
+				Assert.Equal(fov / 2, camera.fieldOfView, 3);
+				dispatcher.CameraController.UpdateZoom(1f);
+				Assert.Equal(fov / 4, camera.fieldOfView, 3);
+				Host.FrameStep = 1f / 30f;
 			}
 		}
 	}

@@ -5,14 +5,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Evtedor.SharedLogic;
-using UnityDI;
 
 namespace MH.Incomings
 {
-    public class IncomingManager
+    public class IncomingManager : SharedLogicWatcher
     {
-        private ISharedLogic _sharedLogic;
         private Dictionary<string, string> _incomings = new Dictionary<string, string>();
 
         private Action<string> _onIncomingsStateChanged = incomingType => { };
@@ -23,32 +20,9 @@ namespace MH.Incomings
             remove { _onIncomingsStateChanged -= value; }
         }
 
-        [Dependency]
-        public ISharedLogic SharedLogic
+        protected override void OnSharedLogicSet()
         {
-            get { Watch(); return _sharedLogic; }
-            set
-            {
-                if (_sharedLogic == value || value == null)
-                    return;
-                if (_sharedLogic != null)
-                    _sharedLogic.CommandExecuted -= CheckIncomings;
-                _sharedLogic = value;
-                _sharedLogic.CommandExecuted += CheckIncomings;
-                _incomings = ReadIncomings();
-            }
-        }
-
-        /// <summary>
-        /// Takes the shared logic from the container when nothing has handed it in yet, so the
-        /// manager follows it however it was registered.
-        /// </summary>
-        private void Watch()
-        {
-            if (_sharedLogic == null)
-            {
-                SharedLogic = ContainerHolder.Container.Resolve<ISharedLogic>();
-            }
+            _incomings = ReadIncomings();
         }
 
         private Dictionary<string, string> ReadIncomings()
@@ -61,7 +35,7 @@ namespace MH.Incomings
             return incomings;
         }
 
-        private void CheckIncomings()
+        protected override void OnCommandExecuted()
         {
             var old = _incomings;
             _incomings = ReadIncomings();

@@ -7,14 +7,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Evtedor.SharedLogic;
-using UnityDI;
 
 namespace MH.Offers
 {
-    public class OffersManager
+    public class OffersManager : SharedLogicWatcher
     {
-        private ISharedLogic _sharedLogic;
         private HashSet<string> _offerIds = new HashSet<string>();
 
         private Action<string, bool> _onOfferChanged = (offerId, isAdded) => { };
@@ -25,20 +22,9 @@ namespace MH.Offers
             remove { _onOfferChanged -= value; }
         }
 
-        [Dependency]
-        public ISharedLogic SharedLogic
+        protected override void OnSharedLogicSet()
         {
-            get { Watch(); return _sharedLogic; }
-            set
-            {
-                if (_sharedLogic == value || value == null)
-                    return;
-                if (_sharedLogic != null)
-                    _sharedLogic.CommandExecuted -= CheckOffers;
-                _sharedLogic = value;
-                _sharedLogic.CommandExecuted += CheckOffers;
-                _offerIds = ReadOfferIds();
-            }
+            _offerIds = ReadOfferIds();
         }
 
         public string NextOfferId
@@ -57,24 +43,12 @@ namespace MH.Offers
             }
         }
 
-        /// <summary>
-        /// Takes the shared logic from the container when nothing has handed it in yet, so the
-        /// manager follows it however it was registered.
-        /// </summary>
-        private void Watch()
-        {
-            if (_sharedLogic == null)
-            {
-                SharedLogic = ContainerHolder.Container.Resolve<ISharedLogic>();
-            }
-        }
-
         private HashSet<string> ReadOfferIds()
         {
             return new HashSet<string>(_sharedLogic.Data.self.player.offers.currentOffers.Keys);
         }
 
-        private void CheckOffers()
+        protected override void OnCommandExecuted()
         {
             var old = _offerIds;
             _offerIds = ReadOfferIds();

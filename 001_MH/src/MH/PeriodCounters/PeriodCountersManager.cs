@@ -5,15 +5,12 @@
  */
 using System;
 using System.Collections.Generic;
-using Evtedor.SharedLogic;
 using evtedor.slapi.stateTypes;
-using UnityDI;
 
 namespace MH.PeriodCounters
 {
-    public class PeriodCountersManager
+    public class PeriodCountersManager : SharedLogicWatcher
     {
-        private ISharedLogic _sharedLogic;
         private Dictionary<string, int> _counts = new Dictionary<string, int>();
 
         private Action<string, int> _onCounterChanged = (counterType, count) => { };
@@ -24,20 +21,9 @@ namespace MH.PeriodCounters
             remove { _onCounterChanged -= value; }
         }
 
-        [Dependency]
-        public ISharedLogic SharedLogic
+        protected override void OnSharedLogicSet()
         {
-            get { Watch(); return _sharedLogic; }
-            set
-            {
-                if (_sharedLogic == value || value == null)
-                    return;
-                if (_sharedLogic != null)
-                    _sharedLogic.CommandExecuted -= CheckCounters;
-                _sharedLogic = value;
-                _sharedLogic.CommandExecuted += CheckCounters;
-                _counts = ReadCounts();
-            }
+            _counts = ReadCounts();
         }
 
         public int GetCount(string counterType)
@@ -55,18 +41,6 @@ namespace MH.PeriodCounters
             SharedLogic.Commands.DecreasePeriodCounter(counterType);
         }
 
-        /// <summary>
-        /// Takes the shared logic from the container when nothing has handed it in yet, so the
-        /// manager follows it however it was registered.
-        /// </summary>
-        private void Watch()
-        {
-            if (_sharedLogic == null)
-            {
-                SharedLogic = ContainerHolder.Container.Resolve<ISharedLogic>();
-            }
-        }
-
         private Dictionary<string, int> ReadCounts()
         {
             var counts = new Dictionary<string, int>();
@@ -77,7 +51,7 @@ namespace MH.PeriodCounters
             return counts;
         }
 
-        private void CheckCounters()
+        protected override void OnCommandExecuted()
         {
             var old = _counts;
             _counts = ReadCounts();

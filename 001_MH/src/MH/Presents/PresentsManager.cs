@@ -5,14 +5,11 @@
  */
 using System;
 using System.Collections.Generic;
-using Evtedor.SharedLogic;
-using UnityDI;
 
 namespace MH.Presents
 {
-    public class PresentsManager
+    public class PresentsManager : SharedLogicWatcher
     {
-        private ISharedLogic _sharedLogic;
         private string _counters;
         private Dictionary<string, string> _exchanges = new Dictionary<string, string>();
 
@@ -31,33 +28,10 @@ namespace MH.Presents
             remove { _onPresentStateChanged -= value; }
         }
 
-        [Dependency]
-        public ISharedLogic SharedLogic
+        protected override void OnSharedLogicSet()
         {
-            get { Watch(); return _sharedLogic; }
-            set
-            {
-                if (_sharedLogic == value || value == null)
-                    return;
-                if (_sharedLogic != null)
-                    _sharedLogic.CommandExecuted -= CheckPresents;
-                _sharedLogic = value;
-                _sharedLogic.CommandExecuted += CheckPresents;
-                _counters = ReadCounters();
-                _exchanges = ReadExchanges();
-            }
-        }
-
-        /// <summary>
-        /// Takes the shared logic from the container when nothing has handed it in yet, so the
-        /// manager follows it however it was registered.
-        /// </summary>
-        private void Watch()
-        {
-            if (_sharedLogic == null)
-            {
-                SharedLogic = ContainerHolder.Container.Resolve<ISharedLogic>();
-            }
+            _counters = ReadCounters();
+            _exchanges = ReadExchanges();
         }
 
         private string ReadCounters()
@@ -77,7 +51,7 @@ namespace MH.Presents
             return exchanges;
         }
 
-        private void CheckPresents()
+        protected override void OnCommandExecuted()
         {
             var counters = ReadCounters();
             if (counters != _counters)

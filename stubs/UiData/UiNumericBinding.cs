@@ -5,36 +5,8 @@
  */
 namespace UiData
 {
-	public abstract class UiNumericBinding : UIBinding
+	public abstract class UiNumericBinding : UIValueBinding
 	{
-		private Property _property;
-		private BindingValue _value;
-
-		protected override void Bind()
-		{
-			base.Bind();
-			var context = GetContext(Path);
-			_property = context == null ? null : context.FindBaseProperty(Path, this);
-			if (_property == null)
-			{
-				return;
-			}
-			_value = new BindingValue(_property);
-			_property.OnChange += OnChange;
-			OnChange();
-		}
-
-		protected override void Unbind()
-		{
-			base.Unbind();
-			if (_property != null)
-			{
-				_property.OnChange -= OnChange;
-			}
-			_property = null;
-			_value = null;
-		}
-
 		protected override void OnChange()
 		{
 			base.OnChange();

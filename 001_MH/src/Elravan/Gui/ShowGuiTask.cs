@@ -3,13 +3,11 @@
  * history, then handing the shown screen to a callback) or closes it if it is open.
  */
 using System;
-using Elravan.Common;
 using Evtedor.Gui;
-using Evtedor.Initialization;
 
 namespace Elravan.Gui
 {
-    public class ShowGuiTask<T> : ITask<ILoadingTask>, ILoadingTask where T : GuiControllerBase
+    public class ShowGuiTask<T> : MH.LoadingTask where T : GuiControllerBase
     {
         private readonly GuiManager _guiManager;
         private readonly bool _show;
@@ -24,32 +22,15 @@ namespace Elravan.Gui
             _mode = mode;
             _clearHistory = clearHistory;
             _onShown = onShown;
+            ErrorCode = "SHOW_GUI";
         }
 
-        public Action<ILoadingTask> Complete { get; set; }
-        public Action<ILoadingTask> Error { get; set; }
-        public int Priority { get; private set; }
-
-        public int Weight
+        public override int Weight
         {
             get { return 0; }
         }
 
-        public float Progress { get; private set; }
-
-        public string LoadingText
-        {
-            get { return null; }
-        }
-
-        public string ErrorMsg { get; private set; }
-
-        public string ErrorCode
-        {
-            get { return "SHOW_GUI"; }
-        }
-
-        public void Start()
+        public override void Start()
         {
             if (_show)
             {
@@ -71,15 +52,7 @@ namespace Elravan.Gui
                     _guiManager.Close(screen);
                 }
             }
-            Progress = 1f;
-            if (Complete != null)
-            {
-                Complete(this);
-            }
-        }
-
-        public void Stop()
-        {
+            Finish();
         }
     }
 }

@@ -2,8 +2,10 @@
  * Stands in for the Facebook SDK 6.x (global FB), in the form the game calls it (Logout takes a
  * callback). Nothing leaves this machine: init succeeds, a login signs in the one local user with
  * the asked permissions granted, and Graph queries about that user are answered from the sign-in
- * (profile, permissions, and a friend list that is empty). Requests and feed posts reach no one and
- * answer cancelled. Answers arrive on the next frame, as the SDK's do.
+ * (profile, permissions, and the friends below, who are the players of the game server stand-in
+ * linked to Facebook). A request to recipients answers with a request id and those recipients, as
+ * if sent; one with none, and feed posts, reach no one and answer cancelled. Answers arrive on the
+ * next frame, as the SDK's do.
  */
 using System;
 using System.Collections.Generic;
@@ -14,6 +16,10 @@ public sealed class FB
 {
     private const string LocalUserId = "100000000000001";
     private const string LocalUserName = "Local Player";
+
+    /// <summary>The local user's friends: Facebook id and name (the server stand-in's data.json links fb_1001 to Anna).</summary>
+    private static readonly string[][] Friends = { new[] { "fb_1001", "Anna" } };
+    private static int _nextRequestId = 1;
 
     private static readonly List<string> _permissions = new List<string>();
 
@@ -113,10 +119,7 @@ public sealed class FB
                     }
                     else if (name == "picture")
                     {
-                        me["picture"] = new Dictionary<string, object>
-                        {
-                            { "data", new Dictionary<string, object> { { "url", string.Empty }, { "is_silhouette", true } } }
-                        };
+                        me["picture"] = Silhouette();
                     }
                     else if (name == "token_for_business")
                     {
@@ -129,7 +132,12 @@ public sealed class FB
                 Answer(callback, PermissionList(), null);
                 break;
             case "me/friends":
-                Answer(callback, new Dictionary<string, object> { { "data", new object[0] } }, null);
+                var friends = new List<Dictionary<string, object>>();
+                foreach (var friend in Friends)
+                {
+                    friends.Add(new Dictionary<string, object> { { "id", friend[0] }, { "name", friend[1] }, { "picture", Silhouette() } });
+                }
+                Answer(callback, new Dictionary<string, object> { { "data", friends } }, null);
                 break;
             default:
                 Answer(callback, null, "Unsupported Graph query: " + query);
@@ -139,14 +147,32 @@ public sealed class FB
 
     public static void AppRequest(string message, OGActionType actionType, string objectId, string[] to, string data = "", string title = "", FacebookDelegate callback = null)
     {
-        StandIn.Log("FB", "app request " + actionType + " (no one to reach)");
-        Answer(callback, new Dictionary<string, object> { { "cancelled", true } }, null);
+        StandIn.Log("FB", "app request " + actionType + " to " + string.Join(",", to ?? new string[0]));
+        Answer(callback, RequestSent(to), null);
     }
 
     public static void AppRequest(string message, string[] to = null, List<object> filters = null, string[] excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate callback = null)
     {
-        StandIn.Log("FB", "app request (no one to reach)");
-        Answer(callback, new Dictionary<string, object> { { "cancelled", true } }, null);
+        StandIn.Log("FB", "app request to " + string.Join(",", to ?? new string[0]));
+        Answer(callback, RequestSent(to), null);
+    }
+
+    /// <summary>A request id and the recipients, or cancelled when there are none (no one is picked here).</summary>
+    private static Dictionary<string, object> RequestSent(string[] to)
+    {
+        if (to == null || to.Length == 0)
+        {
+            return new Dictionary<string, object> { { "cancelled", true } };
+        }
+        return new Dictionary<string, object> { { "request", (_nextRequestId++).ToString() }, { "to", to } };
+    }
+
+    private static Dictionary<string, object> Silhouette()
+    {
+        return new Dictionary<string, object>
+        {
+            { "data", new Dictionary<string, object> { { "url", string.Empty }, { "is_silhouette", true } } }
+        };
     }
 
     public static void Feed(string toId = "", string link = "", string linkName = "", string linkCaption = "", string linkDescription = "", string picture = "", string mediaSource = "", string actionName = "", string actionLink = "", string reference = "", Dictionary<string, string[]> properties = null, FacebookDelegate callback = null)

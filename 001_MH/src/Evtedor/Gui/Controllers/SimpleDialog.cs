@@ -1,6 +1,7 @@
 /*
  * The game's general dialog: a title and a message with either one OK button or Yes and No, laid
- * out by its controls block. A button raises its own callback (OnOkCallback, OnYesCallback,
+ * out by its controls block. Title and message are locale keys (looked up, or shown as given when
+ * no such key exists). A button raises its own callback (OnOkCallback, OnYesCallback,
  * OnNoCallback) and then closes the dialog; every close, by a button or by the back button,
  * raises OnCloseCallback. A modal dialog ignores the back button. InitCostCheck adds a price to
  * the dialog, and Yes is offered only while the player can pay it.
@@ -33,7 +34,7 @@ namespace Evtedor.Gui.Controllers
 			SetTitle(title);
 			if (_controls != null)
 			{
-				_controls.SetBaseData(message, okText);
+				_controls.SetBaseData(Locale.TryGet(message), okText);
 				Listen(_controls._okButton, () => Press(OnOkCallback));
 			}
 		}
@@ -43,7 +44,7 @@ namespace Evtedor.Gui.Controllers
 			SetTitle(title);
 			if (_controls != null)
 			{
-				_controls.SetBaseData(message, yesText, noText);
+				_controls.SetBaseData(Locale.TryGet(message), yesText, noText);
 				Listen(_controls._yesButton, () => Press(OnYesCallback));
 				Listen(_controls._noButton, () => Press(OnNoCallback));
 			}
@@ -105,7 +106,7 @@ namespace Evtedor.Gui.Controllers
 		{
 			if (_title != null)
 			{
-				_title.text = title;
+				_title.text = Locale.TryGet(title);
 			}
 		}
 

@@ -151,6 +151,8 @@ namespace MH.WeaponSystem
         /// </summary>
         public void ImpactHappened(HitDetector hitDetector)
         {
+            bool deathImpact = !Alive && IsAliveImpact;
+            IsAliveImpact = IsAliveImpact && Alive;
             if (_damaged)
             {
                 OnImpact(hitDetector.BodyPart);
@@ -162,9 +164,8 @@ namespace MH.WeaponSystem
 
             _damaged = false;
 
-            if (!Alive && IsAliveImpact)
+            if (deathImpact)
             {
-                IsAliveImpact = false;
                 OnDeathImpact();
             }
         }

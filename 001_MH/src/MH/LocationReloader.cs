@@ -1,6 +1,7 @@
 /*
  * Reloads the current location with its own loading queue: fade, progress screen, DOTween reset,
- * ReloadLocationTask and unloading of unused assets, then hiding the screen and the final fade. A
+ * ReloadLocationTask and unloading of unused assets, then hiding the screen, the intro and the
+ * final fade; the progress screen closes the old location's screens. A
  * static flag blocks a second reload while one runs and is cleared on completion or by Uninit.
  * Done and Error report the outcome after the handlers detach.
  */
@@ -53,7 +54,7 @@ namespace MH
 			_queue.Add(new FadeInTask());
 
 			// Show progress window
-			_queue.Add(new ShowGuiTask<LoadLocationScreen>(_guiManager, true, DisplayMode.MenuLayer, false, screen =>
+			_queue.Add(new ShowGuiTask<LoadLocationScreen>(_guiManager, true, DisplayMode.MenuLayer, true, screen =>
 			{
 				screen.SetProgressProvider(_queue);
 			}));
@@ -72,8 +73,9 @@ namespace MH
 
 			// Hide loading screen
 			_queue.Add(new ShowGuiTask<LoadLocationScreen>(_guiManager, false, DisplayMode.MenuLayer, false));
-			// Unlike LocationInitializer, no state screens are shown here; hiding the progress
-			// screen leads straight to the final fade.
+			// As after LocationInitializer's load, the location opens on its intro.
+			if (!Evtedor.GameStateManager.SkipIntro)
+				_queue.Add(new ShowGuiTask<IntroWindow>(_guiManager, true, DisplayMode.MenuLayer, false));
 			_queue.Add(new FadeOutTask(false));
 
 			_queue.Complete += OnQueueComplete;

@@ -146,13 +146,21 @@ namespace MH
 			// notifications as a live change.
 			State = (MissionState) Enum.Parse(typeof (MissionState), _logic.Data.self.currentMissionState.state);
 			BodyPart = (BodyPartType) Enum.Parse(typeof (BodyPartType), CurrentMissionDef.bodyPart);
+            Duration = CurrentMissionDef.duration;
+			_slowAmount = _logic.Defs.consumables["time_slow"].value;
+		}
+
+		/// <summary>
+		/// The player's rig comes with the spawner, after Start: once it is built up again, the
+		/// rig's view takes the mission's limits.
+		/// </summary>
+		public void SetRotationLimit()
+		{
 			_rotationController.SetRotationLimit(
 				CurrentMissionDef.horizontalViewLimit.x,
 				CurrentMissionDef.horizontalViewLimit.y,
 				CurrentMissionDef.verticalViewLimit.x,
 				CurrentMissionDef.verticalViewLimit.y);
-            Duration = CurrentMissionDef.duration;
-			_slowAmount = _logic.Defs.consumables["time_slow"].value;
 		}
 
 		private void OncurrentMissionStateChanged(evtedor.slapi.stateTypes.MissionState missionState)

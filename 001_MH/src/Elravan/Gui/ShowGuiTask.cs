@@ -1,6 +1,7 @@
 /*
- * A loading step that shows a screen (in the given display mode, optionally clearing the screen
- * history, then handing the shown screen to a callback) or closes it if it is open.
+ * A loading step that shows a screen (in the given display mode, then handing the shown screen to
+ * a callback) or closes it if it is open. Clearing the history starts anew: the screens open
+ * before, the previous state's, are closed first.
  */
 using System;
 using Evtedor.Gui;
@@ -34,6 +35,10 @@ namespace Elravan.Gui
         {
             if (_show)
             {
+                if (_clearHistory)
+                {
+                    _guiManager.CloseAll();
+                }
                 var screen = _guiManager.Show<T>(_mode);
                 if (_clearHistory)
                 {

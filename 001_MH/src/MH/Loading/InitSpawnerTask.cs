@@ -1,8 +1,8 @@
 /*
- * Builds the mission from the loaded scene. The location's parts are registered in the container
- * (what the scene holds, then again what the spawner's prefabs added), so that every mission
- * script finds them through its [Dependency] fields; the Spawner then instantiates the player rig
- * and the location preset and opens the HUD.
+ * Builds the mission from the loaded scene. The scene's parts were registered as it loaded (see
+ * LoadingRunner); the Spawner instantiates the player rig and the location preset and opens the
+ * HUD, then what it added is registered too, and the location scripts that need the rig's parts
+ * are built up again.
  */
 using System;
 using Evtedor.Gui;
@@ -37,7 +37,6 @@ namespace MH
             RegisterIfMissing<ProgressManager>(new ProgressManager());
             container.RegisterInstance(new MonstersPool());
 
-            RegisterLocation();
             var spawner = UnityEngine.Object.FindObjectOfType<Spawner>();
             if (spawner == null)
             {
@@ -46,9 +45,15 @@ namespace MH
             }
             spawner.Init();
             RegisterLocation();
-            // The mission model was built up inside spawner.Init, before the HUD it opened and the
-            // spawned player were registered: fill in what it still lacks.
+            // The mission model was built up inside spawner.Init, and the other scripts in their
+            // Start, before the HUD it opened and the spawned player were registered: fill in what
+            // they still lack.
             container.BuildUp(UnityEngine.Object.FindObjectOfType<MissionModel>());
+            container.BuildUp(UnityEngine.Object.FindObjectOfType<BulletTimeCutscene>());
+            container.BuildUp(UnityEngine.Object.FindObjectOfType<HostageDeathCutscene>());
+            var mission = UnityEngine.Object.FindObjectOfType<MissionLogic>();
+            container.BuildUp(mission);
+            mission.SetRotationLimit();
             Finish();
         }
 

@@ -72,7 +72,6 @@ namespace Tests.Gameplay {
 			Pause = services.AddComponent<GamePause>();
 			container.RegisterInstance(Controller);
 			container.RegisterInstance(Pause);
-			container.RegisterInstance(services.AddComponent<RotationController>());
 
 			Logic.Commands.BeginMission("Campaign", "region_a", new Dictionary<string, string>());
 			Logic.Commands.DebugSetMission(missionId);

@@ -1,7 +1,7 @@
 /*
- * The object that runs the loading steps' coroutines; it is kept across scene loads. As a location
- * scene loads, before any of its scripts' Start, it registers the location's components, so that
- * they find each other when they build themselves up.
+ * The object that runs the loading steps' coroutines; it is kept across scene loads. As a scene
+ * loads, before any of its scripts' Start, it registers the location's components the scene holds,
+ * so that they find each other when they build themselves up.
  */
 using UnityEngine;
 
@@ -11,10 +11,7 @@ namespace MH
     {
         private void OnLevelWasLoaded(int level)
         {
-            if (Evtedor.GameStateManager.GameState == Evtedor.GameState.Location)
-            {
-                InitSpawnerTask.RegisterLocation();
-            }
+            InitSpawnerTask.RegisterLocation();
         }
     }
 }

@@ -9,6 +9,7 @@ using System.Linq;
 using Evtedor.SharedLogic;
 using Assets.scripts.MH.AI;
 using MH.AI;
+using evtedor.slapi.defTypes;
 using UnityEngine;
 
 namespace MH
@@ -20,6 +21,8 @@ namespace MH
         private int _preloaded;
         private int _limit;
         private bool _finished;
+        private MissionPresetDef _mission;
+        private MonstersPool _pool;
 
         public override int Weight
         {
@@ -29,45 +32,51 @@ namespace MH
         public override void Start()
         {
             var logic = ContainerHolder.Container.Resolve<ISharedLogic>();
-            var mission = logic.GetCurrentMissionPreset();
-            _limit = mission.maxMonsters ?? logic.Defs.commonVariables.maxMonsters;
+            _mission = logic.GetCurrentMissionPreset();
+            _limit = _mission.maxMonsters ?? logic.Defs.commonVariables.maxMonsters;
             foreach (var point in Object.FindObjectsOfType<CharacterSpawnPoint>())
             {
-                if (mission.monsters.ContainsKey(point.name))
+                if (_mission.monsters.ContainsKey(point.name))
                 {
                     _pending.Add(new KeyValuePair<CharacterSpawnPoint, int>(point, 0));
                 }
             }
-            var pool = ContainerHolder.Container.Resolve<MonstersPool>();
+            _pool = ContainerHolder.Container.Resolve<MonstersPool>();
+            RequestNext();
+        }
 
+        /// <summary>
+        /// Asks the earliest due point for its monster until none is due or the limit is met; a
+        /// monster that arrives later (its bundle still loading) asks again for what its point
+        /// has due next.
+        /// </summary>
+        private void RequestNext()
+        {
             while (_pending.Count > 0 && _preloaded < _limit)
             {
                 var next = _pending.OrderBy(p => p.Value).First();
                 _pending.Remove(next);
                 _outstanding++;
-                var requested = next.Key.PreloadNext(next.Value, mission, (point, nextTime, defId, monster) =>
+                _preloaded++;
+                var requested = next.Key.PreloadNext(next.Value, _mission, (point, nextTime, defId, monster) =>
                 {
                     if (monster != null)
                     {
                         _outstanding--;
-                        pool.CollectInitedMonster(defId, monster);
+                        _pool.CollectInitedMonster(defId, monster);
                     }
                     if (nextTime >= 0)
                     {
                         _pending.Add(new KeyValuePair<CharacterSpawnPoint, int>(point, nextTime));
                     }
-                    TryFinish();
+                    RequestNext();
                 });
-                if (requested)
-                {
-                    _preloaded++;
-                }
-                else
+                if (!requested)
                 {
                     _outstanding--;
+                    _preloaded--;
                 }
             }
-            _pending.Clear();
             TryFinish();
         }
 

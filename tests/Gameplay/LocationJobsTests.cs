@@ -169,8 +169,8 @@ namespace Tests.Gameplay {
 		}
 
 		/// <summary>
-		/// Fault 5: the boss mission's shipped data sets up the boss's hit sequence: the boss
-		/// takes damage at its target points, marked one after another from the sequence.
+		/// Fault 5: the boss mission's shipped data sets up the boss's hit sequence (it takes
+		/// damage at target points), and the win reports the mission and shows the result.
 		/// </summary>
 		[Fact]
 		public void TheBossTakesItsHitSequence() {
@@ -179,6 +179,13 @@ namespace Tests.Gameplay {
 				h.CloseIntro();
 				var boss = h.Monsters[0];
 				Assert.Equal(DamageController.DamageMode.TargetPoint, boss.GetComponent<DamageController>().Mode);
+
+				// Killed at its marked point off the ground (on a spline, where no kill scene plays),
+				// the boss wins the mission.
+				boss.gameObject.AddComponent<SplineAgent>();
+				h.Hit(boss, BodyPartType.Head, 5000);
+				Assert.True(h.Game.RunUntil(() => h.Gui.TryGet<MissionResultsScreen>() != null));
+				Assert.True(h.Context.MissionSuccess);
 			}
 		}
 

@@ -1,9 +1,9 @@
 /*
- * Reloads the current location with its own loading queue: fade, progress screen, DOTween reset,
- * ReloadLocationTask and unloading of unused assets, then hiding the screen, the intro and the
- * final fade; the progress screen closes the old location's screens. A
- * static flag blocks a second reload while one runs and is cleared on completion or by Uninit.
- * Done and Error report the outcome after the handlers detach.
+ * Reloads the current location with its own loading queue: fade, progress screen (which closes
+ * the old location's screens), DOTween reset, ReloadLocationTask and unloading of unused assets,
+ * then hiding the screen, the intro and the final fade. A static flag blocks a second reload while
+ * one runs and is cleared on completion or by Uninit. Done and Error report the outcome after the
+ * handlers detach.
  */
 using System;
 using UnityEngine;

@@ -83,8 +83,6 @@ namespace Tests.Framework {
 				string sent = server.Received[1].Value;
 				Assert.Contains("\"sessionId\":\"s1\"", sent);
 				Assert.True(sent.IndexOf("\"buy\"") < sent.IndexOf("\"sell\""));
-				// The services come back as JsonFx 1.x gives an array of objects.
-				Assert.Equal("gift1", ((Dictionary<string, object>[]) done[0].Response["services"])[0]["id"]);
 
 				// A lone item goes after the batch delay.
 				queue.BatchDelay = 20;

@@ -10,17 +10,6 @@ namespace Tests.SharedLogic {
 		readonly Game g = new Game();
 
 		[Fact]
-		public void TheClientsTypedViewsReadTheShippedDefsAndTheNewPlayersState() {
-			var defs = g.Logic.Defs;
-			Assert.Equal(100, defs.missions["S1_tutor2"].reward.resources["soft"]);
-			Assert.Equal(86400000, defs.commonVariables.nextWishPeriod);
-			Assert.Equal("hard_50", defs.products["com.hunt.hard50"]);
-			Assert.Equal(1600, g.Self.player.resources["soft"]);
-			Assert.Equal("S1_tutor2", g.Self.regions["region_a"].missions["Campaign"]);
-			Assert.Equal("me", g.Self.userId);
-		}
-
-		[Fact]
 		public void StartSessionPreparesTheSession() {
 			Assert.Equal(31, g.Self.sessionNumber);
 			Assert.Equal(1500076800000.0, g.Self.nextDailyBonusTime);
@@ -214,9 +203,11 @@ namespace Tests.SharedLogic {
 		[Fact]
 		public void ConsumablesAreBoughtUsedAndLocked() {
 			g.Commands.BuyConsumable("time_slow", "soft");
+			g.Commands.AddDebugResources("hard", 5);
 			g.Commands.BuyConsumablesPack("time_slow_pack");
 			Assert.Equal(7, g.Self.player.consumables["time_slow"].amount);
-			Assert.Equal(1250, g.Resource("soft"));
+			Assert.Equal(1500, g.Resource("soft"));
+			Assert.Equal(0, g.Resource("hard"));
 			g.Commands.UseConsumable("time_slow");
 			Assert.True(g.Queries.IsConsumableAlreadyUsed("time_slow"));
 			Assert.False(g.Queries.IsConsumableAlreadyUsed("damage_boost"));

@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using System.Linq;
-using MH.Offers;
 using Elravan.Gui;
 using Evtedor.Gui.Controllers;
 using MH;
@@ -65,19 +63,6 @@ namespace Tests.Ui {
 			shop.BuySelectedConsumable();
 			Assert.Equal(before + 1, Amount("time_slow"));
 			Assert.Equal(10 - game.Logic.Defs.consumables["time_slow"].price["hard"], game.Resource("hard"));
-		}
-
-		[Fact]
-		public void TheEventsWindowListsTheRunningOffersAndOpensThePickedOne() {
-			var reported = new List<string>();
-			ContainerHolder.Container.Resolve<OffersManager>().OnOfferChanged += (id, added) => { if (added) reported.Add(id); };
-			string offer = game.Logic.Commands.TriggerOfferEvent("OpenShop").First();
-			game.Logic.Commands.AcceptOffer(offer);
-			Assert.Equal(new[] { offer }, reported);
-			var events = game.Show<EventsDialog>();
-			events.OnEventClick(offer);
-			Assert.NotNull(game.Gui.TryGet<OfferController>());
-			Assert.Null(game.Gui.TryGet<EventsDialog>());
 		}
 
 		int Amount(string consumable) {

@@ -179,7 +179,7 @@ namespace MH
 
         public void SpendAllEnergy()
         {
-            while (Amount > 0)
+            while (TotalAmount > 0)
             {
                 _sharedLogic.Commands.DebugSpendEnergy();
                 UpdateData();

@@ -1,8 +1,8 @@
 /*
  * Runs the top status panel. Init must be called first: it injects dependencies, subscribes to
  * experience and resource changes, seeds level, currencies and energy from shared state and
- * initialises the child offer panel; OnDestroy unsubscribes. Experience drives the level text, the
- * level slider and level-up news, while resource changes update the soft, hard and souls labels
+ * initialises the child offer panel; OnDestroy unsubscribes. Experience drives the level text and
+ * the level slider, while resource changes update the soft, hard and souls labels
  * and a local PlayerResources copy used by IsResourcesEnough. Energy, extra energy and the back
  * button are polled each frame, and clicks open the energy, energy-full or premium shop windows
  * unless one is already shown.
@@ -118,19 +118,7 @@ namespace MH
                 // experience is never cleared once known.
                 if (_exp != value && value != null)
                 {
-                    var level = GetLevelFromExp((int) value);
-
-                    // With no previous value, as on the call from Init, no level-up news is posted
-                    // however high the level is.
-                    if (_exp != null)
-                    {
-                        var prevLevel = GetLevelFromExp((int)_exp);
-                        if (prevLevel < level)
-                        {
-                            _newsModel.AddEvent(new LevelUp(_sharedLogic.Queries.GetLevelUpPrize(), level));
-                        }
-                    }
-
+                    // The level-up news is PlayerModel's, which follows the same exp change.
                     _exp = value;
 
                     if (!_exp.HasValue)

@@ -648,10 +648,10 @@ namespace MH
 
 		/// <summary>
 		/// Does nothing unless IsNextLevelAvailable is set, which only OnMissionCompleted does.
-		/// Region and mission type are read before NextMission runs. The region's missions entry
-		/// for that type is then checked: "__LastMission__" sends the player to the main menu, and
-		/// any other value begins the mission and goes through RestartLevel, including its energy
-		/// check.
+		/// Region and mission type are read as OnMissionCompleted's NextMission left them. The
+		/// region's missions entry for that type is then checked: "__LastMission__" sends the
+		/// player to the main menu, and any other value begins the mission and goes through
+		/// RestartLevel, including its energy check.
 		/// </summary>
 		[BindableMethod]
 		public void NextLevel()

@@ -156,7 +156,7 @@ public class OfferController : GuiController
         _sponsorPayManager.OnAdsAvailableChanged += OnAdsAvailableChanged;
 
 
-        var gameEvent = MellanoStats.CreateEvent<PurchasePackShownEvent>(false);
+        var gameEvent = MellanoStats.CreateEvent<PurchasePackShownEvent>(skipLogicdata: true);
         gameEvent.PackName = _offerDef.name;
 
         gameEvent.TimeTillEnd = 0;
@@ -214,7 +214,7 @@ public class OfferController : GuiController
     /// </summary>
     private void OnDestroy()
     {
-        var gameEvent = MellanoStats.CreateEvent<BankExitEvent>(false);
+        var gameEvent = MellanoStats.CreateEvent<BankExitEvent>(skipLogicdata: true);
         gameEvent.WindowName = _guiManager.GetPrevWindowName();
         gameEvent.OfferName = _offerId;
         MellanoStats.SendEvent(gameEvent);
@@ -349,7 +349,7 @@ public class OfferController : GuiController
                 {
                     _sharedLogic.Commands.BuyOffer(_offerId);
                 
-                    var gameEvent = MellanoStats.CreateEvent<PurchasePackBoughtEvent>(false);
+                    var gameEvent = MellanoStats.CreateEvent<PurchasePackBoughtEvent>(skipLogicdata: true);
                     gameEvent.PackName = _offerDef.name;
 
                     gameEvent.TimeTillEnd = 0;
@@ -391,7 +391,7 @@ public class OfferController : GuiController
                 {
                     _sharedLogic.Commands.BuyOffer(_offerId);
                 
-                    var gameEvent = MellanoStats.CreateEvent<PurchasePackBoughtEvent>(false);
+                    var gameEvent = MellanoStats.CreateEvent<PurchasePackBoughtEvent>(skipLogicdata: true);
                     gameEvent.PackName = _offerDef.name;
 
                     if (_endTime != null) {

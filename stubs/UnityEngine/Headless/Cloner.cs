@@ -138,7 +138,7 @@ namespace UnityEngine.Headless
             return copy;
         }
 
-        /// <summary>Gives a component on a placeholder blank art for its unset serialized engine-object fields, so that a screen opens with blank art.</summary>
+        /// <summary>Gives a component on a placeholder blank art for its unset serialized engine-object fields, so that a screen opens with blank art, and an instance for each field of a plain [Serializable] class, as the engine builds them.</summary>
         internal static void FillPlaceholder(Component c, int depth)
         {
             if (depth > 3) return;
@@ -157,10 +157,36 @@ namespace UnityEngine.Headless
                     f.SetValue(c, Activator.CreateInstance(t));
                     continue;
                 }
+                if (v == null && IsPlainClass(t))
+                {
+                    f.SetValue(c, NewPlain(t, 0));
+                    continue;
+                }
                 if (!typeof(Object).IsAssignableFrom(t) || v != null) continue;
                 object blank = Blank(t, f.Name, c.m_GameObject, depth);
                 if (blank != null) f.SetValue(c, blank);
             }
+        }
+
+        static bool IsPlainClass(Type t)
+        {
+            return t.IsClass && t != typeof(string) && !t.IsArray && !t.IsGenericType && !typeof(Object).IsAssignableFrom(t);
+        }
+
+        /// <summary>A plain [Serializable] class as the engine builds it for a serialized field: its arrays and lists empty, its plain-class fields built the same way.</summary>
+        static object NewPlain(Type t, int depth)
+        {
+            object o = New(t);
+            if (depth > 7) return o;
+            foreach (FieldInfo f in SerializedFields(t))
+            {
+                Type ft = f.FieldType;
+                if (f.GetValue(o) != null) continue;
+                if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+                else if (ft.IsGenericType) f.SetValue(o, Activator.CreateInstance(ft));
+                else if (IsPlainClass(ft)) f.SetValue(o, NewPlain(ft, depth + 1));
+            }
+            return o;
         }
 
         static object Blank(Type t, string name, GameObject owner, int depth)

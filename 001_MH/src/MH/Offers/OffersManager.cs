@@ -2,11 +2,14 @@
  * Follows the player's current special offers. NextOfferId is the offer the status bar shows: the
  * one that ends first, an offer without a deadline after those with one, and none while offers are
  * locked. After every shared-logic command it raises OnOfferChanged for each offer that appeared
- * (true) or went away (false).
+ * (true) or went away (false). A trigger named as an offer event type (OpenShop, MissionFail, ...)
+ * triggers the offers of that type and accepts them, so they become current.
  */
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using MH.Trigger;
+using UnityDI;
 
 namespace MH.Offers
 {
@@ -20,6 +23,24 @@ namespace MH.Offers
         {
             add { Watch(); _onOfferChanged += value; }
             remove { _onOfferChanged -= value; }
+        }
+
+        [Dependency]
+        public TriggerManager TriggerManager
+        {
+            set { value.OnTrigger += OnTrigger; }
+        }
+
+        private void OnTrigger(string triggerType)
+        {
+            if (!SharedLogic.Defs.offers.Values.Any(o => o.type == triggerType))
+            {
+                return;
+            }
+            foreach (var offerId in _sharedLogic.Commands.TriggerOfferEvent(triggerType))
+            {
+                _sharedLogic.Commands.AcceptOffer(offerId);
+            }
         }
 
         protected override void OnSharedLogicSet()

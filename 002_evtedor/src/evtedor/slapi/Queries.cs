@@ -86,10 +86,10 @@ namespace evtedor.slapi {
 		
 		
 		/// <summary>
-		/// The energy the player has at time, with the refill since the last spend counted in.
+		/// The energy stored at the last spend; the refill since then is left to the caller.
 		/// </summary>
 		public virtual int getEnergyAmountOnLastSpent(double time) {
-			return this.modules.energy.getCurrentAmount(time);
+			return global::haxe.lang.Runtime.toInt(this.context.storage._get(new global::haxe.root.Array<object>(new object[]{"self", "player", "energy", "amount"})));
 		}
 		
 		

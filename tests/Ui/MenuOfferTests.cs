@@ -35,7 +35,7 @@ namespace Tests.Ui {
 		public void TheMenusEnergyIsTheSharedLogicsAcrossARefillStep() {
 			var energy = game.Resolve<EnergyModel>();
 			var clock = game.Resolve<TimeProvider>();
-			// The shared logic's own count: the refill since the last spend over the stored amount.
+			// The shared logic's own count: the stored amount with the refill since the last spend.
 			var context = (evtedor.Context) logic.GetType().BaseType.GetField("_context", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(logic);
 			for (int i = 0; i < 3; i++) {
 				logic.Commands.DebugSpendEnergy();
@@ -45,7 +45,10 @@ namespace Tests.Ui {
 			foreach (long passed in new[] { 0, step / 2, step * 3 / 2, step * 5 / 2 }) {
 				clock.Sync(spent + passed);
 				game.RunFor(0.05);
-				Assert.Equal(context.modules.energy.getCurrentAmount(clock.GetTime()) + logic.Data.self.player.extraEnergy, energy.TotalAmount);
+				int now = context.modules.energy.getCurrentAmount(clock.GetTime());
+				// The status bar and the energy window show Amount; Play checks TotalAmount.
+				Assert.Equal(now, energy.Amount);
+				Assert.Equal(now + logic.Data.self.player.extraEnergy, energy.TotalAmount);
 			}
 		}
 

@@ -135,9 +135,13 @@ namespace MH
 
         public int RefillCost { get { return _sharedLogic.Defs.energy.refillCost; } }
 
+        /// <summary>
+        /// The regular energy now: the amount stored at the last spend (what UpdateData sets) with
+        /// the refill since then.
+        /// </summary>
         public int Amount
         {
-            get { return _amount; }
+            get { return _amount + AmountRestoredByTime; }
             set { _amount = value; }
         }
 
@@ -179,7 +183,7 @@ namespace MH
 
         public void SpendAllEnergy()
         {
-            while (TotalAmount > 0)
+            while (Amount > 0)
             {
                 _sharedLogic.Commands.DebugSpendEnergy();
                 UpdateData();

@@ -1,9 +1,13 @@
 /*
- * The objects of the game's "main" scene, as the scene file holds them: the object with Core and
- * its FpsMeter, the GUI canvas with its scaler, and the modal canvas with its Modal overlay. The
- * canvases stay through the location scenes loaded after it, and a reload of the main scene finds
- * them still there.
+ * The objects of the game's "main" scene, as the scene file holds them: the object with Core, its
+ * FpsMeter and the scene's own components that the game finds (quality, music, the back key's
+ * listener, local reminders), the GUI canvas with its scaler, and the modal canvas with its Modal
+ * overlay. The canvases stay through the location scenes loaded after it, and a reload of the main
+ * scene finds them still there. The Core object stays too, kept by its LocalNotificationManager,
+ * which on a reload of the main scene clears the old one.
  */
+using Elravan.Gui;
+using Elravan.Notifications;
 using Evtedor;
 using Evtedor.Utils;
 using MH;
@@ -22,6 +26,10 @@ namespace Example
             }
             var core = new GameObject("Core");
             core.AddComponent<FpsMeter>();
+            core.AddComponent<QualityManager>();
+            core.AddComponent<MusicController>();
+            core.AddComponent<BackButtonListener>();
+            core.AddComponent<LocalNotificationManager>();
             core.AddComponent<Core>();
         }
 

@@ -83,6 +83,12 @@ namespace MH
             OnLocationInitialized();
         }
 
+        void OnDestroy()
+        {
+            // A reload of the main scene replaces this object; the new one subscribes on its own.
+            Evtedor.GameStateManager.LocationInitialized -= OnLocationInitialized;
+        }
+
         void OnLocationInitialized()
         {
             ContainerHolder.Container.BuildUp(this);

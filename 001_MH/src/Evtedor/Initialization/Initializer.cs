@@ -2,18 +2,18 @@
  * Boots the game: builds the GUI manager on the scene's canvas, the server clock and the tick
  * scheduler, and runs the boot tasks one after another in one LoadingQueue, which stops at the
  * first failure. The order is what each task needs from the ones before: config, locales (the
- * error dialog's texts), network, plugins, server status, CDN content (locale, manifest, bundles,
+ * error dialog's texts), network (with which the previous session's crash, if it ended in one, is
+ * reported), plugins, server status, CDN content (locale, manifest, bundles,
  * definitions), the account, the shared logic and the player's state, then payments, GUI and
  * session. Then the first location is queued into the same queue: the menu, or with isLoadMenu
  * off the configured contract mission or the current mission. While that is set up,
  * GameStateManager.CurrentLoadingQueue is the boot queue, so the location's scene tasks land in
  * its BlankSpaceTask and HiddenBlankSpaceTask; it is cleared again when the queue ends. What later
  * code resolves from the DI container at boot level is registered as soon as it exists (the shared
- * logic and its defs, the account, the player info, and once the player's state is in, the
- * player's models), or made on first use (the trigger bus, the camera stack, the stories, the
- * tutorial, offers, presents and period counters). Done
- * reports the device info when the whole queue, first location included, has run; Error reports
- * the task that failed.
+ * logic and its defs, the account, the player info, the payment manager, and once the player's
+ * state is in, the player's models), or made on first use (the trigger bus, the camera stack, the
+ * stories, the tutorial, offers, presents and period counters). Done reports the device info
+ * when the whole queue, first location included, has run; Error reports the task that failed.
  */
 using System;
 using System.Collections.Generic;
@@ -28,6 +28,7 @@ using Evtedor.Gui;
 using Evtedor.Initialization.Tasks;
 using Evtedor.Models;
 using Evtedor.SharedLogic;
+using Evtedor.Statistic;
 using Evtedor.Social;
 using Evtedor.Utils;
 using Elravan.Resources;
@@ -52,6 +53,7 @@ namespace Evtedor.Initialization
 		private AuthTask _authTask;
 		private InitSharedLogicTask _sharedLogicTask;
 		private InitPlayerInfoTask _playerInfoTask;
+		private InitPaymentsTask _paymentsTask;
 		private HiddenBlankSpaceTask _hiddenBlankSpaceTask;
 		private readonly List<GameObject> _keptObjects = new List<GameObject>();
 
@@ -103,6 +105,7 @@ namespace Evtedor.Initialization
 			container.RegisterSingleton<ProgressManager>();
 			RegisterComponent<NewsModel>();
 			RegisterComponent<TutorialActionsManager>();
+			RegisterComponent<SwipeInput>();
 
 			_pluginsTask = new InitPluginsTask();
 			var manifestTask = new LoadManifestTask();
@@ -111,7 +114,7 @@ namespace Evtedor.Initialization
 			_sharedLogicTask = new InitSharedLogicTask(timeProvider, _authTask, definitionsTask);
 			var dataCenterTask = new InitDataCenterTask(_sharedLogicTask, GuiManager);
 			var worldTask = new InitWorldTask(timeProvider, _authTask, _sharedLogicTask, dataCenterTask);
-			var paymentsTask = new InitPaymentsTask(_sharedLogicTask, _authTask, worldTask, timeProvider, GuiManager);
+			_paymentsTask = new InitPaymentsTask(_sharedLogicTask, _authTask, worldTask, timeProvider, GuiManager);
 			_playerInfoTask = new InitPlayerInfoTask(_sharedLogicTask);
 			_hiddenBlankSpaceTask = new HiddenBlankSpaceTask();
 			_sharedLogicTask.Complete += t =>
@@ -129,11 +132,14 @@ namespace Evtedor.Initialization
 				RegisterComponent<DeliveryNotification>();
 			};
 			_playerInfoTask.Complete += t => container.RegisterInstance(_playerInfoTask.PlayerInfoManager);
+			_paymentsTask.Complete += t => container.RegisterInstance(_paymentsTask.PaymentManager);
 
 			_queue = new LoadingQueue(1, false, TaskQueueMode.StopOnError);
 			Add(new InitConfigTask());
 			Add(new InitLocalesTask());
-			Add(new InitNetworkTask());
+			var networkTask = new InitNetworkTask();
+			networkTask.Complete += t => ReportLastCrash();
+			Add(networkTask);
 			Add(_pluginsTask);
 			Add(new TestNetworkTask(_pluginsTask));
 			Add(new InitMellanoTask(fpsMeter, _pluginsTask));
@@ -152,9 +158,9 @@ namespace Evtedor.Initialization
 			Add(worldTask);
 			Add(new InitAdvertisingIds(_sharedLogicTask));
 			Add(_playerInfoTask);
-			Add(paymentsTask);
+			Add(_paymentsTask);
 			Add(new InitHelpshiftTask(_sharedLogicTask));
-			Add(new InitGuiTask(GuiManager, dataCenterTask, _sharedLogicTask, paymentsTask, _playerInfoTask, _authTask, _pluginsTask));
+			Add(new InitGuiTask(GuiManager, dataCenterTask, _sharedLogicTask, _paymentsTask, _playerInfoTask, _authTask, _pluginsTask));
 			Add(new InitSessionTask(_sharedLogicTask, _pluginsTask));
 			Add(new StartGameTask(this));
 			Add(new BlankSpaceTask());
@@ -183,6 +189,10 @@ namespace Evtedor.Initialization
 			{
 				ProcessingQueue.Stop();
 			}
+			if (_paymentsTask != null && _paymentsTask.PaymentManager != null)
+			{
+				_paymentsTask.PaymentManager.Uninit();
+			}
 			if (GameStateManager.CurrentLoadingQueue == _queue)
 			{
 				GameStateManager.CurrentLoadingQueue = null;
@@ -192,6 +202,18 @@ namespace Evtedor.Initialization
 				UnityEngine.Object.Destroy(go);
 			}
 			_keptObjects.Clear();
+		}
+
+		/// <summary>
+		/// The previous session's crash: one that left an error and ended while not paused.
+		/// </summary>
+		private static void ReportLastCrash()
+		{
+			var last = UncaughtExceptionManager.LastSessionInfo;
+			if (last.ErrorId != null && !last.PausedBeforeExit)
+			{
+				StatisticSystem.ReportCrash(last.ErrorId);
+			}
 		}
 
 		/// <summary>

@@ -3,8 +3,9 @@
  * for the social providers to start, so the account can be matched with the social ids the player
  * is signed in with, then runs the auth manager: registering the device on its first start,
  * reading the account's links otherwise. Once authorized it opens the ProcessingQueue with the
- * account's credentials and the batch settings from Config. A failed auth request fails the task
- * with the server's error, which the reload dialog shows.
+ * account's credentials and the batch settings from Config, and hands the user id to the crash
+ * reports' session info. A failed auth request fails the task with the server's error, which the
+ * reload dialog shows; refused credentials are cleared first, so the next start registers again.
  */
 using System;
 using Elravan.Auth;
@@ -85,6 +86,8 @@ namespace Evtedor.Initialization.Tasks
 			AuthManager.AuthFailed -= OnAuthFailed;
 			var data = AuthManager.AuthData;
 			Debug.Log("Authorized as " + data.UserId);
+			UncaughtExceptionManager.CurrentSessionInfo.UserId = data.UserId;
+			UncaughtExceptionManager.SaveSessionInfo();
 			ProcessingQueue = new ProcessingQueue(data.UserId, data.AuthKey);
 			ProcessingQueue.BatchSize = Config.Instance.BatchSize;
 			ProcessingQueue.BatchDelay = Config.Instance.BatchDelay;
@@ -100,6 +103,11 @@ namespace Evtedor.Initialization.Tasks
 			AuthManager.Authorized -= OnAuthorized;
 			AuthManager.AuthFailed -= OnAuthFailed;
 			ServerError = request.Result != null ? request.Result.Error : ServerError.UnknownError;
+			if (ServerError == ServerError.InvalidCredentials)
+			{
+				// The stored credentials are refused, so the next start registers again.
+				AuthManager.Clear();
+			}
 			ErrorMsg = "Auth request " + request.Name + " failed: " + (request.Result != null ? request.Result.ToString() : request.ErrorCode.ToString());
 			if (Error != null)
 			{

@@ -1,10 +1,10 @@
 /*
  * Sends the init request through the authenticated processing queue and boots the game world from
  * its response. The response supplies the shard state, session id, server time and an optional
- * services list. These are applied in order: session id to the queue, clock sync, shared-logic
- * Init, statistics user data, then replay of each service result. InitSharedLogicTask and AuthTask
- * must have completed before Start, which reads Logic and ProcessingQueue. Credential or session
- * errors clear the auth manager before Error fires.
+ * services list. These are applied in order: session id to the queue and the crash reports'
+ * session info, clock sync, shared-logic Init, statistics user data, then replay of each service
+ * result. InitSharedLogicTask and AuthTask must have completed before Start, which reads Logic and
+ * ProcessingQueue. Credential or session errors clear the auth manager before Error fires.
  */
 using System;
 using MH;
@@ -112,6 +112,8 @@ namespace Evtedor.Initialization.Tasks
             string shardState = JsonFx.Json.JsonWriter.Serialize(task.Response["state"]);
             SessionId = (string)task.Response["sessionId"];
             _authTask.ProcessingQueue.SetSessionId(SessionId);
+            UncaughtExceptionManager.CurrentSessionInfo.SessionId = SessionId;
+            UncaughtExceptionManager.SaveSessionInfo();
 
 	        string serviceResults = null;
 			if (task.Response.ContainsKey("services"))

@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Elravan.Locale;
+using Elravan.Payments;
+using Evtedor;
+using Evtedor.Gui.Controllers;
+using Evtedor.SharedLogic;
+using MH;
+using MH.PremiumShop;
+using UnityEngine;
+using UnityEngine.Headless;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests.Boot {
+	/// <summary>What the start builds and hands on, from the menu that the example's start reaches.</summary>
+	[Collection("Framework")]
+	public class StartTests {
+		static T Field<T>(object owner, string name) {
+			return (T) owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
+		}
+
+		/// <summary>Runs frames until the reloaded game is back in its menu, with one Core and one of each of its managers.</summary>
+		static void AssertReloadedIntoTheMenu() {
+			bool loaded = false;
+			Application.logMessageReceived += (text, stack, type) => loaded |= text == "Location loaded";
+			var deadline = DateTime.UtcNow.AddSeconds(30);
+			while (!loaded && DateTime.UtcNow < deadline) {
+				Host.RunFrame();
+				Thread.Sleep(2);
+			}
+			Assert.True(loaded);
+			Assert.Equal(GameState.Menu, GameStateManager.GameState);
+			Host.RunFrames(5);
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<Evtedor.Core>());
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<Elravan.Notifications.LocalNotificationManager>());
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<QualityManager>());
+		}
+
+		[Fact]
+		public void OptionsShowTheAccountAndALanguageChangeReloadsIntoTheMenuInThatLanguage() {
+			using (var game = new StartedGame()) {
+				game.Gui.TryGet<StartMenu>().OnOptionsButton();
+				var options = game.Gui.TryGet<OptionsDialog>();
+				Assert.Contains(Evtedor.Configuration.Config.Instance.Version, Field<Text>(options, "_versionText").text);
+				Assert.Equal(Locale.TryGet("user_id_label", game.Resolve<ISharedLogic>().Data.self.userId), Field<Text>(options, "_userIdText").text);
+				var items = options.GetComponentsInChildren<LanguageItem>(true);
+				Assert.Equal(Locale.Supported.Count, items.Length);
+				var other = items.First(i => Field<LocaleInfo>(i, "_info").Shortcut != Locale.Current.Shortcut);
+				other.OnClick();
+				game.Gui.TryGet<SimpleDialog>()._controls._yesButton.onClick.Invoke();
+				AssertReloadedIntoTheMenu();
+				Assert.Equal(Field<LocaleInfo>(other, "_info").Shortcut, Locale.Current.Shortcut);
+			}
+		}
+
+		[Fact]
+		public void GoOpensTheMap() {
+			using (var game = new StartedGame()) {
+				// The page dot's selection mark, as the map's prefab holds it.
+				var dot = Field<GameObject>(Field<PageIndicatorController>(Resources.Load<GlobalMapController>("Gui/GlobalMapController"), "_pageIndicatorController"), "_indicatorItem");
+				new GameObject("Selected").transform.SetParent(dot.transform, false);
+				game.Gui.TryGet<StartMenu>().OnGoButton();
+				Assert.NotNull(game.Gui.TryGet<GlobalMapController>());
+			}
+		}
+
+		[Fact]
+		public void PausingFlushesTheBatchAndAResumeAfterTheSleepTimeReloadsIntoTheMenu() {
+			using (var game = new StartedGame()) {
+				var requests = new ConcurrentQueue<string>();
+				game.Server.Requested += requests.Enqueue;
+				// No sleep time, so any pause is longer.
+				Evtedor.Configuration.Config.Instance.AppendConfig("{\"reloadSleepTime\":0}");
+				game.Resolve<ISharedLogic>().Commands.OnTimeElapsed();
+				Host.SetPaused(true);
+				// No frame runs while paused, so only the flush can send the batch.
+				Assert.True(SpinWait.SpinUntil(() => requests.Any(r => r.StartsWith("POST batch")), 5000));
+				Host.SetPaused(false);
+				AssertReloadedIntoTheMenu();
+			}
+		}
+
+		[Fact]
+		public void AForcedCrashIsReportedWithTheUserAndSession() {
+			using (var game = new StartedGame()) {
+				var requests = new ConcurrentQueue<string>();
+				game.Server.Requested += requests.Enqueue;
+				string userId = game.Resolve<ISharedLogic>().Data.self.userId;
+				string config = Path.Combine(Application.persistentDataPath, "config.json");
+				File.WriteAllText(config, File.ReadAllText(config).TrimEnd('}') + ",\"forceCrash\":\"AfterInit\"}");
+				GameStateManager.ReloadApp("test");
+				var report = new Regex("^POST crash\\?.*&error_id=[^&]*Forced crash&user_id=" + userId + "&session_id=s\\d+&");
+				Assert.True(game.RunUntil(() => requests.Any(r => report.IsMatch(Uri.UnescapeDataString(r))), 30));
+				// The crashed start stays half done until the next reload, which frees its location load.
+				GameStateManager.ReloadApp("test over");
+			}
+		}
+
+		[Fact]
+		public void TheBankOffersARealMoneyItemWithItsProductAndTheStoreRefusesItsPurchase() {
+			using (var game = new StartedGame()) {
+				var requests = new ConcurrentQueue<string>();
+				game.Server.Requested += requests.Enqueue;
+				var logic = game.Resolve<ISharedLogic>();
+				int hard = logic.Data.self.player.resources["hard"];
+				bool refused = false;
+				game.Resolve<PaymentManager>().PurchaseFailed += payment => refused = payment.ProductId == "com.hunt.hard50";
+				game.Gui.TryGet<GameInfoPanel>().OnPurchaseClick();
+				var item = game.Gui.TryGet<PremiumShopScreen>().GetComponentsInChildren<PremiumShopItem>().Single(i => i.Data != null && i.Data.name == "hard_50");
+				Assert.Equal("com.hunt.hard50", item.Data.productId);
+				item.OnItemClick();
+				Assert.True(game.RunUntil(() => refused));
+				game.RunFor(0.5);
+				Assert.Equal(hard, logic.Data.self.player.resources["hard"]);
+				Assert.DoesNotContain(requests, r => r.StartsWith("POST payments"));
+			}
+		}
+
+		[Fact]
+		public void RefusedStoredCredentialsAreClearedSoTheNextStartRegistersAgain() {
+			var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			probe.Start();
+			int port = ((System.Net.IPEndPoint) probe.LocalEndpoint).Port;
+			probe.Stop();
+			using (var server = new GameServer.GameServer(port, StartedGame.Assets())) {
+				server.Start();
+				StartedGame.Prepare(port);
+				try {
+					// The sign-in of an account the server no longer knows.
+					PlayerPrefs.SetString("authData", JsonFx.Json.JsonWriter.Serialize(new Elravan.Auth.AuthData("gone", "key")));
+					Assert.EndsWith(":AT). Check your connection; the game will restart.", Example.Program.Run(TimeSpan.FromSeconds(60)));
+					Elravan.Gui.GuiManagerBase.Current.TryGet<SimpleDialog>()._controls._okButton.onClick.Invoke();
+					AssertReloadedIntoTheMenu();
+				} finally {
+					Host.Reset();
+				}
+			}
+		}
+	}
+}

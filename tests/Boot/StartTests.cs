@@ -121,25 +121,42 @@ namespace Tests.Boot {
 			}
 		}
 
-		[Fact]
-		public void RefusedStoredCredentialsAreClearedSoTheNextStartRegistersAgain() {
+		/// <summary>Starts the game as StartedGame does, after the given step on the fresh app folder; runs the test on the start's outcome.</summary>
+		static void StartAfter(Action prepare, Action<string, ConcurrentQueue<string>> test) {
 			var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
 			probe.Start();
 			int port = ((System.Net.IPEndPoint) probe.LocalEndpoint).Port;
 			probe.Stop();
 			using (var server = new GameServer.GameServer(port, StartedGame.Assets())) {
+				var requests = new ConcurrentQueue<string>();
+				server.Requested += requests.Enqueue;
 				server.Start();
 				StartedGame.Prepare(port);
 				try {
-					// The sign-in of an account the server no longer knows.
-					PlayerPrefs.SetString("authData", JsonFx.Json.JsonWriter.Serialize(new Elravan.Auth.AuthData("gone", "key")));
-					Assert.EndsWith(":AT). Check your connection; the game will restart.", Example.Program.Run(TimeSpan.FromSeconds(60)));
-					Elravan.Gui.GuiManagerBase.Current.TryGet<SimpleDialog>()._controls._okButton.onClick.Invoke();
-					AssertReloadedIntoTheMenu();
+					prepare();
+					test(Example.Program.Run(TimeSpan.FromSeconds(60)), requests);
 				} finally {
 					Host.Reset();
 				}
 			}
+		}
+
+		[Fact]
+		public void RefusedStoredCredentialsAreClearedSoTheNextStartRegistersAgain() {
+			// The sign-in of an account the server no longer knows.
+			StartAfter(() => PlayerPrefs.SetString("authData", JsonFx.Json.JsonWriter.Serialize(new Elravan.Auth.AuthData("gone", "key"))), (outcome, requests) => {
+				Assert.EndsWith(":AT). Check your connection; the game will restart.", outcome);
+				Elravan.Gui.GuiManagerBase.Current.TryGet<SimpleDialog>()._controls._okButton.onClick.Invoke();
+				AssertReloadedIntoTheMenu();
+			});
+		}
+
+		[Fact]
+		public void TheStartReportsThePreviousSessionsCrashWithItsUserAndSession() {
+			// What the crash handler saved when the previous session ended in a crash.
+			StartAfter(() => File.WriteAllText(Path.Combine(Application.persistentDataPath, "session_info.json"),
+				"{\"userId\":\"u7\",\"sessionId\":\"s9\",\"errorId\":\"Boom\",\"pausedBeforeExit\":false}"), (outcome, requests) =>
+				Assert.Contains(requests, r => r.StartsWith("POST crash?") && Uri.UnescapeDataString(r).Contains("&error_id=Boom&user_id=u7&session_id=s9&")));
 		}
 	}
 }

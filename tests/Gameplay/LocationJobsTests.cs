@@ -282,6 +282,36 @@ namespace Tests.Gameplay {
 		}
 
 		/// <summary>
+		/// The crossbow's elf vision time shows the vision button in the scope and puts
+		/// extra_vision on the boost bar; the vision drains while on, and the boost refills it.
+		/// </summary>
+		[Fact]
+		public void ElfVisionShowsInTheScopeAndExtraVisionRefillsIt() {
+			using (var h = new Hunt()) {
+				h.Play("S1_m3");
+				h.CloseIntro();
+				var vision = UnityEngine.Object.FindObjectOfType<ElfVisionModel>();
+				var button = (UnityEngine.UI.Toggle) typeof(ElfVisionModel).GetField("_elfvisionButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(vision);
+				var bar = (UnityEngine.UI.Slider) typeof(ElfVisionModel).GetField("_elfvisionBar", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(vision);
+				h.Aim();
+				Assert.True(button.gameObject.activeSelf);
+
+				vision.SwitchActive();
+				Host.RunFrames(60);
+				Assert.InRange(bar.value, 0.1f, 0.9f);
+				// The HUD prefab's boost bar (prefab content is test data): the placeholder adds it.
+				var boosts = h.Gui.TryGet<IngameHUD>().GetComponent<ConsumableModelIngame>();
+				Host.RunFrame();
+				var extraVision = UnityEngine.Object.FindObjectsOfType<ConsumableItem>().Single(i => i.Id == "extra_vision");
+				int before = h.Logic.Data.self.player.consumables["extra_vision"].amount;
+				boosts.ActivateConsumable(extraVision);
+				Host.RunFrames(60);
+				Assert.Equal(1f, bar.value);
+				Assert.Equal(before - 1, h.Logic.Data.self.player.consumables["extra_vision"].amount);
+			}
+		}
+
+		/// <summary>
 		/// A monster's aggro grows with the hunt's time, stands still in a pause, and a hit takes
 		/// it to its maximum, which tells the AI once: the monster goes for the player.
 		/// </summary>

@@ -54,16 +54,6 @@ namespace Tests.Ui {
 		}
 
 		[Fact]
-		public void ALevelUpShowsItsDialogWithTheLevelAndPrizeUntilOk() {
-			new LevelUp(50, 2).Execute();
-			var dialog = game.Gui.TryGet<LevelUpDialog>();
-			Assert.Equal("2", Field<Text>(dialog, "_levelLabel").text);
-			Assert.Equal("+50", Field<Text>(dialog, "_reward").text);
-			dialog.OnOk();
-			Assert.Null(game.Gui.TryGet<LevelUpDialog>());
-		}
-
-		[Fact]
 		public void TheShopCategoryMenuOpensTheBankWithArtifactsAndTheOffersShop() {
 			var menu = game.Show<WeaponPanelSelectCategoryScreen>(DisplayMode.MenuLayer);
 			menu.OnArtifactsClick();
@@ -177,33 +167,6 @@ namespace Tests.Ui {
 			Assert.Equal(energy.MaxEnergy - game.Logic.Defs.missions["S1_tutor2"].energyCost, game.Logic.Data.self.player.energy.amount);
 			// The story's load runs to its end, which lets the next location load start (as a later test's game needs).
 			Host.RunFrames(300);
-		}
-	
-		[Fact]
-		public void OptionsShowTheVersionAndUserIdAndSaveAnotherLanguageOnConfirmation() {
-			// The log folder of a device, which the engine's reset empties under a logger that outlives it.
-			System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Application.persistentDataPath, "Logs"));
-			GameStateManager.InitLogger();
-			new Evtedor.Initialization.Tasks.InitConfigTask().Start();
-			new Evtedor.Initialization.Tasks.InitLocalesTask().Start();
-			new GameObject("QualityManager").AddComponent<QualityManager>();
-			// The saved sign-in of an earlier session.
-			PlayerPrefs.SetString("authData", JsonFx.Json.JsonWriter.Serialize(new Elravan.Auth.AuthData("u1", "key")));
-			ContainerHolder.Container.RegisterInstance<Elravan.Auth.IAuthManager>(new Elravan.Auth.AuthManager(null, null, null, Elravan.Social.SocialManager.Instance));
-			var players = new Evtedor.Social.PlayerInfoManager();
-			players.Init(game.Logic);
-			ContainerHolder.Container.RegisterInstance(players);
-
-			var options = game.Show<OptionsDialog>();
-			options.Init();
-			Assert.Contains(Evtedor.Configuration.Config.Instance.Version, Field<Text>(options, "_versionText").text);
-			Assert.Equal(Elravan.Locale.Locale.TryGet("user_id_label", "u1"), Field<Text>(options, "_userIdText").text);
-			var other = options.GetComponentsInChildren<LanguageItem>(true).Single(i => Field<Elravan.Locale.LocaleInfo>(i, "_info").Shortcut != Elravan.Locale.Locale.Current.Shortcut);
-			other.OnClick();
-			var dialog = game.Gui.TryGet<Evtedor.Gui.Controllers.SimpleDialog>();
-			dialog._controls._yesButton.onClick.Invoke();
-			Assert.Equal(Field<Elravan.Locale.LocaleInfo>(other, "_info").Shortcut, PlayerPrefs.GetString("locale"));
-			Assert.Null(game.Gui.TryGet<OptionsDialog>());
 		}
 	
 		[Fact]

@@ -61,7 +61,11 @@ namespace Tests.Ui {
 			Assert.Equal(2, logic.Queries.GetLevel(logic.Data.self.player.exp.Value));
 			game.Gui.TryGet<StartMenu>().OnNewsButton();
 			game.RunFor(0.1);
-			Assert.Single(UnityEngine.Object.FindObjectsOfType<LevelUpDialog>());
+			var dialog = Assert.Single(UnityEngine.Object.FindObjectsOfType<LevelUpDialog>());
+			Assert.Equal("2", Field<Text>(dialog, "_levelLabel").text);
+			Assert.Equal("+" + logic.Queries.GetLevelUpPrize(), Field<Text>(dialog, "_reward").text);
+			dialog.OnOk();
+			Assert.Null(game.Gui.TryGet<LevelUpDialog>());
 		}
 
 		[Fact]

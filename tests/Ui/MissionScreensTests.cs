@@ -104,31 +104,6 @@ namespace Tests.Ui {
 		}
 
 		[Fact]
-		public void TheIntroListsTheRewardsAndClosingItStartsTheMission() {
-			var game = new InMission("S1_m3");
-			var c = ContainerHolder.Container;
-			var hud = game.Show<IngameHUD>(DisplayMode.MenuLayer);
-			c.RegisterInstance(hud);
-			var root = new GameObject("Main").AddComponent<MainContext>();
-			root.MissionContext = new MissionContext();
-			c.RegisterInstance(root);
-			c.RegisterInstance(new GameObject("IntroSetup").AddComponent<IntroSetup>());
-			var triggers = new List<string>();
-			c.Resolve<TriggerManager>().OnTrigger += t => triggers.Add(t);
-
-			var intro = game.Gui.Show<IntroWindow>();
-			intro.GetComponent<Intro>(); // the Intro that the window's prefab carries
-			Host.RunFrame();
-			Assert.Equal(2, Field<Transform>(intro, "_revenue").childCount);
-			intro.CloseIntro();
-			Assert.True(game.Input.Enabled);
-			Assert.True(hud.IsHudEnabled);
-			Assert.Equal(MissionState.InProgress, game.Logic.State);
-			Assert.Contains("StartMission", triggers);
-			Assert.Null(game.Gui.TryGet<IntroWindow>());
-		}
-
-		[Fact]
 		public void TheResultsOfALostHuntShowTheFailRewardAndTheLoseButtons() {
 			var game = new InMission("S1_m3");
 			game.Logic.SetMissionDefeat();

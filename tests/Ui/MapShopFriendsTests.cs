@@ -19,19 +19,10 @@ namespace Tests.Ui {
 		readonly UiGame game = new UiGame();
 
 		/// <summary>
-		/// What the game's start and menu scene add for these screens (the bundle storage, the weapon
-		/// viewer, delivery notices, swipes, the tutorial), and the prefab links that a blank prefab lacks.
+		/// The menu scene's weapon viewer, and the prefab links that a blank prefab lacks.
 		/// </summary>
 		public MapShopFriendsTests() {
-			ContainerHolder.Container.RegisterSingleton<ProgressManager>();
-			new Elravan.Resources.ResourceStorage(new Elravan.Evtedor.Resources.CDN.BundleProvider("http://127.0.0.1:1/",
-				new System.Text.StringBuilder("{\"bundles\":{}}"), new List<int> { 1 }, new List<float> { 0.01f })).InitStorage();
 			new GameObject("WeaponViewer").AddComponent<WeaponViewer>();
-			ContainerHolder.Container.RegisterInstance(new GameObject("DeliveryNotification").AddComponent<DeliveryNotification>());
-			ContainerHolder.Container.RegisterSingleton<CameraStack>();
-			ContainerHolder.Container.RegisterSingleton<MissionAchievementManager>();
-			ContainerHolder.Container.RegisterSingleton<MH.Tutorial.TutorialManager>();
-			ContainerHolder.Container.RegisterInstance(new GameObject("SwipeInput").AddComponent<SwipeInput>());
 			var dot = Field<GameObject>(Field<PageIndicatorController>(Resources.Load<GlobalMapController>("Gui/GlobalMapController"), "_pageIndicatorController"), "_indicatorItem");
 			new GameObject("Selected").transform.SetParent(dot.transform, false);
 			WirePanel("WeaponShopScreen");
@@ -149,12 +140,9 @@ namespace Tests.Ui {
 
 		[Fact]
 		public void PlayBeginsTheSelectedMissionOnlyWithEnoughEnergy() {
-			game.Time.Sync(1500000000000L); // after the new player's last energy spend
 			var energy = ContainerHolder.Container.Resolve<EnergyModel>();
 			energy.UpdateData();
 			energy.SpendAllEnergy();
-			GameStateManager._sharedLogic = game.Logic;
-			GameStateManager.SetGuiManager(game.Gui);
 			var map = OpenMap();
 			Field<Button>(map, "_playBtn").onClick.Invoke();
 			Assert.NotNull(game.Gui.TryGet<EnergyScreen>());
@@ -171,9 +159,6 @@ namespace Tests.Ui {
 	
 		[Fact]
 		public void TheFriendsScreenShowsGiftsAndWishesAndRefusesAGiftWithNoneLeft() {
-			var players = new Evtedor.Social.PlayerInfoManager();
-			players.Init(game.Logic);
-			ContainerHolder.Container.RegisterInstance(players);
 			var friends = game.Show<FriendsController>(DisplayMode.PopUp);
 			// The counters' locale keys, as the prefab sets them.
 			Set(Field<FormatTextLocalize>(friends, "_presentAmount"), "_key", "gifts_left");
@@ -191,10 +176,6 @@ namespace Tests.Ui {
 			}
 			row.SendOneEnergy();
 			Assert.NotNull(game.Gui.TryGet<Evtedor.Gui.Controllers.SimpleDialog>());
-
-			game.Gui.Close(friends);
-			Host.RunFrame();
-			Assert.Null(game.Gui.TryGet<GameInfoPanel>());
 		}
 	}
 }

@@ -138,7 +138,7 @@ namespace UnityEngine.Headless
             return copy;
         }
 
-        /// <summary>Gives a component on a placeholder blank art for its unset serialized engine-object fields, so that a screen opens with blank art, and an instance for each field of a plain [Serializable] class, as the engine builds them.</summary>
+        /// <summary>Gives a component on a placeholder blank art for its unset serialized engine-object fields, so that a screen opens with blank art, an empty array or list for each unset array or list field, and an instance for each field of a plain [Serializable] class, as the engine builds them.</summary>
         internal static void FillPlaceholder(Component c, int depth)
         {
             if (depth > 3) return;
@@ -147,14 +147,14 @@ namespace UnityEngine.Headless
                 if (f.DeclaringType.Assembly == typeof(Object).Assembly) continue;
                 object v = f.GetValue(c);
                 Type t = f.FieldType;
-                if (t.IsArray && typeof(Object).IsAssignableFrom(t.GetElementType()))
+                if (t.IsArray)
                 {
                     if (v == null) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
                     continue;
                 }
-                if (t.IsGenericType && v == null && t.GetGenericTypeDefinition() == typeof(List<>) && typeof(Object).IsAssignableFrom(t.GetGenericArguments()[0]))
+                if (t.IsGenericType)
                 {
-                    f.SetValue(c, Activator.CreateInstance(t));
+                    if (v == null) f.SetValue(c, Activator.CreateInstance(t));
                     continue;
                 }
                 if (v == null && IsPlainClass(t))

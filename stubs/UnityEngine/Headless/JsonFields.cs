@@ -1,4 +1,5 @@
-// Part of the engine stand-in: sets an asset's serialized fields from JSON, as the engine's deserializer would from an asset file.
+// Part of the engine stand-in: sets an asset's serialized fields from JSON, as the engine's deserializer would from an asset file
+// (in a prefab's layout, a "./" path links to an object of the same prefab).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -34,7 +35,11 @@ namespace UnityEngine.Headless
             if (type.IsPrimitive || type == typeof(decimal))
                 return System.Convert.ChangeType(v.ValueKind == JsonValueKind.String ? (object)v.GetString() : v.GetDouble(), type, System.Globalization.CultureInfo.InvariantCulture);
             if (typeof(Object).IsAssignableFrom(type))
-                return v.ValueKind == JsonValueKind.String ? Resources.Load(v.GetString(), type) : null;
+            {
+                if (v.ValueKind != JsonValueKind.String) return null;
+                Object linked;
+                return Layout.TryLink(v.GetString(), type, out linked) ? linked : Resources.Load(v.GetString(), type);
+            }
             if (type.IsArray)
             {
                 Type et = type.GetElementType();

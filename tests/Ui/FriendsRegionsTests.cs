@@ -1,4 +1,5 @@
 using Elravan.Gui;
+using Elravan.Locale;
 using Evtedor.SharedLogic;
 using MH;
 using Tests.Boot;
@@ -15,10 +16,6 @@ namespace Tests.Ui {
 		[Fact]
 		public void AFacebookFriendIsListedWithHerProgressAndExchangesGiftsAndWishes() {
 			using (var game = new StartedGame()) {
-				// The counters' locale keys, as the friends screen's prefab sets them.
-				var prefab = Resources.Load<FriendsController>("Gui/FriendsController");
-				Set(Field<FormatTextLocalize>(prefab, "_presentAmount"), "_key", "gifts_left");
-				Set(Field<FormatTextLocalize>(prefab, "_requestAmount"), "_key", "wishes_left");
 				var menu = Object.FindObjectOfType<StartMenu>();
 				menu.FacebookLogIn();
 				Host.RunFrame();
@@ -32,6 +29,9 @@ namespace Tests.Ui {
 				Assert.True(game.RunUntil(() => list.childCount == 1));
 				var row = list.GetChild(0).GetComponent<FriendItemController>();
 				var logic = game.Resolve<ISharedLogic>();
+				// The counters show the gifts and wishes left.
+				Assert.Equal(Locale.TryGet("gifts_left", logic.Data.self.giftCount), Field<FormatTextLocalize>(friends, "_presentAmount").GetComponent<Text>().text);
+				Assert.Equal(Locale.TryGet("wishes_left", logic.Data.self.wishCount), Field<FormatTextLocalize>(friends, "_requestAmount").GetComponent<Text>().text);
 				Assert.Equal("Anna", Field<Text>(row, "_name").text);
 				Assert.StartsWith(Elravan.Locale.Locale.TryGet(logic.Defs.missions["S1_m3"].name), Field<Text>(row, "_missionProgress").text);
 				// Her wish, handed to a new player with her gift, offers a gift in answer.

@@ -25,23 +25,11 @@ namespace Tests.Ui {
 			new GameObject("WeaponViewer").AddComponent<WeaponViewer>();
 			var dot = Field<GameObject>(Field<PageIndicatorController>(Resources.Load<GlobalMapController>("Gui/GlobalMapController"), "_pageIndicatorController"), "_indicatorItem");
 			new GameObject("Selected").transform.SetParent(dot.transform, false);
-			WirePanel("WeaponShopScreen");
-			WirePanel("WeaponUpgradeScreen");
 			Host.RunFrame();
 		}
 
 		internal static T Field<T>(object owner, string name) {
 			return (T) owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
-		}
-
-		internal static void Set(object owner, string name, object value) {
-			owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(owner, value);
-		}
-
-		/// <summary>A weapon screen's prefab, with its list and the list's snapping view pointing at each other as in the game's prefab.</summary>
-		static void WirePanel(string screen) {
-			var panel = Resources.Load<GameObject>("Gui/" + screen).GetComponentInChildren<WeaponPanelCommon>();
-			Set(Field<WeaponPanelScrollView>(panel.weaponList, "_scrollView"), "_panelList", panel.weaponList);
 		}
 
 		[Fact]
@@ -65,11 +53,25 @@ namespace Tests.Ui {
 		}
 
 		[Fact]
-		public void TheWeaponShopBuysTheSelectedWeaponForSoft() {
-			var shop = game.Show<WeaponShopScreen>(DisplayMode.Screen);
-			shop.Init(new List<string> { "crossbow_r1_standart", "rifle_r1" }, false, "rifle_r1");
+		public void ACategoryButtonOpensTheShopOnItsWeaponsWhichBuysTheSelectedOneForSoft() {
+			var menu = game.Show<WeaponPanelSelectCategoryScreen>(DisplayMode.MenuLayer);
+			var buttons = menu.GetComponentsInChildren<WeaponPanelStarter>();
+			// One button for each weapon category of the definitions.
+			Assert.Equal(game.Logic.Defs.weapons.Values.Select(w => w.weaponType).Distinct().OrderBy(t => t),
+				buttons.Select(b => Field<ShopFilter>(b, "_filter").ToString()).OrderBy(t => t));
+			buttons.Single(b => Field<ShopFilter>(b, "_filter") == ShopFilter.Firearm).OnClick();
+			var shop = game.Gui.TryGet<WeaponShopScreen>();
+			var panel = shop.GetComponentInChildren<WeaponPanelCommon>();
+			var cards = panel.weaponList.GetComponentsInChildren<WeaponPanelListItem>().Where(c => !(c is WeaponPanelActiveItem));
+			Assert.Equal(ShopUtils.GetFilterKeys(game.Logic, ShopFilter.Firearm).Count, cards.Count());
+			// A selection snaps the list to its card, which then shows as the shop's weapon.
+			foreach (var weapon in new[] { "shotgun_r2_premium", "rifle_r1" }) {
+				shop.SelectItem(weapon);
+				Host.RunFrames(40);
+				Assert.Equal(Elravan.Locale.Locale.TryGet("weapon_name_" + weapon), panel.weaponNameText.text);
+			}
 			int soft = game.Resource("soft");
-			shop.GetComponentInChildren<WeaponPanelCommon>().buyPanel.OnBuySoftClick();
+			panel.buyPanel.OnBuySoftClick();
 			Assert.True(game.Logic.Data.self.player.ownedWeapons.ContainsKey("rifle_r1"));
 			Assert.Equal(soft - game.Logic.Defs.weapons["rifle_r1"].shopPrice["soft"], game.Resource("soft"));
 		}
@@ -107,7 +109,6 @@ namespace Tests.Ui {
 		public void TheBossBriefingLetsOnlyTheCurrentBossStart() {
 			bool started = false;
 			var briefing = game.Gui.Show<BossesController>(DisplayMode.Screen);
-			Field<ScrollRect>(briefing, "_scrollRect").content = (RectTransform) Field<Transform>(briefing, "_container");
 			briefing.Init("S1_boss1", "region_a", () => started = true);
 			Host.RunFrame();
 			Assert.True(Field<Button>(briefing, "_startButton").gameObject.activeSelf);
@@ -158,11 +159,24 @@ namespace Tests.Ui {
 		}
 	
 		[Fact]
+		public void TheOptionsSlidersSetAndSaveTheVolumesAndTheTouchSensitivity() {
+			game.Gui.TryGet<StartMenu>().OnOptionsButton();
+			Host.RunFrame();
+			var settings = game.Gui.TryGet<OptionsDialog>().GetComponentInChildren<Settings>();
+			Field<Slider>(settings, "_soundSlider").value = 0.25f;
+			Field<Slider>(settings, "_musicSlider").value = 0.5f;
+			Field<Slider>(settings, "_sensitivitySlider").value = 0.75f;
+			Assert.Equal(0.25f, MasterAudio.MasterVolumeLevel);
+			Assert.Equal(0.25f, PlayerPrefs.GetFloat("MasterVolumeLevel"));
+			Assert.Equal(0.5f, MasterAudio.PlaylistMasterVolume);
+			Assert.Equal(0.5f, PlayerPrefs.GetFloat("PlaylistMasterVolume"));
+			Assert.Equal(0.75f, ContainerHolder.Container.Resolve<GameInput>().TouchSensivityY);
+			Assert.Equal(0.75f, PlayerPrefs.GetFloat("TouchSensivity"));
+		}
+
+		[Fact]
 		public void TheFriendsScreenShowsGiftsAndWishesAndRefusesAGiftWithNoneLeft() {
 			var friends = game.Show<FriendsController>(DisplayMode.PopUp);
-			// The counters' locale keys, as the prefab sets them.
-			Set(Field<FormatTextLocalize>(friends, "_presentAmount"), "_key", "gifts_left");
-			Set(Field<FormatTextLocalize>(friends, "_requestAmount"), "_key", "wishes_left");
 			friends.Init(FriendsController.FriendsControllerMode.GiftsExchange);
 			Assert.True(Field<GameObject>(friends, "_giftPanel").activeSelf);
 			Assert.False(Field<GameObject>(friends, "_helpPanel").activeSelf);

@@ -40,15 +40,17 @@ namespace Tests.Ui {
 			for (int i = 0; i < 3; i++) {
 				logic.Commands.DebugSpendEnergy();
 			}
+			var bar = Field<Slider>(game.Gui.TryGet<GameInfoPanel>(), "_energySlider");
 			long spent = clock.GetTime();
 			long step = (long) logic.Defs.energy.onePointRefillDuration;
 			foreach (long passed in new[] { 0, step / 2, step * 3 / 2, step * 5 / 2 }) {
 				clock.Sync(spent + passed);
 				game.RunFor(0.05);
 				int now = context.modules.energy.getCurrentAmount(clock.GetTime());
-				// The status bar and the energy window show Amount; Play checks TotalAmount.
+				// The status bar (its bar running to the cap) and the energy window show Amount; Play checks TotalAmount.
 				Assert.Equal(now, energy.Amount);
 				Assert.Equal(now + logic.Data.self.player.extraEnergy, energy.TotalAmount);
+				Assert.Equal((float) now / energy.MaxEnergy, bar.normalizedValue, 3);
 			}
 		}
 
@@ -92,10 +94,6 @@ namespace Tests.Ui {
 
 		[Fact]
 		public void AnUpgradeBoughtForHardCurrencyIsReadyAtOnce() {
-			// The upgrade screen's prefab: its list and the list's snapping view point at each other.
-			var prefab = Resources.Load<GameObject>("Gui/WeaponUpgradeScreen").GetComponentInChildren<WeaponPanelCommon>();
-			var view = Field<WeaponPanelScrollView>(prefab.weaponList, "_scrollView");
-			view.GetType().GetField("_panelList", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(view, prefab.weaponList);
 			logic.Commands.AddDebugResources("hard", 20);
 			GameStateManager.InitStorage();
 			Assert.True(game.RunUntil(() => game.Gui.TryGet<WeaponStoreScreen>() != null));

@@ -178,7 +178,7 @@ namespace Tests.Ui {
 			Assert.Equal(soft + 6200, game.M.Logic.Queries.GetResourceAmount("soft"));
 		}
 			[Fact]
-		public void AReachedAchievementLevelIsClaimedOnceFromTheAchievementsScreen() {
+		public void AReachedAchievementLevelIsClaimedOnceFromTheAchievementsScreenWhichOpensItsGroupsModels() {
 			var game = new UiGame();
 			game.Logic.Commands.ForceBeginMission("Campaign", "region_a");
 			game.Logic.Commands.ForceCompleteMission();
@@ -191,6 +191,10 @@ namespace Tests.Ui {
 			item.OnClaimClick();
 			Assert.Equal(soft + 100, game.Resource("soft"));
 			Assert.False(Field<Button>(item, "_claimButton").gameObject.activeSelf);
+			screen.OnModelsClick();
+			var models = Field<MonsterPreviewScreen>(screen, "_modelsView");
+			Assert.Equal(Elravan.Locale.Locale.TryGet("achievements_button_models"), Field<Text>(models, "_buttonText").text);
+			Assert.NotNull(Field<MonsterViewerAchievements>(models, "_modelViever"));
 		}
 
 		[Fact]

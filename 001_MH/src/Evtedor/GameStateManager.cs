@@ -45,8 +45,9 @@ namespace Evtedor
 		#region members
 		/// <summary>
 		/// The field is static, so it outlives a scene reload. ReloadApp disposes the logger but
-		/// leaves the field set, so the next InitLogger or InitGame calls StartNewSession on the
-		/// same object instead of fetching Logger.Instance.
+		/// leaves the field set, so the next InitLogger calls StartNewSession on the same object
+		/// instead of fetching Logger.Instance. InitLogger runs first in Core.Awake, so one start
+		/// is one log session.
 		/// </summary>
 		static Logger _logger;
 
@@ -161,15 +162,6 @@ namespace Evtedor
 			_sessionStartTime = DateTime.UtcNow;
 
 			GameState = GameState.Menu;
-
-			if (_logger != null)
-			{
-				_logger.StartNewSession();
-			}
-			else
-			{
-				_logger = Logger.Instance;
-			}
 
 			// Both handlers are attached before Init runs, and whichever fires first detaches
 			// both.

@@ -216,12 +216,12 @@ namespace MH
 
         public void OnSoundChange()
         {
-
+            MasterAudio.MixerMuted = !_soundToggle.isOn;
         }
 
         public void OnMusicChange()
         {
-            
+            MasterAudio.PlaylistsMuted = !_musicToggle.isOn;
         }
 
 		public void OnFaqButton()

@@ -2,7 +2,8 @@
  * Main menu controller. On load it sets the game state to Menu, injects the GUI manager and
  * follows Facebook login state so that either the login button or the friends button is visible.
  * Its handlers open options, the global map, achievements, news, events, login and friends screens
- * through the GUI manager. The Android back key asks before quitting.
+ * through the GUI manager, and load the armory and the shop's category menu through
+ * GameStateManager. The Android back key asks before quitting.
  */
 using MH;
 using MH.Achievements;
@@ -58,6 +59,16 @@ namespace MH
         public void OnGoButton()
         {
             _guiManager.Show<GlobalMapController>(DisplayMode.Popup).Init();
+        }
+
+        public void OnArmoryButton()
+        {
+            GameStateManager.InitStorage();
+        }
+
+        public void OnShopButton()
+        {
+            GameStateManager.InitShopCategorySelect();
         }
 
         /// <summary>

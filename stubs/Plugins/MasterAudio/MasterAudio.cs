@@ -1,6 +1,7 @@
 /*
  * Stands in for the Master Audio plugin (MasterAudio): a plain stand-in that plays nothing. It keeps
- * the master and playlist volume levels that the settings screen reads and writes.
+ * the master and playlist volume levels that the settings screen reads and writes, and whether the
+ * mixer (every sound) and the playlists (the music) are muted, which the options' toggles set.
  */
 using UnityEngine;
 
@@ -20,6 +21,10 @@ public class MasterAudio : MonoBehaviour
         get { return _playlistMasterVolume; }
         set { _playlistMasterVolume = Mathf.Clamp01(value); }
     }
+
+    public static bool MixerMuted { get; set; }
+
+    public static bool PlaylistsMuted { get; set; }
 
     public static void PlaySound(string sType, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f)
     {

@@ -1,0 +1,84 @@
+using Elravan.Locale;
+using Evtedor.SharedLogic;
+using MH;
+using MH.Offers;
+using MH.PremiumShop;
+using MH.WeaponPanel;
+using Tests.Boot;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static Tests.Ui.MapShopFriendsTests;
+
+namespace Tests.Ui {
+	/// <summary>The menu's armory and shop buttons, and the map's weapon requirement with its route to the upgrade, from the real start.</summary>
+	[Collection("Framework")]
+	public class ArmoryShopTests {
+		static void WireUpgradeScreen() {
+			// until the upgrade screen's layout lands
+			var panel = Resources.Load<GameObject>("Gui/WeaponUpgradeScreen").GetComponentInChildren<WeaponPanelCommon>();
+			Set(Field<WeaponPanelScrollView>(panel.weaponList, "_scrollView"), "_panelList", panel.weaponList);
+		}
+
+		[Fact]
+		public void TheArmoryShowsThePrimaryWeaponAndLeadsOnToItsUpgradesTheCategoryMenuAndTheShop() {
+			using (var game = new StartedGame()) {
+				WireUpgradeScreen();
+				game.Gui.TryGet<StartMenu>().OnArmoryButton();
+				Assert.True(game.RunUntil(() => game.Gui.TryGet<WeaponStoreScreen>() != null));
+				game.RunFor(0.1);
+				var store = game.Gui.TryGet<WeaponStoreScreen>();
+				Assert.Equal(Locale.TryGet("weapon_name_crossbow_r1_standart"), Field<Text>(store, "_weponName").text);
+				store.UpgradeWeapon();
+				Assert.Equal("crossbow_r1_standart", game.Gui.TryGet<WeaponUpgradeScreen>().GetRestoreParams()[0]);
+				store.ChangeWeapon();
+				game.RunFor(0.1);
+				game.Gui.TryGet<WeaponPanelSelectCategoryScreen>().OnPurchaseClick();
+				Assert.NotNull(game.Gui.TryGet<PremiumShopScreen>());
+			}
+		}
+
+		[Fact]
+		public void TheShopOpensTheCategoryMenuAndMakesTheShopsOfferCurrent() {
+			using (var game = new StartedGame()) {
+				game.Gui.TryGet<StartMenu>().OnShopButton();
+				Assert.True(game.RunUntil(() => game.Gui.TryGet<WeaponPanelSelectCategoryScreen>() != null));
+				Assert.Equal("offer_starter", game.Resolve<OffersManager>().NextOfferId);
+			}
+		}
+
+		[Fact]
+		public void TheBossListsItsDamageRequirementAndOffersTheFirstDamageUpgrade() {
+			using (var game = new StartedGame()) {
+				var logic = game.Resolve<ISharedLogic>();
+				// The campaign played up to the region's boss.
+				for (int i = 0; i < 2; i++) {
+					logic.Commands.ForceBeginMission("Campaign", "region_a");
+					logic.Commands.ForceCompleteMission();
+					logic.Commands.NextMission(0);
+				}
+				// until the map's layout lands
+				var dot = Field<GameObject>(Field<PageIndicatorController>(Resources.Load<GlobalMapController>("Gui/GlobalMapController"), "_pageIndicatorController"), "_indicatorItem");
+				new GameObject("Selected").transform.SetParent(dot.transform, false);
+				// until the map's and the upgrade screen's layouts land: their restriction item's icon for a damage requirement
+				foreach (Component screen in new Component[] { Resources.Load<GlobalMapController>("Gui/GlobalMapController"), Resources.Load<WeaponUpgradeScreen>("Gui/WeaponUpgradeScreen") }) {
+					Set(Field<GameObject>(Field<RestrictionController>(screen, "_restrictionController"), "_restrictionItem").GetComponent<MissionRestricionController>(), "_sprites", new[] { new MissionRestricionController.RestrigtionToIcon { paramName = "damage" } });
+				}
+				WireUpgradeScreen();
+				game.Gui.TryGet<StartMenu>().OnGoButton();
+				game.RunFor(0.1);
+				var restrictions = Field<RestrictionController>(game.Gui.TryGet<GlobalMapController>(), "_restrictionController");
+				var item = Assert.Single(restrictions.Restrictions);
+				Assert.Equal("damage", item.ParamName);
+				Assert.True(item.IsHard);
+				restrictions.OnRestrictionItemClick(item);
+				Field<Button>(restrictions, "_upgradeBtn").onClick.Invoke();
+				var upgrades = game.Gui.TryGet<WeaponUpgradeScreen>();
+				Assert.Equal(new object[] { "crossbow_r1_standart", "S1_boss1", "damage" }, upgrades.GetRestoreParams());
+				// The damage upgrade offered is the first, which meets the requirement.
+				upgrades.GetComponentInChildren<WeaponPanelCommon>().buyPanel.OnBuySoftClick();
+				Assert.Equal("crossbow_damage_1", logic.Data.self.player.ownedWeapons["crossbow_r1_standart"].upgrades["damage"].upgradeId);
+			}
+		}
+	}
+}

@@ -1,3 +1,4 @@
+using System.Linq;
 using Elravan.Gui;
 using Evtedor.SharedLogic;
 using MH;
@@ -54,6 +55,92 @@ namespace Tests.Ui {
 				game.Gui.Show<DownloadRegionScreen>(DisplayMode.Popup).Init("region_b", name => loaded = name);
 				Assert.True(game.RunUntil(() => loaded != null));
 				Assert.Equal("region_b", loaded);
+			}
+		}
+
+		/// <summary>The menu's Facebook login, as the player signs in: the login dialog's button, until signed in.</summary>
+		static void LogIn(StartedGame game) {
+			Object.FindObjectOfType<StartMenu>().FacebookLogIn();
+			Host.RunFrame();
+			game.Gui.TryGet<FacebookLoginController>().OnLoginClick();
+			Assert.True(game.RunUntil(() => Elravan.Social.SocialManager.Instance.IsLoggedIn(Elravan.Social.SocialPlatform.Facebook)));
+		}
+
+		/// <summary>Friends from the menu, signed in, once the friend (Anna) is listed: her row.</summary>
+		static FriendItemController OpenFriends(StartedGame game) {
+			var prefab = Resources.Load<FriendsController>("Gui/FriendsController");
+			Set(Field<FormatTextLocalize>(prefab, "_presentAmount"), "_key", "gifts_left"); // until the friends screen's layout lands
+			Set(Field<FormatTextLocalize>(prefab, "_requestAmount"), "_key", "wishes_left"); // until the friends screen's layout lands
+			var content = (RectTransform) new GameObject("Content", typeof(RectTransform)).transform; // until the friends screen's layout lands
+			content.SetParent(prefab.transform, false); // until the friends screen's layout lands
+			Set(prefab, "_friendsCollection", content); // until the friends screen's layout lands
+			Field<ScrollRect>(prefab, "_scrollRect").content = content; // until the friends screen's layout lands
+			Object.FindObjectOfType<StartMenu>().OpenFriends();
+			var list = Field<Transform>(game.Gui.TryGet<FriendsController>(), "_friendsCollection");
+			Assert.True(game.RunUntil(() => list.childCount == 1));
+			return list.GetChild(0).GetComponent<FriendItemController>();
+		}
+
+		[Fact]
+		public void FriendsShowsTheGiftsAndWishesLeftWithTheirCounts() {
+			using (var game = new StartedGame()) {
+				LogIn(game);
+				Assert.True(game.RunUntil(() => game.Resolve<Evtedor.Social.PlayerInfoManager>().GetFriends().Count == 1));
+				OpenFriends(game);
+				var friends = game.Gui.TryGet<FriendsController>();
+				var self = game.Resolve<ISharedLogic>().Data.self;
+				Assert.Equal("Gifts left: " + self.giftCount, Field<FormatTextLocalize>(friends, "_presentAmount").GetComponent<Text>().text);
+				Assert.Equal("Wishes left: " + self.wishCount, Field<FormatTextLocalize>(friends, "_requestAmount").GetComponent<Text>().text);
+			}
+		}
+
+		/// <summary>The help request a new player gets comes from a Facebook friend: her row offers Help, which answers it.</summary>
+		[Fact]
+		public void AListedFriendsHelpRequestShowsItsHelpButtonAndHelpingSendsIt() {
+			using (var game = new StartedGame()) {
+				var requests = new System.Collections.Concurrent.ConcurrentQueue<string>();
+				LogIn(game);
+				Assert.True(game.RunUntil(() => game.Resolve<Evtedor.Social.PlayerInfoManager>().GetFriends().Count == 1));
+				var row = OpenFriends(game);
+				Assert.True(Field<GameObject>(row, "_HelpPanel").activeSelf);
+				var logic = game.Resolve<ISharedLogic>();
+				game.Server.Requested += requests.Enqueue;
+				row.Help();
+				evtedor.slapi.stateTypes.IncomingInfo[] help;
+				Assert.False(logic.Data.self.incomings.TryGetValue("RequestHelp", out help) && help.Any(i => i.senderId == "u_friend_1"));
+				Assert.True(game.RunUntil(() => requests.Contains("POST batch?platform=develop&lang=en")));
+			}
+		}
+
+		[Fact]
+		public void AFriendsPictureLoadsFromTheServerWithNoCrashReport() {
+			using (var game = new StartedGame()) {
+				var requests = new System.Collections.Concurrent.ConcurrentQueue<string>();
+				game.Server.Requested += requests.Enqueue;
+				LogIn(game);
+				Assert.True(game.RunUntil(() => game.Resolve<Evtedor.Social.PlayerInfoManager>().GetFriends().Count == 1));
+				var row = OpenFriends(game);
+				Assert.True(game.RunUntil(() => Field<Image>(row, "_icon").sprite != null));
+				Assert.DoesNotContain(requests, r => r.StartsWith("POST crash") && System.Uri.UnescapeDataString(r).Contains("Load Failed"));
+			}
+		}
+
+		/// <summary>Friends opened while the login's friends are being linked: their data is complete when the player infos arrive.</summary>
+		[Fact]
+		public void OpeningFriendsWhileTheLoginsFriendsAreLinkedLogsNoException() {
+			using (var game = new StartedGame()) {
+				bool linking = false;
+				var exceptions = new System.Collections.Generic.List<string>();
+				Application.logMessageReceived += (text, stack, type) => {
+					linking |= text == "start link task";
+					if (type == LogType.Exception && text.StartsWith("InvalidOperationException")) exceptions.Add(text);
+				};
+				LogIn(game);
+				Assert.True(game.RunUntil(() => linking));
+				OpenFriends(game);
+				Assert.True(game.RunUntil(() => game.Resolve<Evtedor.Social.PlayerInfoManager>().GetFriends().Count == 1));
+				game.RunFor(0.5);
+				Assert.Empty(exceptions);
 			}
 		}
 	}

@@ -1,16 +1,21 @@
 /*
  * Stands in for the Facebook SDK 6.x (global FB), in the form the game calls it (Logout takes a
  * callback). Nothing leaves this machine: init succeeds, a login signs in the one local user with
- * the asked permissions granted, and Graph queries about that user are answered from the sign-in
- * (profile, permissions, and the friends below, who are the players of the game server stand-in
- * linked to Facebook). A request to recipients answers with a request id and those recipients, as
- * if sent; one with none, and feed posts, reach no one and answer cancelled. Answers arrive on the
- * next frame, as the SDK's do.
+ * the asked permissions granted as it answers, and Graph queries about that user are answered from
+ * the sign-in (profile, permissions, and the friends below, who are the players of the game server
+ * stand-in linked to Facebook). A request to recipients answers with a request id and those
+ * recipients, as if sent; one with none, and feed posts, reach no one and answer cancelled. Answers
+ * arrive at the start of the next frame, before the scripts' Update (where the game reads its
+ * server's answers), as the device's messages to the game do. Each user's picture is a blank one
+ * that the game server stand-in serves, at the CDN address the game is configured with. The session
+ * is kept in the app's data folder, as the SDK keeps its token: a fresh app folder starts signed out.
  */
 using System;
 using System.Collections.Generic;
+using System.IO;
 using JsonFx.Json;
 using Plugins.Common;
+using UnityEngine;
 
 public sealed class FB
 {
@@ -24,16 +29,21 @@ public sealed class FB
     private static readonly List<string> _permissions = new List<string>();
 
     public static bool IsInitialized { get; private set; }
-    public static bool IsLoggedIn { get; private set; }
-    public static string UserId { get; private set; }
-    public static string AccessToken { get; private set; }
+    public static bool IsLoggedIn { get { return File.Exists(SessionFile); } }
+    public static string UserId { get { return IsLoggedIn ? LocalUserId : null; } }
+    public static string AccessToken { get { return IsLoggedIn ? File.ReadAllText(SessionFile) : null; } }
+
+    private static string SessionFile
+    {
+        get { return Path.Combine(Application.persistentDataPath, "fb_stand_in_session"); }
+    }
 
     public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null, string authResponse = null)
     {
         IsInitialized = true;
         if (onInitComplete != null)
         {
-            StandIn.Later(() => onInitComplete());
+            Later(() => onInitComplete());
         }
     }
 
@@ -49,28 +59,34 @@ public sealed class FB
             Answer(callback, null, "FB.Init has not been called");
             return;
         }
-        IsLoggedIn = true;
-        UserId = LocalUserId;
-        AccessToken = AccessToken ?? Guid.NewGuid().ToString("N");
-        Grant("public_profile");
-        foreach (var permission in (scope ?? string.Empty).Split(','))
+        // The session starts when the login dialog answers, as the SDK's does.
+        Later(() =>
         {
-            Grant(permission.Trim());
-        }
-        Answer(callback, new Dictionary<string, object>
-        {
-            { "is_logged_in", true },
-            { "user_id", UserId },
-            { "access_token", AccessToken },
-            { "granted_permissions", _permissions.ToArray() }
-        }, null);
+            if (!IsLoggedIn)
+            {
+                File.WriteAllText(SessionFile, Guid.NewGuid().ToString("N"));
+            }
+            Grant("public_profile");
+            foreach (var permission in (scope ?? string.Empty).Split(','))
+            {
+                Grant(permission.Trim());
+            }
+            if (callback != null)
+            {
+                callback(new FBResult(JsonWriter.Serialize(new Dictionary<string, object>
+                {
+                    { "is_logged_in", true },
+                    { "user_id", UserId },
+                    { "access_token", AccessToken },
+                    { "granted_permissions", _permissions.ToArray() }
+                })));
+            }
+        });
     }
 
     public static void Logout(FacebookDelegate callback)
     {
-        IsLoggedIn = false;
-        UserId = null;
-        AccessToken = null;
+        File.Delete(SessionFile);
         _permissions.Clear();
         Answer(callback, new Dictionary<string, object> { { "is_logged_in", false } }, null);
     }
@@ -119,7 +135,7 @@ public sealed class FB
                     }
                     else if (name == "picture")
                     {
-                        me["picture"] = Silhouette();
+                        me["picture"] = Picture();
                     }
                     else if (name == "token_for_business")
                     {
@@ -135,7 +151,7 @@ public sealed class FB
                 var friends = new List<Dictionary<string, object>>();
                 foreach (var friend in Friends)
                 {
-                    friends.Add(new Dictionary<string, object> { { "id", friend[0] }, { "name", friend[1] }, { "picture", Silhouette() } });
+                    friends.Add(new Dictionary<string, object> { { "id", friend[0] }, { "name", friend[1] }, { "picture", Picture() } });
                 }
                 Answer(callback, new Dictionary<string, object> { { "data", friends } }, null);
                 break;
@@ -167,11 +183,14 @@ public sealed class FB
         return new Dictionary<string, object> { { "request", (_nextRequestId++).ToString() }, { "to", to } };
     }
 
-    private static Dictionary<string, object> Silhouette()
+    /// <summary>The blank picture of the game server stand-in (its CDN address, from the game's config).</summary>
+    private static Dictionary<string, object> Picture()
     {
+        var config = Type.GetType("Evtedor.Configuration.Config, MH").GetProperty("Instance").GetValue(null);
+        string cdn = (string)config.GetType().GetProperty("CdnUrl").GetValue(config);
         return new Dictionary<string, object>
         {
-            { "data", new Dictionary<string, object> { { "url", string.Empty }, { "is_silhouette", true } } }
+            { "data", new Dictionary<string, object> { { "url", cdn + "pictures/blank.png" }, { "is_silhouette", false } } }
         };
     }
 
@@ -207,7 +226,35 @@ public sealed class FB
         }
         var text = body == null ? string.Empty : JsonWriter.Serialize(body);
         var result = new FBResult(text, error);
-        StandIn.Later(() => callback(result));
+        Later(() => callback(result));
+    }
+
+    /// <summary>Runs the action at the start of the next frame: a new object's Start runs before that frame's Updates.</summary>
+    private static void Later(Action action)
+    {
+        var answer = new GameObject("[FB stand-in answer]");
+        UnityEngine.Object.DontDestroyOnLoad(answer);
+        answer.AddComponent<Answerer>().Action = action;
+    }
+
+    /// <summary>One answer: runs it as it starts, then goes.</summary>
+    [AddComponentMenu("")]
+    private sealed class Answerer : MonoBehaviour
+    {
+        internal Action Action;
+
+        private void Start()
+        {
+            try
+            {
+                Action();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+            Destroy(gameObject);
+        }
     }
 
     public static class AppEvents

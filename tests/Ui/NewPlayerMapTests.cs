@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using MH;
+using Tests.Gameplay;
+using UnityEngine;
+using UnityEngine.Headless;
+using UnityEngine.UI;
+using Xunit;
+using static Tests.Ui.MapShopFriendsTests;
+
+namespace Tests.Ui {
+	/// <summary>The global map of a new player, from the menu of the real start.</summary>
+	[Collection("Framework")]
+	public class NewPlayerMapTests {
+		/// <summary>
+		/// Go opens the map on region_a, which offers the contract and collective missions beside
+		/// the campaign, each on its own slot; the hostage contract, picked and played, loads into
+		/// its intro and its hunt begins.
+		/// </summary>
+		[Fact]
+		public void TheMapOffersTheContractAndCollectiveMissionsAndTheHostageMissionPlaysFromIt() {
+			using (var h = new Hunt()) {
+				var dot = Field<GameObject>(Field<PageIndicatorController>(Resources.Load<GlobalMapController>("Gui/GlobalMapController"), "_pageIndicatorController"), "_indicatorItem"); // until the map's layout lands
+				new GameObject("Selected").transform.SetParent(dot.transform, false); // until the map's layout lands
+				// A new game remembers no region or mission type from another test's map.
+				typeof(GlobalMapController).GetProperty("LastSelectedRegionId").SetValue(null, null);
+				typeof(GlobalMapController).GetProperty("LastSelectedMissionType").SetValue(null, null);
+				h.Gui.TryGet<StartMenu>().OnGoButton();
+				var map = h.Gui.TryGet<GlobalMapController>();
+				Host.RunFrames(3);
+				var missions = Field<Dictionary<string, MissionItemController>>(Field<Dictionary<string, RegionController>>(map, "_regions")["region_a"], "_missions");
+				Assert.Equal(new[] { "S1_collective", "S1_contract_a", "S1_contract_b", "S1_tutor2" }, new SortedSet<string>(missions.Keys));
+
+				missions["S1_contract_b"].OnClick();
+				Field<Button>(map, "_playBtn").onClick.Invoke();
+				h.WaitForIntro();
+				Assert.Equal("S1_contract_b", h.Logic.Data.self.currentMissionId);
+				h.CloseIntro();
+				Assert.Equal(MissionState.InProgress, h.Mission.State);
+			}
+		}
+	}
+}

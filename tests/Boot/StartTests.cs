@@ -58,14 +58,30 @@ namespace Tests.Boot {
 			}
 		}
 
+		/// <summary>The map opens on the first region, with a page for each region: the locked ones show their background.</summary>
 		[Fact]
 		public void GoOpensTheMap() {
 			using (var game = new StartedGame()) {
-				// The page dot's selection mark, as the map's prefab holds it.
-				var dot = Field<GameObject>(Field<PageIndicatorController>(Resources.Load<GlobalMapController>("Gui/GlobalMapController"), "_pageIndicatorController"), "_indicatorItem");
-				new GameObject("Selected").transform.SetParent(dot.transform, false);
+				// No region remembered from another test's map, as in a new game.
+				typeof(GlobalMapController).GetProperty("LastSelectedRegionId").SetValue(null, null);
+				typeof(GlobalMapController).GetProperty("LastSelectedMissionType").SetValue(null, null);
+				var errors = new ConcurrentQueue<string>();
+				Application.logMessageReceived += (text, stack, type) => {
+					if (type == LogType.Exception || type == LogType.Error) errors.Enqueue(text);
+				};
 				game.Gui.TryGet<StartMenu>().OnGoButton();
-				Assert.NotNull(game.Gui.TryGet<GlobalMapController>());
+				var map = game.Gui.TryGet<GlobalMapController>();
+				var pages = Field<GridLayoutGroup>(map, "_regionsGrid").transform;
+				Assert.True(game.RunUntil(() => pages.childCount == 3));
+				game.RunFor(0.2);
+				Assert.Empty(errors);
+				Assert.Equal("region_a", GlobalMapController.LastSelectedRegionId);
+				Assert.Equal(new[] { "region_a" }, Field<System.Collections.Generic.Dictionary<string, RegionController>>(map, "_regions").Keys);
+				var backgrounds = Field<Texture[]>(map, "_regionBackgrounds");
+				for (int i = 1; i < 3; i++) {
+					Assert.Null(pages.GetChild(i).GetComponent<RegionController>());
+					Assert.Same(backgrounds[i], pages.GetChild(i).GetComponentInChildren<RawImage>().texture);
+				}
 			}
 		}
 

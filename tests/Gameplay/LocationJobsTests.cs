@@ -299,12 +299,10 @@ namespace Tests.Gameplay {
 				vision.SwitchActive();
 				Host.RunFrames(60);
 				Assert.InRange(bar.value, 0.1f, 0.9f);
-				// The HUD prefab's boost bar (prefab content is test data): the placeholder adds it.
-				var boosts = h.Gui.TryGet<IngameHUD>().GetComponent<ConsumableModelIngame>();
-				Host.RunFrame();
-				var extraVision = UnityEngine.Object.FindObjectsOfType<ConsumableItem>().Single(i => i.Id == "extra_vision");
+				// The HUD's boost bar lists extra_vision; a click uses it.
+				var extraVision = h.Gui.TryGet<IngameHUD>().GetComponentInChildren<ConsumableModelIngame>().GetComponentsInChildren<ConsumableItem>().Single(i => i.Id == "extra_vision");
 				int before = h.Logic.Data.self.player.consumables["extra_vision"].amount;
-				boosts.ActivateConsumable(extraVision);
+				extraVision.OnClick();
 				Host.RunFrames(60);
 				Assert.Equal(1f, bar.value);
 				Assert.Equal(before - 1, h.Logic.Data.self.player.consumables["extra_vision"].amount);

@@ -47,16 +47,13 @@ namespace Tests.Gameplay {
 			}
 		}
 
-		/// <summary>Registers the location scenes and the story scene on the host, and fills the prefabs (and the intro window's).</summary>
+		/// <summary>Registers the location scenes and the story scene on the host, and fills the prefabs.</summary>
 		public static void Register() {
 			foreach (var scene in new[] { "location_region_a", "location_region_b" }) {
 				Host.RegisterScene(scene, Build);
 			}
 			Host.RegisterScene("story_forest", () => new GameObject("SpawnPoint") { tag = "SpawnPoint" });
 			Rig();
-			// The intro window's prefab carries the intro's camera work.
-			Resources.Load<GameObject>("Gui/IntroWindow").AddComponent<Intro>();
-			Set(Resources.Load<GameObject>("HealthBar").AddComponent<HealthBar>(), "_offsets", new HealthBar.MeshToOffset[0]);
 			foreach (var preset in new[] { "preset_region_a", "preset_region_b" }) {
 				var prefab = Resources.Load<GameObject>(preset);
 				// The first point respawns once; the second stands in the player's line of fire, on
@@ -170,9 +167,7 @@ namespace Tests.Gameplay {
 			foreach (var field in new[] { "_mainCamera", "_weaponCamera", "_powerUpCamera" }) {
 				Set(cameraController, field, camera);
 			}
-			var effects = rig.AddComponent<EndEffectDataHolder>();
-			var effectsField = typeof(EndEffectDataHolder).GetField("_endEffects", BindingFlags.Instance | BindingFlags.NonPublic);
-			effectsField.SetValue(effects, Array.CreateInstance(effectsField.FieldType.GetElementType(), 0));
+			rig.AddComponent<EndEffectDataHolder>();
 			Set(rig.AddComponent<WeaponDispatcher>(), "_cameraController", cameraController);
 		}
 	}

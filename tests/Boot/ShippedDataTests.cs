@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
@@ -17,52 +16,28 @@ namespace Tests.Boot {
 	/// <summary>What the shipped config, locales and stand-ins give the game from the real start.</summary>
 	[Collection("Framework")]
 	public class ShippedDataTests {
-		/// <summary>Starts the game as StartedGame does, after the given step on the server and the fresh app folder; runs the test in the menu.</summary>
-		static void StartAfter(Action<GameServer.GameServer, string> prepare, Action test) {
-			var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((System.Net.IPEndPoint) probe.LocalEndpoint).Port;
-			probe.Stop();
-			using (var server = new GameServer.GameServer(port, StartedGame.Assets())) {
-				server.Start();
-				string url = StartedGame.Prepare(port);
-				try {
-					prepare(server, url);
-					Assert.Equal("Menu reached: game state Menu", Example.Program.Run(TimeSpan.FromSeconds(60)));
-					test();
-				} finally {
-					Host.Reset();
-				}
-			}
-		}
-
 		/// <summary>In Russian (the language the player chose before), the quit dialog is Russian, and so is every text of the English locale.</summary>
 		[Fact]
 		public void InRussianTheQuitDialogAndEveryEnglishTextShowInRussian() {
-			StartAfter((server, url) => PlayerPrefs.SetString("locale", "ru"), () => {
+			using (new StartedGame(game => PlayerPrefs.SetString("locale", "ru"))) {
 				GuiManagerBase.Current.TryGet<StartMenu>().OnAndroidBackButton();
 				var dialog = GuiManagerBase.Current.TryGet<SimpleDialog>();
 				Assert.Equal("Выход", dialog._title.text);
 				Assert.Equal("Выйти из игры?", dialog._controls._textMiddle.text);
 				var english = JsonNode.Parse(File.ReadAllText(Path.Combine(StartedGame.Assets(), "Locales", "en.json"))).AsObject();
 				Assert.Empty(english.Select(t => t.Key).Where(key => Locale.TryGet(key) == key));
-			});
+			}
 		}
 
 		/// <summary>With the shipped config's analytics on, the session's start event goes to the server with the distinct id it gave.</summary>
 		[Fact]
 		public void ASessionStartSendsItsAnalyticsEventWithTheServersDistinctId() {
 			var tracked = new ConcurrentQueue<JsonObject>();
-			StartAfter((server, url) => {
-				server.Tracked += tracked.Enqueue;
-				// The analytics address the shipped config names, on this test's server.
-				string config = Path.Combine(Application.persistentDataPath, "config.json");
-				File.WriteAllText(config, File.ReadAllText(config).TrimEnd('}') + ",\"mellanoApiUrl\":\"" + url + "analytics\"}");
-			}, () => {
+			using (new StartedGame(game => game.Server.Tracked += tracked.Enqueue)) {
 				Assert.Contains(tracked, t => (string) t["request"] == "get_distinct");
 				Assert.Contains(tracked, t => (string) t["request"] == "track_event" && (int) t["data"]["event_id"] == (int) MellanoEventType.SessionFirstInit
 					&& ((string) t["data"]["distinct_id"]).StartsWith("d"));
-			});
+			}
 		}
 
 		[Fact]

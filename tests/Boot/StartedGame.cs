@@ -41,16 +41,22 @@ namespace Tests.Boot {
 			// on a device the folder stays, so it is given back its log folder here.
 			Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "Logs"));
 			File.WriteAllText(Path.Combine(Application.persistentDataPath, "config.json"),
-				"{\"baseUrl\":\"" + url + "\",\"cdnUrl\":\"" + url + "cdn/\",\"crashReportUrl\":\"" + url + "crash\"}");
+				"{\"baseUrl\":\"" + url + "\",\"cdnUrl\":\"" + url + "cdn/\",\"crashReportUrl\":\"" + url + "crash\",\"mellanoApiUrl\":\"" + url + "analytics\"}");
 			Host.RegisterScene("main", Example.MainScene.Build);
 			return url;
 		}
 
-		public StartedGame() {
+		public StartedGame() : this(null) { }
+
+		/// <summary>Starts the game after the given step, taken on the running server and the fresh app folder.</summary>
+		public StartedGame(Action<StartedGame> prepare) {
 			int port = FreePort();
 			Server = new GameServer.GameServer(port, Assets());
 			Server.Start();
 			Url = Prepare(port);
+			if (prepare != null) {
+				prepare(this);
+			}
 			Assert.Equal("Menu reached: game state Menu", Example.Program.Run(TimeSpan.FromSeconds(60)));
 		}
 

@@ -14,16 +14,9 @@ namespace Tests.Ui {
 	/// <summary>The menu's armory and shop buttons, and the map's weapon requirement with its route to the upgrade, from the real start.</summary>
 	[Collection("Framework")]
 	public class ArmoryShopTests {
-		static void WireUpgradeScreen() {
-			// until the upgrade screen's layout lands
-			var panel = Resources.Load<GameObject>("Gui/WeaponUpgradeScreen").GetComponentInChildren<WeaponPanelCommon>();
-			Set(Field<WeaponPanelScrollView>(panel.weaponList, "_scrollView"), "_panelList", panel.weaponList);
-		}
-
 		[Fact]
 		public void TheArmoryShowsThePrimaryWeaponAndLeadsOnToItsUpgradesTheCategoryMenuAndTheShop() {
 			using (var game = new StartedGame()) {
-				WireUpgradeScreen();
 				game.Gui.TryGet<StartMenu>().OnArmoryButton();
 				Assert.True(game.RunUntil(() => game.Gui.TryGet<WeaponStoreScreen>() != null));
 				game.RunFor(0.1);
@@ -57,14 +50,6 @@ namespace Tests.Ui {
 					logic.Commands.ForceCompleteMission();
 					logic.Commands.NextMission(0);
 				}
-				// until the map's layout lands
-				var dot = Field<GameObject>(Field<PageIndicatorController>(Resources.Load<GlobalMapController>("Gui/GlobalMapController"), "_pageIndicatorController"), "_indicatorItem");
-				new GameObject("Selected").transform.SetParent(dot.transform, false);
-				// until the map's and the upgrade screen's layouts land: their restriction item's icon for a damage requirement
-				foreach (Component screen in new Component[] { Resources.Load<GlobalMapController>("Gui/GlobalMapController"), Resources.Load<WeaponUpgradeScreen>("Gui/WeaponUpgradeScreen") }) {
-					Set(Field<GameObject>(Field<RestrictionController>(screen, "_restrictionController"), "_restrictionItem").GetComponent<MissionRestricionController>(), "_sprites", new[] { new MissionRestricionController.RestrigtionToIcon { paramName = "damage" } });
-				}
-				WireUpgradeScreen();
 				game.Gui.TryGet<StartMenu>().OnGoButton();
 				game.RunFor(0.1);
 				var restrictions = Field<RestrictionController>(game.Gui.TryGet<GlobalMapController>(), "_restrictionController");

@@ -31,8 +31,8 @@ namespace Tests.Ui {
 				var row = list.GetChild(0).GetComponent<FriendItemController>();
 				var logic = game.Resolve<ISharedLogic>();
 				// The counters show the gifts and wishes left.
-				Assert.Equal(Locale.TryGet("gifts_left", logic.Data.self.giftCount), Field<FormatTextLocalize>(friends, "_presentAmount").GetComponent<Text>().text);
-				Assert.Equal(Locale.TryGet("wishes_left", logic.Data.self.wishCount), Field<FormatTextLocalize>(friends, "_requestAmount").GetComponent<Text>().text);
+				Assert.Equal("Gifts left: " + logic.Data.self.giftCount, Field<FormatTextLocalize>(friends, "_presentAmount").GetComponent<Text>().text);
+				Assert.Equal("Wishes left: " + logic.Data.self.wishCount, Field<FormatTextLocalize>(friends, "_requestAmount").GetComponent<Text>().text);
 				Assert.Equal("Anna", Field<Text>(row, "_name").text);
 				Assert.StartsWith(Elravan.Locale.Locale.TryGet(logic.Defs.missions["S1_m3"].name), Field<Text>(row, "_missionProgress").text);
 				// Her wish, handed to a new player with her gift, offers a gift in answer.
@@ -68,30 +68,10 @@ namespace Tests.Ui {
 
 		/// <summary>Friends from the menu, signed in, once the friend (Anna) is listed: her row.</summary>
 		static FriendItemController OpenFriends(StartedGame game) {
-			var prefab = Resources.Load<FriendsController>("Gui/FriendsController");
-			Set(Field<FormatTextLocalize>(prefab, "_presentAmount"), "_key", "gifts_left"); // until the friends screen's layout lands
-			Set(Field<FormatTextLocalize>(prefab, "_requestAmount"), "_key", "wishes_left"); // until the friends screen's layout lands
-			var content = (RectTransform) new GameObject("Content", typeof(RectTransform)).transform; // until the friends screen's layout lands
-			content.SetParent(prefab.transform, false); // until the friends screen's layout lands
-			Set(prefab, "_friendsCollection", content); // until the friends screen's layout lands
-			Field<ScrollRect>(prefab, "_scrollRect").content = content; // until the friends screen's layout lands
 			Object.FindObjectOfType<StartMenu>().OpenFriends();
 			var list = Field<Transform>(game.Gui.TryGet<FriendsController>(), "_friendsCollection");
 			Assert.True(game.RunUntil(() => list.childCount == 1));
 			return list.GetChild(0).GetComponent<FriendItemController>();
-		}
-
-		[Fact]
-		public void FriendsShowsTheGiftsAndWishesLeftWithTheirCounts() {
-			using (var game = new StartedGame()) {
-				LogIn(game);
-				Assert.True(game.RunUntil(() => game.Resolve<Evtedor.Social.PlayerInfoManager>().GetFriends().Count == 1));
-				OpenFriends(game);
-				var friends = game.Gui.TryGet<FriendsController>();
-				var self = game.Resolve<ISharedLogic>().Data.self;
-				Assert.Equal("Gifts left: " + self.giftCount, Field<FormatTextLocalize>(friends, "_presentAmount").GetComponent<Text>().text);
-				Assert.Equal("Wishes left: " + self.wishCount, Field<FormatTextLocalize>(friends, "_requestAmount").GetComponent<Text>().text);
-			}
 		}
 
 		/// <summary>The help request a new player gets comes from a Facebook friend: her row offers Help, which answers it.</summary>

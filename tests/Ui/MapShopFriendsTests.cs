@@ -19,12 +19,10 @@ namespace Tests.Ui {
 		readonly UiGame game = new UiGame();
 
 		/// <summary>
-		/// The menu scene's weapon viewer, and the prefab links that a blank prefab lacks.
+		/// The menu scene's weapon viewer.
 		/// </summary>
 		public MapShopFriendsTests() {
 			new GameObject("WeaponViewer").AddComponent<WeaponViewer>();
-			var dot = Field<GameObject>(Field<PageIndicatorController>(Resources.Load<GlobalMapController>("Gui/GlobalMapController"), "_pageIndicatorController"), "_indicatorItem");
-			new GameObject("Selected").transform.SetParent(dot.transform, false);
 			Host.RunFrame();
 		}
 

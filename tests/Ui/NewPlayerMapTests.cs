@@ -19,8 +19,6 @@ namespace Tests.Ui {
 		[Fact]
 		public void TheMapOffersTheContractAndCollectiveMissionsAndTheHostageMissionPlaysFromIt() {
 			using (var h = new Hunt()) {
-				var dot = Field<GameObject>(Field<PageIndicatorController>(Resources.Load<GlobalMapController>("Gui/GlobalMapController"), "_pageIndicatorController"), "_indicatorItem"); // until the map's layout lands
-				new GameObject("Selected").transform.SetParent(dot.transform, false); // until the map's layout lands
 				// A new game remembers no region or mission type from another test's map.
 				typeof(GlobalMapController).GetProperty("LastSelectedRegionId").SetValue(null, null);
 				typeof(GlobalMapController).GetProperty("LastSelectedMissionType").SetValue(null, null);

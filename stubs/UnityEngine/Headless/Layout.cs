@@ -43,7 +43,9 @@ namespace UnityEngine.Headless
                 foreach (JsonProperty c in v.EnumerateObject())
                 {
                     Type type = Resources.FindType(c.Name);
-                    Component component = type == typeof(RectTransform) ? go.m_Transform : Engine.AddComponent(go, type);
+                    Component component = type == typeof(RectTransform) ? go.m_Transform : go.FindComponent(type);
+                    // One that an earlier component's [RequireComponent] added is the listed one; any other is added.
+                    if ((object)component == null || component.GetType() != type || made.Exists(p => p.Key == component)) component = Engine.AddComponent(go, type);
                     if ((object)component != null) made.Add(new KeyValuePair<Component, JsonElement>(component, c.Value));
                 }
             if (json.TryGetProperty("children", out v))

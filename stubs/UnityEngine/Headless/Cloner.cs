@@ -147,19 +147,9 @@ namespace UnityEngine.Headless
                 if (f.DeclaringType.Assembly == typeof(Object).Assembly) continue;
                 object v = f.GetValue(c);
                 Type t = f.FieldType;
-                if (t.IsArray)
+                if (t.IsArray || t.IsGenericType || IsPlainClass(t))
                 {
-                    if (v == null) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
-                    continue;
-                }
-                if (t.IsGenericType)
-                {
-                    if (v == null) f.SetValue(c, Activator.CreateInstance(t));
-                    continue;
-                }
-                if (v == null && IsPlainClass(t))
-                {
-                    f.SetValue(c, NewPlain(t, 0));
+                    if (v == null) f.SetValue(c, NewSerialized(t, 0));
                     continue;
                 }
                 if (!typeof(Object).IsAssignableFrom(t) || v != null) continue;
@@ -173,19 +163,16 @@ namespace UnityEngine.Headless
             return t.IsClass && t != typeof(string) && !t.IsArray && !t.IsGenericType && !typeof(Object).IsAssignableFrom(t);
         }
 
-        /// <summary>A plain [Serializable] class as the engine builds it for a serialized field: its arrays and lists empty, its plain-class fields built the same way.</summary>
-        static object NewPlain(Type t, int depth)
+        /// <summary>What the engine builds for a serialized array, list or plain [Serializable] class: an empty array or list, or the class with its own such fields built the same way.</summary>
+        static object NewSerialized(Type t, int depth)
         {
+            if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
+            if (t.IsGenericType) return Activator.CreateInstance(t);
             object o = New(t);
             if (depth > 7) return o;
             foreach (FieldInfo f in SerializedFields(t))
-            {
-                Type ft = f.FieldType;
-                if (f.GetValue(o) != null) continue;
-                if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
-                else if (ft.IsGenericType) f.SetValue(o, Activator.CreateInstance(ft));
-                else if (IsPlainClass(ft)) f.SetValue(o, NewPlain(ft, depth + 1));
-            }
+                if (f.GetValue(o) == null && (f.FieldType.IsArray || f.FieldType.IsGenericType || IsPlainClass(f.FieldType)))
+                    f.SetValue(o, NewSerialized(f.FieldType, depth + 1));
             return o;
         }
 

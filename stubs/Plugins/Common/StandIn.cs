@@ -1,6 +1,7 @@
 /*
  * Shared by the SDK stand-ins in this project (not a vendor API): answers that a device SDK would
- * send back later arrive on the engine stand-in's next frame, and what a service is told is logged.
+ * send back later arrive at the start of the engine stand-in's next frame, before the scripts'
+ * Update, as the device's messages to the game do; what a service is told is logged.
  */
 using System;
 using System.Collections.Generic;
@@ -17,7 +18,8 @@ namespace Plugins.Common
         private static StandInDispatcher _dispatcher;
 
         /// <summary>
-        /// Runs the action on the next frame, as an answer from the device arrives.
+        /// Runs the action at the start of the next frame, as an answer from the device arrives: a
+        /// new dispatcher's Start runs before that frame's Updates.
         /// </summary>
         public static void Later(Action action)
         {
@@ -56,6 +58,8 @@ namespace Plugins.Common
 
         internal static void RunQueued()
         {
+            // What the answers queue comes on a later frame, with a new dispatcher.
+            _dispatcher = null;
             Action[] actions;
             lock (Queue)
             {
@@ -79,9 +83,10 @@ namespace Plugins.Common
     [AddComponentMenu("")]
     internal class StandInDispatcher : MonoBehaviour
     {
-        private void Update()
+        private void Start()
         {
             StandIn.RunQueued();
+            Destroy(gameObject);
         }
     }
 }

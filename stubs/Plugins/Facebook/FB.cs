@@ -43,7 +43,7 @@ public sealed class FB
         IsInitialized = true;
         if (onInitComplete != null)
         {
-            Later(() => onInitComplete());
+            StandIn.Later(() => onInitComplete());
         }
     }
 
@@ -60,7 +60,7 @@ public sealed class FB
             return;
         }
         // The session starts when the login dialog answers, as the SDK's does.
-        Later(() =>
+        StandIn.Later(() =>
         {
             if (!IsLoggedIn)
             {
@@ -226,35 +226,7 @@ public sealed class FB
         }
         var text = body == null ? string.Empty : JsonWriter.Serialize(body);
         var result = new FBResult(text, error);
-        Later(() => callback(result));
-    }
-
-    /// <summary>Runs the action at the start of the next frame: a new object's Start runs before that frame's Updates.</summary>
-    private static void Later(Action action)
-    {
-        var answer = new GameObject("[FB stand-in answer]");
-        UnityEngine.Object.DontDestroyOnLoad(answer);
-        answer.AddComponent<Answerer>().Action = action;
-    }
-
-    /// <summary>One answer: runs it as it starts, then goes.</summary>
-    [AddComponentMenu("")]
-    private sealed class Answerer : MonoBehaviour
-    {
-        internal Action Action;
-
-        private void Start()
-        {
-            try
-            {
-                Action();
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
-            }
-            Destroy(gameObject);
-        }
+        StandIn.Later(() => callback(result));
     }
 
     public static class AppEvents

@@ -63,8 +63,7 @@ namespace Tests.Boot {
 		public void GoOpensTheMap() {
 			using (var game = new StartedGame()) {
 				// No region remembered from another test's map, as in a new game.
-				typeof(GlobalMapController).GetProperty("LastSelectedRegionId").SetValue(null, null);
-				typeof(GlobalMapController).GetProperty("LastSelectedMissionType").SetValue(null, null);
+				Tests.Ui.MapShopFriendsTests.ForgetMapSelection();
 				var errors = new ConcurrentQueue<string>();
 				Application.logMessageReceived += (text, stack, type) => {
 					if (type == LogType.Exception || type == LogType.Error) errors.Enqueue(text);

@@ -26,6 +26,12 @@ namespace Tests.Ui {
 			Host.RunFrame();
 		}
 
+		/// <summary>A new game's map: no region or mission type remembered (statics) from another test's map.</summary>
+		internal static void ForgetMapSelection() {
+			typeof(GlobalMapController).GetProperty("LastSelectedRegionId").SetValue(null, null);
+			typeof(GlobalMapController).GetProperty("LastSelectedMissionType").SetValue(null, null);
+		}
+
 		internal static T Field<T>(object owner, string name) {
 			return (T) owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
 		}
@@ -117,8 +123,7 @@ namespace Tests.Ui {
 	
 		/// <summary>The map as a new game opens it: no region or mission type remembered from another test's map.</summary>
 		GlobalMapController OpenMap() {
-			typeof(GlobalMapController).GetProperty("LastSelectedRegionId").SetValue(null, null);
-			typeof(GlobalMapController).GetProperty("LastSelectedMissionType").SetValue(null, null);
+			ForgetMapSelection();
 			var map = game.Show<GlobalMapController>(DisplayMode.PopUp);
 			map.Init();
 			Host.RunFrames(3);

@@ -20,8 +20,7 @@ namespace Tests.Ui {
 		public void TheMapOffersTheContractAndCollectiveMissionsAndTheHostageMissionPlaysFromIt() {
 			using (var h = new Hunt()) {
 				// A new game remembers no region or mission type from another test's map.
-				typeof(GlobalMapController).GetProperty("LastSelectedRegionId").SetValue(null, null);
-				typeof(GlobalMapController).GetProperty("LastSelectedMissionType").SetValue(null, null);
+				ForgetMapSelection();
 				h.Gui.TryGet<StartMenu>().OnGoButton();
 				var map = h.Gui.TryGet<GlobalMapController>();
 				Host.RunFrames(3);

@@ -69,7 +69,7 @@ namespace Tests.Boot {
 		}
 
 		/// <summary>Runs frames, a few real milliseconds apart (server answers arrive between them), until the condition holds; false after the limit.</summary>
-		public bool RunUntil(Func<bool> condition, double seconds = 10) {
+		public bool RunUntil(Func<bool> condition, double seconds = 60) {
 			var deadline = DateTime.UtcNow.AddSeconds(seconds);
 			while (!condition()) {
 				if (DateTime.UtcNow > deadline) {

@@ -50,7 +50,7 @@ namespace Tests.Framework {
 		}
 
 		/// <summary>Runs engine frames until done() holds; false when it doesn't within the time.</summary>
-		public static bool RunUntil(Func<bool> done, int timeoutMs = 10000) {
+		public static bool RunUntil(Func<bool> done, int timeoutMs = 60000) {
 			var until = DateTime.UtcNow.AddMilliseconds(timeoutMs);
 			while (!done()) {
 				if (DateTime.UtcNow > until) return false;

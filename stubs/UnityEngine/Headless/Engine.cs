@@ -431,10 +431,11 @@ namespace UnityEngine.Headless
                 if (!mb.m_Destroyed && Messages.Has(mb, message)) Messages.Call(mb, message, arg, true);
         }
 
-        internal static void UnloadScene()
+        /// <summary>Destroys the scene's root objects; at the end of a game (all), the kept ones too.</summary>
+        internal static void UnloadScene(bool all = false)
         {
             foreach (GameObject go in s_Objects.ToArray())
-                if (!go.m_Destroyed && (object)go.m_Transform.m_Parent == null && !go.m_DontDestroy) DestroyNow(go);
+                if (!go.m_Destroyed && (object)go.m_Transform.m_Parent == null && (all || !go.m_DontDestroy)) DestroyNow(go);
         }
 
         internal static void Reset()

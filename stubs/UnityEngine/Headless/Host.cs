@@ -87,9 +87,16 @@ namespace UnityEngine.Headless
         /// <summary>Sends OnApplicationPause(paused) to every script, as the device does when the app goes to or comes from the background.</summary>
         public static void SetPaused(bool paused) { Engine.SendAll("OnApplicationPause", paused); }
 
-        /// <summary>Back to a fresh engine for tests: no objects, scenes, coroutines or log handlers; time zero; PlayerPrefs and the persistent folder emptied.</summary>
+        /// <summary>
+        /// Ends the game as the engine does (OnApplicationQuit, then every object's OnDisable and OnDestroy), and back
+        /// to a fresh engine for tests: the scripts' statics as before the first game, no objects, scenes, coroutines,
+        /// requests or log handlers; time zero; PlayerPrefs and the persistent folder emptied.
+        /// </summary>
         public static void Reset()
         {
+            Application.Quit();
+            Engine.UnloadScene(true);
+            Statics.Restore();
             Engine.Reset();
             s_Scenes.Clear(); s_Order.Clear();
             s_PendingLoad = null; s_PendingOp = null;

@@ -64,12 +64,13 @@ namespace MH.Tutorial {
         HashSet<GameObject> _pausedMonsters;
 
         /// <summary>
-        /// Must be called before any step event can be handled: it injects the dependencies, resets
-        /// the tutorial UI helper state and creates the sets before subscribing to the three step
-        /// events.
+        /// Must be called before any step event can be handled: it injects the dependencies, puts
+        /// the tutorial's overlay on the canvas, resets the tutorial UI helper state and creates the
+        /// sets before subscribing to the three step events.
         /// </summary>
         public void Init() {
             ContainerHolder.Container.BuildUp(this);
+            TutorialUIUtils.Init();
             TutorialUIUtils.Clear();
             _processStartActions = new HashSet<string>();
             _pausedMonsters = new HashSet<GameObject>();
@@ -598,7 +599,7 @@ namespace MH.Tutorial {
             var hints = GetActionArgs(args);
 
             foreach(var hint in hints) {
-                TutorialUIUtils.ShowHint(hint);
+                TutorialUIUtils.ShowHint(hint, _defData.hints[hint]);
             }
         }
 

@@ -2,11 +2,14 @@
  * What tutorial steps do to the UI. UI parts are named by tag (HideOtherUI, HideUI, Enable,
  * Disable, Select, ShowMask) or by object name (SelectGO..., hints). It hides or disables them and
  * remembers what it changed, so that ShowAllUI, Enable, UnselectAll, HideMask and Clear put each
- * back. The tutorial's own overlay (the object named TutorialUI, holding the mask and the hints)
- * can be switched off while other dialogs are up.
+ * back. The tutorial's own overlay (TutorialUI on the canvas, from its layout, holding the mask
+ * and the hint view) can be switched off while other dialogs are up. A hint is a copy of the hint
+ * view, named as the hint, showing its localized message by its target.
  */
 using System.Collections.Generic;
 using System.Linq;
+using Elravan.Locale;
+using evtedor.slapi.defTypes;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -16,6 +19,9 @@ namespace MH.Tutorial
     {
         public const string TutorialUIName = "TutorialUI";
         public const string MaskName = "TutorialMask";
+        public const string HintName = "Hint";
+
+        private static GameObject _tutorialUI;
 
         private static readonly HashSet<GameObject> _hidden = new HashSet<GameObject>();
         private static readonly HashSet<Selectable> _disabled = new HashSet<Selectable>();
@@ -33,6 +39,28 @@ namespace MH.Tutorial
         private static IEnumerable<GameObject> ByNames(IEnumerable<string> names)
         {
             return names == null ? Enumerable.Empty<GameObject>() : names.Select(n => GameObject.Find(n)).Where(g => g != null);
+        }
+
+        /// <summary>
+        /// Puts the tutorial's overlay on the canvas, unless a former run left it there.
+        /// </summary>
+        public static void Init()
+        {
+            if (_tutorialUI == null)
+            {
+                _tutorialUI = (GameObject)Object.Instantiate(Resources.Load<GameObject>("Gui/" + TutorialUIName), GameObject.Find("Canvas").transform, false);
+                _tutorialUI.name = TutorialUIName;
+            }
+            _tutorialUI.SetActive(_tutorialUIEnabled);
+        }
+
+        /// <summary>
+        /// A part of the overlay, found also while it is inactive; null with no overlay.
+        /// </summary>
+        private static GameObject Part(string name)
+        {
+            var part = _tutorialUI == null ? null : _tutorialUI.transform.Find(name);
+            return part == null ? null : part.gameObject;
         }
 
         public static void Clear()
@@ -119,10 +147,9 @@ namespace MH.Tutorial
         private static void SetTutorialUI(bool enabled)
         {
             _tutorialUIEnabled = enabled;
-            var tutorialUI = GameObject.Find(TutorialUIName);
-            if (tutorialUI != null)
+            if (_tutorialUI != null)
             {
-                tutorialUI.SetActive(enabled);
+                _tutorialUI.SetActive(enabled);
             }
         }
 
@@ -133,7 +160,7 @@ namespace MH.Tutorial
         public static void ShowMask(string[] tags, bool showImage)
         {
             _maskTargets = tags ?? new string[0];
-            var mask = GameObject.Find(MaskName);
+            var mask = Part(MaskName);
             if (mask != null)
             {
                 mask.SetActive(true);
@@ -148,7 +175,7 @@ namespace MH.Tutorial
         public static void HideMask()
         {
             _maskTargets = new string[0];
-            var mask = GameObject.Find(MaskName);
+            var mask = Part(MaskName);
             if (mask != null)
             {
                 mask.SetActive(false);
@@ -204,11 +231,23 @@ namespace MH.Tutorial
             UnselectGO(names);
         }
 
-        public static void ShowHint(string hint)
+        /// <summary>
+        /// Shows the hint's message in a copy of the hint view that keeps to its target with its
+        /// offset; with no target on screen, nothing.
+        /// </summary>
+        public static void ShowHint(string hint, HintDef def)
         {
-            var go = GameObject.Find(hint);
-            if (go != null)
+            HideHint(hint);
+            var view = Part(HintName);
+            var target = GameObject.Find(def.target);
+            if (view != null && target != null)
             {
+                var go = (GameObject)Object.Instantiate(view, _tutorialUI.transform, false);
+                go.name = hint;
+                var marker = go.GetComponent<Marker>();
+                marker.Target = target.transform;
+                marker.Offset = new Vector3(def.offsetX, def.offsetY, 0);
+                go.GetComponentInChildren<Text>(true).text = Locale.TryGet(def.message);
                 go.SetActive(true);
                 _hints.Add(go);
             }
@@ -218,7 +257,7 @@ namespace MH.Tutorial
         {
             foreach (var go in _hints.Where(h => h != null && h.name == hint).ToList())
             {
-                go.SetActive(false);
+                Object.Destroy(go);
                 _hints.Remove(go);
             }
         }
@@ -227,7 +266,7 @@ namespace MH.Tutorial
         {
             foreach (var go in _hints.Where(h => h != null))
             {
-                go.SetActive(false);
+                Object.Destroy(go);
             }
             _hints.Clear();
         }

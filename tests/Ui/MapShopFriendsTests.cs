@@ -33,7 +33,13 @@ namespace Tests.Ui {
 		}
 
 		internal static T Field<T>(object owner, string name) {
-			return (T) owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
+			// A private field of a base class is found on that class.
+			for (var type = owner.GetType(); ; type = type.BaseType) {
+				var field = type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+				if (field != null) {
+					return (T) field.GetValue(owner);
+				}
+			}
 		}
 
 		[Fact]
@@ -137,9 +143,12 @@ namespace Tests.Ui {
 			Assert.Equal("S1_tutor2", page.SelectedMissionId);
 			Assert.Equal(Elravan.Locale.Locale.TryGet("region_a_name"), Field<Text>(map, "_regionName").text);
 			Assert.True(Field<MissionInfoController>(map, "_missionInfoController").gameObject.activeSelf);
+			Assert.True(Field<Button>(map, "_playBtn").gameObject.activeInHierarchy);
 			map.NextRegion();
 			Assert.Equal(Elravan.Locale.Locale.TryGet("region_b_name"), Field<Text>(map, "_regionName").text);
 			Assert.False(Field<MissionInfoController>(map, "_missionInfoController").gameObject.activeSelf);
+			// Play lies in the hidden mission panel: a locked page has none.
+			Assert.False(Field<Button>(map, "_playBtn").gameObject.activeInHierarchy);
 		}
 
 		[Fact]

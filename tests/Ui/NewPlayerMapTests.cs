@@ -1,5 +1,8 @@
 using System.Collections.Generic;
+using Evtedor.SharedLogic;
 using MH;
+using MH.WeaponPanel;
+using Tests.Boot;
 using Tests.Gameplay;
 using UnityEngine;
 using UnityEngine.Headless;
@@ -33,6 +36,47 @@ namespace Tests.Ui {
 				Assert.Equal("S1_contract_b", h.Logic.Data.self.currentMissionId);
 				h.CloseIntro();
 				Assert.Equal(MissionState.InProgress, h.Mission.State);
+			}
+		}
+
+		/// <summary>
+		/// Play on the region's boss with the damage-10 crossbow (below the boss's minimum of 12)
+		/// opens the popup of its requirement, whose Improve opens the weapon's upgrades; with the
+		/// first damage upgrade delivered (damage 12, below the maximum of 15) Play warns, and the
+		/// warning's start begins the boss briefing.
+		/// </summary>
+		[Fact]
+		public void PlayOnTheBossBelowItsDamageListsTheRequirementWhoseImproveUpgradesAndAWarningStartsTheBriefing() {
+			using (var game = new StartedGame()) {
+				var logic = game.Resolve<ISharedLogic>();
+				// The campaign played up to the region's boss.
+				for (int i = 0; i < 2; i++) {
+					logic.Commands.ForceBeginMission("Campaign", "region_a");
+					logic.Commands.ForceCompleteMission();
+					logic.Commands.NextMission(0);
+				}
+				ForgetMapSelection();
+				game.Gui.TryGet<StartMenu>().OnGoButton();
+				game.RunFor(0.1);
+				Field<Button>(game.Gui.TryGet<GlobalMapController>(), "_playBtn").onClick.Invoke();
+				var popup = game.Gui.TryGet<RestrictionsScreen>();
+				var item = Assert.Single(Field<List<MissionRestricionController>>(popup, "_restrictions"));
+				Assert.Equal("Damage <color=#FF0000>12</color>", item.RestrictionText);
+				popup.OnImproveBtn();
+				var upgrades = game.Gui.TryGet<WeaponUpgradeScreen>();
+				Assert.Equal(new object[] { "crossbow_r1_standart", "S1_boss1", "damage" }, upgrades.GetRestoreParams());
+				upgrades.GetComponentInChildren<WeaponPanelCommon>().buyPanel.OnBuySoftClick();
+				// Its delivery finished (for an ad), the crossbow deals 12.
+				logic.Commands.FinishDeliveringUpgradeByAd("crossbow_r1_standart", "crossbow_damage_1");
+				upgrades.Close();
+				// Back to the menu, and on to the map again.
+				game.Gui.TryGet<GlobalMapController>().Close();
+				game.RunFor(0.1);
+				game.Gui.TryGet<StartMenu>().OnGoButton();
+				game.RunFor(0.1);
+				Field<Button>(game.Gui.TryGet<GlobalMapController>(), "_playBtn").onClick.Invoke();
+				game.Gui.TryGet<RestrictionsScreen>().OnActionBtn();
+				Assert.NotNull(game.Gui.TryGet<BossesController>());
 			}
 		}
 	}

@@ -96,6 +96,28 @@ namespace Tests.Gameplay {
 		}
 
 		/// <summary>
+		/// The hostage contract, loaded as the map's Play loads it, is won by lasting: with its
+		/// kills made and the hostage alive, the hunt goes on until its time runs out, which wins it.
+		/// </summary>
+		[Fact]
+		public void TheHostageContractIsWonWhenItsTimeRunsOutWithTheHostageAlive() {
+			using (var h = new Hunt()) {
+				Evtedor.GameStateManager.LoadMission("S1_contract_b");
+				h.WaitForIntro();
+				h.CloseIntro();
+				new GameObject("Hostage").AddComponent<Hostage>().Init(false);
+				foreach (var monster in h.Monsters.Take(2)) {
+					h.Hit(monster, BodyPartType.Head, 1000);
+				}
+				Host.RunFrames(2);
+				Assert.Equal(MissionState.InProgress, h.Mission.State);
+				h.PassTime(180);
+				Assert.True(h.Game.RunUntil(() => h.Gui.TryGet<MissionResultsScreen>() != null));
+				Assert.Equal(MissionState.Win, h.Mission.State);
+			}
+		}
+
+		/// <summary>
 		/// Fault 2, and monsters attacking one at a time: a second monster asking meanwhile
 		/// waits, the first one's death lets it attack, and its landed attack ends the hunt; with a
 		/// kill made, the player continues: the location comes back with its intro and one HUD.

@@ -40,9 +40,15 @@ namespace Tests.Ui {
 			}
 		}
 
+		/// <summary>The upgrade is bought and its delivery sped up with no exception, the crossbow's model (bundle content, the location's test data) in the screen's viewer.</summary>
 		[Fact]
 		public void TheBossListsItsDamageRequirementAndOffersTheFirstDamageUpgrade() {
 			using (var game = new StartedGame()) {
+				Tests.Gameplay.LocationScene.Register();
+				var exceptions = new System.Collections.Generic.List<string>();
+				Application.logMessageReceived += (text, stack, type) => {
+					if (type == LogType.Exception) exceptions.Add(text + stack);
+				};
 				var logic = game.Resolve<ISharedLogic>();
 				// The campaign played up to the region's boss.
 				for (int i = 0; i < 2; i++) {
@@ -61,8 +67,18 @@ namespace Tests.Ui {
 				var upgrades = game.Gui.TryGet<WeaponUpgradeScreen>();
 				Assert.Equal(new object[] { "crossbow_r1_standart", "S1_boss1", "damage" }, upgrades.GetRestoreParams());
 				// The damage upgrade offered is the first, which meets the requirement.
-				upgrades.GetComponentInChildren<WeaponPanelCommon>().buyPanel.OnBuySoftClick();
-				Assert.Equal("crossbow_damage_1", logic.Data.self.player.ownedWeapons["crossbow_r1_standart"].upgrades["damage"].upgradeId);
+				// The viewer loads the crossbow's model.
+				game.RunFor(0.1);
+				var panel = upgrades.GetComponentInChildren<WeaponPanelCommon>();
+				panel.buyPanel.OnBuySoftClick();
+				var damage = logic.Data.self.player.ownedWeapons["crossbow_r1_standart"].upgrades["damage"];
+				Assert.Equal("crossbow_damage_1", damage.upgradeId);
+				// Its delivery sped up for hard.
+				logic.Commands.AddDebugResources("hard", 20);
+				panel.deliveryPanel.SpeedUpClick();
+				Assert.Equal("Ready", damage.state.stateId);
+				game.RunFor(0.1);
+				Assert.Empty(exceptions);
 			}
 		}
 	}

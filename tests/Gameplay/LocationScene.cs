@@ -147,6 +147,9 @@ namespace Tests.Gameplay {
 			rig.AddComponent<MonsterAttackSlowMo>();
 
 			var prefab = Prefab("crossbow_r1");
+			// The weapon viewer's markers for its whole view.
+			Part(prefab, "view-whole").AddComponent<Camera>();
+			Part(prefab, "center-whole");
 			var model = Part(prefab, "crossbow_model");
 			model.AddComponent<Animator>();
 			Part(model, "SHOOT");

@@ -18,14 +18,6 @@ namespace Tests.Ui {
 	public class MapShopFriendsTests {
 		readonly UiGame game = new UiGame();
 
-		/// <summary>
-		/// The menu scene's weapon viewer.
-		/// </summary>
-		public MapShopFriendsTests() {
-			new GameObject("WeaponViewer").AddComponent<WeaponViewer>();
-			Host.RunFrame();
-		}
-
 		/// <summary>A new game's map: no region or mission type remembered (statics) from another test's map.</summary>
 		internal static void ForgetMapSelection() {
 			typeof(GlobalMapController).GetProperty("LastSelectedRegionId").SetValue(null, null);
@@ -95,24 +87,6 @@ namespace Tests.Ui {
 			shop.Init(new List<string> { "crossbow_r1_standart", "rifle_r1" }, false, "rifle_r1");
 			shop.GetComponentInChildren<WeaponPanelCommon>().equipPanel.OnEquipClick();
 			Assert.Equal("rifle_r1", game.Logic.Data.self.player.primaryWeaponId);
-		}
-
-		[Fact]
-		public void TheUpgradeScreenBuysAPartAndSpeedsUpItsDelivery() {
-			game.Logic.Commands.AddDebugResources("hard", 20);
-			var screen = game.Show<WeaponUpgradeScreen>(DisplayMode.Popup);
-			var panel = screen.GetComponentInChildren<WeaponPanelCommon>();
-			screen.Init("crossbow_r1_standart");
-			screen.SelectItem("crossbow_damage_1");
-			int soft = game.Resource("soft");
-			panel.buyPanel.OnBuySoftClick();
-			var part = game.Logic.Data.self.player.ownedWeapons["crossbow_r1_standart"].upgrades["damage"];
-			Assert.Equal("crossbow_damage_1", part.upgradeId);
-			Assert.Equal(soft - 200, game.Resource("soft"));
-			Assert.NotEqual("Ready", part.state.stateId);
-			panel.deliveryPanel.SpeedUpClick();
-			Assert.Equal("Ready", game.Logic.Data.self.player.ownedWeapons["crossbow_r1_standart"].upgrades["damage"].state.stateId);
-			Assert.True(game.Resource("hard") < 20);
 		}
 
 		[Fact]

@@ -62,8 +62,6 @@ namespace Tests.Boot {
 		[Fact]
 		public void GoOpensTheMap() {
 			using (var game = new StartedGame()) {
-				// No region remembered from another test's map, as in a new game.
-				Tests.Ui.MapShopFriendsTests.ForgetMapSelection();
 				var errors = new ConcurrentQueue<string>();
 				Application.logMessageReceived += (text, stack, type) => {
 					if (type == LogType.Exception || type == LogType.Error) errors.Enqueue(text);

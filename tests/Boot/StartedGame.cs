@@ -37,9 +37,6 @@ namespace Tests.Boot {
 		public static string Prepare(int port) {
 			Tests.Fresh.Start(Assets());
 			string url = "http://127.0.0.1:" + port + "/";
-			// Host.Reset empties the app's data folder under a logger that outlives it (a static);
-			// on a device the folder stays, so it is given back its log folder here.
-			Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "Logs"));
 			File.WriteAllText(Path.Combine(Application.persistentDataPath, "config.json"),
 				"{\"baseUrl\":\"" + url + "\",\"cdnUrl\":\"" + url + "cdn/\",\"crashReportUrl\":\"" + url + "crash\",\"mellanoApiUrl\":\"" + url + "analytics\"}");
 			Host.RegisterScene("main", Example.MainScene.Build);

@@ -18,12 +18,6 @@ namespace Tests.Ui {
 	public class MapShopFriendsTests {
 		readonly UiGame game = new UiGame();
 
-		/// <summary>A new game's map: no region or mission type remembered (statics) from another test's map.</summary>
-		internal static void ForgetMapSelection() {
-			typeof(GlobalMapController).GetProperty("LastSelectedRegionId").SetValue(null, null);
-			typeof(GlobalMapController).GetProperty("LastSelectedMissionType").SetValue(null, null);
-		}
-
 		internal static T Field<T>(object owner, string name) {
 			// A private field of a base class is found on that class.
 			for (var type = owner.GetType(); ; type = type.BaseType) {
@@ -101,9 +95,7 @@ namespace Tests.Ui {
 			Assert.True(started);
 		}
 	
-		/// <summary>The map as a new game opens it: no region or mission type remembered from another test's map.</summary>
 		GlobalMapController OpenMap() {
-			ForgetMapSelection();
 			var map = game.Show<GlobalMapController>(DisplayMode.PopUp);
 			map.Init();
 			Host.RunFrames(3);

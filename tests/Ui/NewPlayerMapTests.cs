@@ -22,8 +22,6 @@ namespace Tests.Ui {
 		[Fact]
 		public void TheMapOffersTheContractAndCollectiveMissionsAndTheHostageMissionPlaysFromIt() {
 			using (var h = new Hunt()) {
-				// A new game remembers no region or mission type from another test's map.
-				ForgetMapSelection();
 				h.Gui.TryGet<StartMenu>().OnGoButton();
 				var map = h.Gui.TryGet<GlobalMapController>();
 				Host.RunFrames(3);
@@ -55,7 +53,6 @@ namespace Tests.Ui {
 					logic.Commands.ForceCompleteMission();
 					logic.Commands.NextMission(0);
 				}
-				ForgetMapSelection();
 				game.Gui.TryGet<StartMenu>().OnGoButton();
 				game.RunFor(0.1);
 				Field<Button>(game.Gui.TryGet<GlobalMapController>(), "_playBtn").onClick.Invoke();

@@ -19,9 +19,11 @@ namespace Tests.Gameplay {
 	/// monster's part, shoot, let time pass.
 	/// </summary>
 	public sealed class Hunt : IDisposable {
-		public readonly StartedGame Game = new StartedGame();
+		public readonly StartedGame Game;
 
-		public Hunt() {
+		/// <summary>The game started after the given step (see StartedGame), with the location scenes registered.</summary>
+		public Hunt(Action<StartedGame> prepare = null) {
+			Game = new StartedGame(prepare);
 			LocationScene.Register();
 		}
 

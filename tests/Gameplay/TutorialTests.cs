@@ -1,11 +1,6 @@
 using System.IO;
 using System.Linq;
-using Evtedor;
-using Evtedor.Gui;
 using MH;
-using MH.AI;
-using MH.WeaponSystem;
-using Tests.Boot;
 using UnityEngine;
 using UnityEngine.Headless;
 using UnityEngine.UI;
@@ -21,28 +16,18 @@ namespace Tests.Gameplay {
 		/// </summary>
 		[Fact]
 		public void AMissionsFirstStepShowsItsHintUntilTheStepIsDone() {
-			using (var game = new StartedGame(g => {
+			using (var h = new Hunt(g => {
 				var config = Path.Combine(Application.persistentDataPath, "config.json");
 				File.WriteAllText(config, "{\"enableTutorial\":true," + File.ReadAllText(config).Substring(1));
 			})) {
-				LocationScene.Register();
-				var gui = (GuiManager) game.Gui;
-				GameStateManager.LoadMission("S1_tutor2");
-				game.RunUntil(() => gui.TryGet<StoryController>() != null && gui.TryGet<LoadLocationScreen>() == null);
-				Host.RunFrame();
-				gui.TryGet<StoryController>().Skip();
-				Assert.True(game.RunUntil(() => gui.TryGet<IntroWindow>() != null && gui.TryGet<LoadLocationScreen>() == null));
-				Host.RunFrame();
-				gui.TryGet<IntroWindow>().CloseIntro();
-				Host.RunFrames(2);
+				h.Play("S1_tutor2");
+				h.CloseIntro();
 
 				var hint = GameObject.Find("Canvas/TutorialUI/hint_hunt");
 				Assert.Equal("Aim and shoot the monsters", hint.GetComponentInChildren<Text>().text);
 				Assert.Equal(GameObject.Find("HudPanel").transform.position + new Vector3(0, 40, 0), hint.transform.position);
 
-				var head = Hunt.Part(Object.FindObjectsOfType<BTMediator>().First(), BodyPartType.Head);
-				head.Hit(100, game.Resolve<WeaponDispatcher>(), null);
-				head.ImpactHappened();
+				h.Hit(h.Monsters.First(), BodyPartType.Head, 100);
 				Host.RunFrames(2);
 				Assert.Null(GameObject.Find("Canvas/TutorialUI/hint_hunt"));
 				Assert.Equal("Hunt down every monster to win", GameObject.Find("Canvas/TutorialUI/hint_kills").GetComponentInChildren<Text>().text);

@@ -69,7 +69,7 @@ namespace UnityEngine.Headless
             while (next.Count > 0)
             {
                 Assembly a = next.Dequeue();
-                if (!seen.Add(a.FullName)) continue;
+                if (a.IsDynamic || !seen.Add(a.FullName)) continue;
                 AssemblyName[] refs = a.GetReferencedAssemblies();
                 if (!Array.Exists(refs, r => r.Name == typeof(Statics).Assembly.GetName().Name)) continue;
                 foreach (AssemblyName r in refs)

@@ -50,14 +50,7 @@ namespace Tests.Ui {
 					if (type == LogType.Exception) exceptions.Add(text + stack);
 				};
 				var logic = game.Resolve<ISharedLogic>();
-				// The campaign played up to the region's boss.
-				for (int i = 0; i < 2; i++) {
-					logic.Commands.ForceBeginMission("Campaign", "region_a");
-					logic.Commands.ForceCompleteMission();
-					logic.Commands.NextMission(0);
-				}
-				game.Gui.TryGet<StartMenu>().OnGoButton();
-				game.RunFor(0.1);
+				OpenMapAtTheBoss(game);
 				var restrictions = Field<RestrictionController>(game.Gui.TryGet<GlobalMapController>(), "_restrictionController");
 				var item = Assert.Single(restrictions.Restrictions);
 				Assert.Equal("damage", item.ParamName);

@@ -28,6 +28,18 @@ namespace Tests.Ui {
 			}
 		}
 
+		/// <summary>The campaign played up to region_a's boss, and the map opened from the menu.</summary>
+		internal static void OpenMapAtTheBoss(Tests.Boot.StartedGame game) {
+			var logic = game.Resolve<Evtedor.SharedLogic.ISharedLogic>();
+			for (int i = 0; i < 2; i++) {
+				logic.Commands.ForceBeginMission("Campaign", "region_a");
+				logic.Commands.ForceCompleteMission();
+				logic.Commands.NextMission(0);
+			}
+			game.Gui.TryGet<StartMenu>().OnGoButton();
+			game.RunFor(0.1);
+		}
+
 		[Fact]
 		public void TheShopCategoryMenuOpensTheBankWithArtifactsAndTheOffersShop() {
 			var menu = game.Show<WeaponPanelSelectCategoryScreen>(DisplayMode.MenuLayer);

@@ -47,14 +47,7 @@ namespace Tests.Ui {
 		public void PlayOnTheBossBelowItsDamageListsTheRequirementWhoseImproveUpgradesAndAWarningStartsTheBriefing() {
 			using (var game = new StartedGame()) {
 				var logic = game.Resolve<ISharedLogic>();
-				// The campaign played up to the region's boss.
-				for (int i = 0; i < 2; i++) {
-					logic.Commands.ForceBeginMission("Campaign", "region_a");
-					logic.Commands.ForceCompleteMission();
-					logic.Commands.NextMission(0);
-				}
-				game.Gui.TryGet<StartMenu>().OnGoButton();
-				game.RunFor(0.1);
+				OpenMapAtTheBoss(game);
 				Field<Button>(game.Gui.TryGet<GlobalMapController>(), "_playBtn").onClick.Invoke();
 				var popup = game.Gui.TryGet<RestrictionsScreen>();
 				var item = Assert.Single(Field<List<MissionRestricionController>>(popup, "_restrictions"));

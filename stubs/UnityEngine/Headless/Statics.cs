@@ -63,6 +63,7 @@ namespace UnityEngine.Headless
         /// <summary>Every loaded assembly that references the engine, and what those reference in turn; not the engine, nor the tests.</summary>
         static List<Assembly> Scripts()
         {
+            string engine = typeof(Statics).Assembly.GetName().Name;
             List<Assembly> scripts = new List<Assembly>();
             HashSet<string> seen = new HashSet<string>();
             Queue<Assembly> next = new Queue<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
@@ -71,7 +72,7 @@ namespace UnityEngine.Headless
                 Assembly a = next.Dequeue();
                 if (a.IsDynamic || !seen.Add(a.FullName)) continue;
                 AssemblyName[] refs = a.GetReferencedAssemblies();
-                if (!Array.Exists(refs, r => r.Name == typeof(Statics).Assembly.GetName().Name)) continue;
+                if (!Array.Exists(refs, r => r.Name == engine)) continue;
                 foreach (AssemblyName r in refs)
                 {
                     try { next.Enqueue(Assembly.Load(r)); }

@@ -94,10 +94,16 @@ namespace Assets.scripts.MH.AI
             }
 
             // The monster is stripped before it is queued, so a later spawn from _monsters only
-            // needs SetupMonster to rebuild it.
+            // needs SetupMonster to rebuild it; one whose prefab defaults are unknown can't be
+            // stripped and is destroyed instead.
             ClearMonster(defId, monsterObj);
 
             var monsterName = _defData.monsters[defId].bundleName;
+            if (!_defaultComponents.ContainsKey(monsterName))
+            {
+                monsterObj.DestroyWithMaterials();
+                return;
+            }
             monsterObj.name = monsterName;
 
             Queue<GameObject> queue;

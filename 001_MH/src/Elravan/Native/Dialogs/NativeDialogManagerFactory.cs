@@ -3,8 +3,8 @@
  * callback. Create makes a new game object carrying the Android manager, whose Awake builds the
  * Java DialogManager and passes it that object's name. Each Show call stores its callback in the
  * field for its dialog kind and then asks Java to show the dialog. The result comes back as a
- * string through the matching On...Clicked method, which calls the stored callback once and then
- * clears it.
+ * string through the matching On...Clicked method, which clears the stored callback and then
+ * calls it once.
  */
 using Elravan.Native.Dialogs;
 using UnityEngine;
@@ -71,16 +71,19 @@ namespace Elravan.Native.Dialogs
 
                 _dialogs.Dispose();
                 _dialogs = null;
+
+                Destroy(gameObject);
             }
             
             void OnOkClicked()
             {
-                if (_okCallback != null)
-                {
-                    _okCallback();
-                }
-
+                Action callback = _okCallback;
                 _okCallback = null;
+
+                if (callback != null)
+                {
+                    callback();
+                }
             }
 
             void OnYesNoClicked(string result)
@@ -90,12 +93,13 @@ namespace Elravan.Native.Dialogs
                 // unreadable result counts as no.
                 bool.TryParse(result, out r);
 
-                if (_yesNoCallback != null)
-                {
-                    _yesNoCallback(r);
-                }
-
+                Action<bool> callback = _yesNoCallback;
                 _yesNoCallback = null;
+
+                if (callback != null)
+                {
+                    callback(r);
+                }
             }
 
             void OnRateUsClicked(string result)

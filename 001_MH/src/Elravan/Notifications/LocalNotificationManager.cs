@@ -88,6 +88,7 @@ namespace Elravan.Notifications
 
         private void SetupWeaponUpgradeFinished()
         {
+            var timeProvider = ContainerHolder.Container.Resolve<TimeProvider>();
             int weaponIndex = 0;
             // Ids carry the position of the weapon and upgrade in enumeration order rather than
             // any key.
@@ -96,19 +97,19 @@ namespace Elravan.Notifications
                 int upgradeIndex = 0;
                 foreach (var oupg in owpn.upgrades.Values)
                 {
-                    // The delay is the span from startTime to endTime, counted from now, and a
+                    // The delay is the time left until endTime, counted from now, and a
                     // span of zero or less schedules nothing.
-                    long t = (long)(oupg.state.endTime - oupg.state.startTime);
+                    long t = (long)(oupg.state.endTime - timeProvider.GetTime());
                     if (t > 0)
                     {
                         DateTime fireDate = DateTime.Now.AddMilliseconds(t);
-                        AddNotification("notification_upgrade_finished_" + upgradeIndex, Locale.Locale.TryGet("notification_title"), Locale.Locale.TryGet("notification_upgrade_finished"), fireDate);
+                        AddNotification("notification_upgrade_finished_" + weaponIndex + "_" + upgradeIndex, Locale.Locale.TryGet("notification_title"), Locale.Locale.TryGet("notification_upgrade_finished"), fireDate);
                     }
                     
                     ++upgradeIndex;
                 }
                 
-                long wt = (long)(owpn.state.endTime - owpn.state.startTime);
+                long wt = (long)(owpn.state.endTime - timeProvider.GetTime());
                 if(wt > 0)
                 {
                     DateTime fireDate = DateTime.Now.AddMilliseconds(wt);
@@ -126,7 +127,7 @@ namespace Elravan.Notifications
             // null when tzOffset is null.
             long? serverTime = _sharedLogic.Data.self.tzOffset != null ? (long?)time.GetTime() + _sharedLogic.Data.self.tzOffset : null;
 
-            if (nextDailyBonus != null)
+            if (nextDailyBonus != null && serverTime != null)
             {
                 // With the next bonus at 1000000 and server time at 400000, the delay is 600000,
                 // which is ten minutes; a bonus that is already due gives zero or less and is

@@ -648,6 +648,14 @@ namespace Evtedor
 				_processingQueue.BatchTaskComplete -= UseServices;
             }
 
+            if (_locationReloader != null)
+            {
+                _locationReloader.Done -= OnLocationReloaded;
+                _locationReloader.Error -= OnLocationReloadError;
+                _locationReloader.Uninit();
+                _locationReloader = null;
+            }
+
             if (_initializer != null)
             {
                 _initializer.Done -= OnInitializerDone;
@@ -725,7 +733,8 @@ namespace Evtedor
 			bool storyPresent = missionDef.missionIntroId != null;
 			if(storyPresent)
 			{
-				var story = sharedLogic.Defs.stories[missionDef.missionIntroId];
+				StoryDef story;
+				sharedLogic.Defs.stories.TryGetValue(missionDef.missionIntroId, out story);
 				if(story != null)
 				{
 					var storiesManager = ContainerHolder.Container.Resolve<StoriesManager>();
@@ -735,6 +744,10 @@ namespace Evtedor
 						GameStateManager.InitLocation(skipIntro);
 					};								
 					GameStateManager.InitEpisode();
+				}
+				else
+				{
+					GameStateManager.InitLocation(skipIntro);
 				}
 			}
 			else

@@ -212,8 +212,10 @@ namespace Evtedor.Gui {
                 _canvas.worldCamera.cullingMask |= 1 << 5;  //turn on UI mask
 
                 //copy blur setting from the old camera to the new one and disable the old blur
-                MHBlur newBlur = _cameraStack.TopCamera.gameObject.GetComponent<MHBlur> () ??
-                              _cameraStack.TopCamera.gameObject.AddComponent<MHBlur> ();
+                MHBlur newBlur = _cameraStack.TopCamera.gameObject.GetComponent<MHBlur> ();
+                if(newBlur == null) {
+                    newBlur = _cameraStack.TopCamera.gameObject.AddComponent<MHBlur> ();
+                }
 
                 if(_blur != null) {
                     newBlur.enabled = _blur.enabled;

@@ -48,6 +48,7 @@ namespace Evtedor.Initialization.Tasks
         public void Start()
         {
             // OnLogin uses _logic and _help, which are assigned just below in this same call.
+            SocialManager.Instance.LoggedIn -= OnLogin;
             SocialManager.Instance.LoggedIn += OnLogin;
             _logic = _initLogicTask.Logic;
             _help = Helpshift.HelpshiftSdk.getInstance();
@@ -75,6 +76,7 @@ namespace Evtedor.Initialization.Tasks
 
         public void Stop()
         {
+            SocialManager.Instance.LoggedIn -= OnLogin;
         }
     }
 }

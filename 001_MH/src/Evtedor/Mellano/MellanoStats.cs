@@ -58,6 +58,8 @@ namespace Evtedor.Mellano {
         /// to it.
         /// </summary>
         private static ISharedLogic _logic;
+        private static bool _registrationHandlerAdded;
+        private static string _pendingGpId;
 
         /// <summary>
         /// IsFirstSession is true exactly when PlayerPrefs has no secondTimeLoading key. Each call
@@ -126,6 +128,7 @@ namespace Evtedor.Mellano {
 
         public static void Uninit() {
             SocialManager.Instance.LoggedIn -= UpdateSocialProfile;
+            _pendingGpId = null;
             InitDone = null;
             InitError = null;
             _factory = null;
@@ -192,8 +195,8 @@ namespace Evtedor.Mellano {
         }
 
         private static void SendRequest(BaseMellanoRequest data, Action<RequestLoader> onComplete = null, Action<RequestLoader> onError = null) {
-            // Returns without calling either callback. A distinct-id request made while the URL is
-            // empty therefore never raises InitDone or InitError.
+            // Returns without calling either callback. SendGetDistinctRequest therefore checks the
+            // URL itself before sending.
             if (string.IsNullOrEmpty(Config.Instance.MellanoUrl) || Config.Instance.MellanoDisabled) {
                 return;
             }
@@ -223,6 +226,10 @@ namespace Evtedor.Mellano {
             }
             if (SocialManager.Instance.IsLoggedIn(SocialPlatform.GameCenter)) {
                 request.GcId = SocialManager.Instance.GetId(SocialPlatform.GameCenter);
+            }
+            if (string.IsNullOrEmpty(Config.Instance.MellanoUrl)) {
+                InvokeDone();
+                return;
             }
             SendRequest(request, OnGetDistinctComplete, OnGetDistinctError);
         }
@@ -276,11 +283,15 @@ namespace Evtedor.Mellano {
 					// with the token once registration reports a non-empty id.
 					if (string.IsNullOrEmpty(regId)) {
 						UpdateProfile(null, null, null, id);
-						AndroidRemoteNotificationService.Instance.RegistrationFinished += (sender, args) => {
-							if (!string.IsNullOrEmpty(args.RegId)) {
-								UpdateProfile(null, null, null, id, args.RegId);
-							}
-						};
+						_pendingGpId = id;
+						if (!_registrationHandlerAdded) {
+							_registrationHandlerAdded = true;
+							AndroidRemoteNotificationService.Instance.RegistrationFinished += (sender, args) => {
+								if (_pendingGpId != null && !string.IsNullOrEmpty(args.RegId)) {
+									UpdateProfile(null, null, null, _pendingGpId, args.RegId);
+								}
+							};
+						}
 						AndroidRemoteNotificationService.Instance.RegisterForRemoteNotifications();
 					} else {
 						UpdateProfile(null, null, null, id, regId);

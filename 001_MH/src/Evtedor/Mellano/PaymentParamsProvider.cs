@@ -151,6 +151,10 @@ namespace Evtedor.Mellano
             // Maps the store product id to its definition key: FirstOrDefault returns the first
             // pair whose key matches, and Value reads that pair's value.
             var sku = _logic.Defs.products.FirstOrDefault(kvp => kvp.Key == productId).Value;
+            if (sku == null)
+            {
+                return string.Empty;
+            }
             return _logic.Defs.productValues[sku].usdPrice ?? string.Empty;
         }
 

@@ -149,7 +149,7 @@ namespace Evtedor.Statistic
 		private static void SendErrorEvent( UncaughtExceptionManager.SessionInfo sessionInfo, string log, string additionalLog = null )
 		{
 			var urlBuilder = new CrashLogUrlBuilder( Config.Instance.CrashReportUrl );
-			// Missing fields are sent as "undefined"; all values are appended exactly as given.
+			// Missing fields are sent as "undefined"; all values are URL-encoded when appended.
 			urlBuilder.AppendParam( "client_version", sessionInfo.ClientVersion ?? _undefinedStr );
 			urlBuilder.AppendParam( "client_type", sessionInfo.ClientType ?? _undefinedStr );
 			urlBuilder.AppendParam( "client_social", sessionInfo.ClientSocial ?? _undefinedStr );
@@ -228,7 +228,7 @@ namespace Evtedor.Statistic
 					_sb.Append( "&" );
 				}
 
-				_sb.Append( name ).Append( "=" ).Append( value );
+				_sb.Append( name ).Append( "=" ).Append( Uri.EscapeDataString( value ) );
 			}
 
 			public override string ToString()

@@ -98,7 +98,7 @@ namespace Evtedor.Statistic
 			}
 
 			Dictionary<string, string> additionalParam = new Dictionary<string, string>();
-			additionalParam.Add( "af_revenue", ( amount / 100f ).ToString() );
+			additionalParam.Add( "af_revenue", ( amount / 100f ).ToString( System.Globalization.CultureInfo.InvariantCulture ) );
 			additionalParam.Add( "af_currency", currency );
 			additionalParam.Add( "user_id", userId );
 			AppsFlyer.trackRichEvent( "purchase", additionalParam );

@@ -375,14 +375,18 @@ namespace MH.AI
                 var timeAfterDeath = _pointTimeAfterDeath == 0 ? _defData.monsters[_missionPresetDef.monsters[name]].timeAfterDeath ?? 0 : _pointTimeAfterDeath;
 
                 // With a delay, the dissolve starts only after the body's death impact. With no
-                // delay, the monster is dropped from tracking here.
+                // delay, the monster is returned to the pool as an escaped one is.
                 if (timeAfterDeath != 0)
                 {
                     var damageController = damageData.Target.GetComponent<DamageController>();
                     damageController.OnDeathImpact += () => StartCoroutine(WaitToDeath(timeAfterDeath, damageData.Target));
                 }
                 else
-                    _removingMonsters.Remove(damageData.Target);
+                {
+                    StartCoroutine(WaitToHide(0, damageData.Target));
+                    _renderers.Remove(damageData.Target);
+                    _effects.Remove(damageData.Target);
+                }
             }
         }
 
@@ -560,12 +564,11 @@ namespace MH.AI
                 {
                     _monstersPool.DespawnMonseter(MonsterDefId, obj);
                     _removingMonsters.Remove(obj);
-
+                    _totalSpawnCount--;
                 }
                 else
                     obj.SetActive(false);
 
-                _totalSpawnCount--;
                 _triggerManager.Trigger("ClearMonster");   
             }
         }
@@ -649,7 +652,7 @@ namespace MH.AI
             // Activates the monsters that were hidden before the start time and counts each one.
             // It stops at the shared cap, leaving the rest hidden, but still marks the point as
             // started.
-            if (!_isStarted && _currentTime >= _monsterStartTime)
+            if (!_isStarted && _startTime > 0 && _currentTime >= _monsterStartTime)
             {
                 foreach (var monster in _monsters)
                 {

@@ -126,7 +126,7 @@ namespace MH.AI
 			}
 			_levelRt.filterMode = FilterMode.Point;
 			_deathCameraSetup.LevelCamera.GetComponent<Camera>().targetTexture = _levelRt;
-			_material = new Material(Shader.Find("Unlit/Texture"));
+			if(_material == null) _material = new Material(Shader.Find("Unlit/Texture"));
 			_material.mainTexture = _levelRt;
 			_deathCameraSetup.LevelQuad.renderer.material = _material;
 		}
@@ -144,6 +144,8 @@ namespace MH.AI
 		{
 			IsInProgress = false;
 			_timeElapsed = false;
+			_gameController.OnMissionTimeElapsed -= OnMissionTimeElapsed;
+			_gameController.OnMissionTimeElapsed += OnMissionTimeElapsed;
 			State = MonsterAttackState.NotDefined;
 		}
 

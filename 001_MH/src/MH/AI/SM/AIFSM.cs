@@ -93,11 +93,11 @@ namespace MH.AI.SM
 
 		void Start()
 		{
+			if (!_inited) Init();
 			if (_currentState == null)
 			{
 				_currentState = GetState(StartState);
 			}
-			Init();
 		}
 
 		private void Init()

@@ -53,7 +53,8 @@ namespace MH.AI.SM.Patrol
 					yield return flappyToGlideExecution.Current;
 				}
 
-				while (PlayState(_runState, false).MoveNext())
+				var finalRunExecution = PlayState(_runState, false);
+				while (finalRunExecution.MoveNext())
 				{
 					yield return null;
 				}

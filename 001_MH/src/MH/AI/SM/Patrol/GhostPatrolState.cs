@@ -19,7 +19,7 @@ namespace MH.AI.SM.Patrol
 			var runExecution = PlayState(_runWoundedState, false);
 			while (runExecution.MoveNext())
 			{
-				yield return runExecution;
+				yield return runExecution.Current;
 			}
 
 			while (CanContinue())

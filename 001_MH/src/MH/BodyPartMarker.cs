@@ -109,12 +109,16 @@ namespace MH
             {
                 var viewDirection = (Camera.main.transform.position - _target.position).normalized;
                 // While the part is inactive in the hierarchy, _isActive pauses the queue.
-                _isActive = _target.gameObject.activeInHierarchy;
+                _isActive = _target.gameObject.activeInHierarchy || (_queue.Count > 0 && _queue.Peek().Effect != _effect);
 
                 // With billboardOffset 0.5 and a radius of 0.2, the marker sits 0.7 units from the
                 // part toward the camera.
                 _currentTrns.position = _target.position + viewDirection * (billboardOffset + colliderRadius);
                 _currentTrns.rotation = Quaternion.identity;
+            }
+            else
+            {
+                _isActive = true;
             }
         }
 

@@ -44,6 +44,7 @@ namespace MH
 
 			foreach (var item in effects) {
 				if (item.playAtStart) {
+					_lastCallTime = float.NaN;
 					StartEffect(item.id);
 				}
 			}	
@@ -131,6 +132,7 @@ namespace MH
             {
                 return;
             }
+			StopAllCoroutines();
 			// destroy all effects
 			foreach (var goList in _pool) {
 				foreach (var go in goList.Value) {

@@ -55,7 +55,7 @@ namespace MH
             }
 
             SliderForeground.value = Target.HealthNormalized;
-            CurrentHealth.text = Target.MaxHealth.ToString();
+            CurrentHealth.text = System.Math.Floor(Target.MaxHealth * SliderBackground.value).ToString();
             MaxHealth.text = Target.MaxHealth.ToString();
 
             if (_isFirstDamage)

@@ -113,7 +113,7 @@ namespace MH
 					if (state.endTime <= currentTime)
 						_sharedLogic.Commands.FinishDeliveringWeapon (weaponId, false);
 					else
-						_deliveries.Add (state.endTime, weaponId);
+						AddDelivery (state.endTime, weaponId);
 				}
 				
 				UpdateUpgrades (weaponId);
@@ -126,6 +126,7 @@ namespace MH
 		{
 			// The queue is rebuilt from scratch for the replaced collection.
 			_deliveries.Clear ();
+			_weapons.ItemChanged -= OnOwnedWeaponItemChanged;
 			UpdateWeapons ();
 		}
 
@@ -141,7 +142,7 @@ namespace MH
 					}
 					else
 					{
-						_deliveries.Add (weapon.state.endTime, weaponId);
+						AddDelivery (weapon.state.endTime, weaponId);
 						_nextTime = 0;
 					}
 				}
@@ -183,7 +184,7 @@ namespace MH
 				}
 				else
 				{
-					_deliveries.Add (upgrade.state.endTime, upgrade.upgradeId);
+					AddDelivery (upgrade.state.endTime, upgrade.upgradeId);
 					_nextTime = 0;
 				}
 			}
@@ -194,6 +195,18 @@ namespace MH
 		private void OnUpgradeItemChanged (string weaponId, string upgradeType)
 		{
 			UpdateUpgrade (weaponId, upgradeType);
+		}
+
+		private void AddDelivery (long endTime, string itemId)
+		{
+			// Equal end times are moved one tick later so each item keeps its own key.
+			while (_deliveries.ContainsKey (endTime))
+			{
+				if (_deliveries[endTime] == itemId)
+					return;
+				endTime++;
+			}
+			_deliveries.Add (endTime, itemId);
 		}
 
 		private void OnItemStateChanged (string itemId, ItemState state)

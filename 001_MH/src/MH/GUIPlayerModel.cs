@@ -87,6 +87,8 @@ namespace MH
 		{
 			isAggroFinal = false;
 			_aggroFinalGlow.alpha = 0;
+			isAggroProgress = false;
+			_aggroProgressGlow.alpha = 0;
 			_aggroCharacters.Clear();
 			string missionId = _sharedLogic.Data.self.currentMissionId;
 			// initialAggro is read as a percentage; for example, 25 gives an AlertLevel of 0.25

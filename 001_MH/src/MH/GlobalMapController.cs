@@ -592,8 +592,8 @@ namespace MH
 
         /// <summary>
         /// Remembers the type even before Init; dependencies are injected only in Init, so a null
-        /// _sharedLogic means that nothing more can happen yet. Each region state holding that type
-        /// asks the current page's controller to select the mission.
+        /// _sharedLogic means that nothing more can happen yet. The current region's state, when it
+        /// holds that type, asks the current page's controller to select the mission.
         /// </summary>
         public void SelectMission(string missionType)
         {
@@ -608,7 +608,7 @@ namespace MH
                 DispatchingDictionary<string, string, string> missions = region.Value.missions;
                 
                 string missionId;
-                if (missions.TryGetValue(missionType, out missionId))
+                if (missions.TryGetValue(missionType, out missionId) && region.Key == CurrentRegionId)
                 {
                     RegionController controller;
                     if (_regions.TryGetValue(CurrentRegionId, out controller))
@@ -732,18 +732,20 @@ namespace MH
                 // the same sibling slot.
                 DestroyImmediate(_regionsGrid.transform.GetChild(_regionIndex).gameObject);
 				var def = _sharedLogic.Defs.regions[this.CurrentRegionId];
+				var loadIndex = _regionIndex;
+				var loadRegionId = this.CurrentRegionId;
 				ResourceStorage.Instance.TryGet<GameObject>(def.bundleName, r =>
                 {
 					// When the region has an unlock story, the story plays and the page is not
 					// instantiated here. Otherwise the page is added and the whole map rebuilt.
-					var storyId = _sharedLogic.Defs.regions[this.CurrentRegionId].unlockStoryId;
+					var storyId = _sharedLogic.Defs.regions[loadRegionId].unlockStoryId;
 					if (storyId != null)
 					{
 						ShowRegionUnlockedEpisode(storyId);
 					}
 					else
 					{
-						OnRegionLoaded(r, _regionIndex, this.CurrentRegionId);
+						OnRegionLoaded(r, loadIndex, loadRegionId);
 						this.UpdateGlobalMap();
 					}
                 });
@@ -790,7 +792,7 @@ namespace MH
         }
 
         /// <summary>
-        /// Stops when energy is short. Boss missions, judged by the remembered type ignoring case,
+        /// Stops when energy is short. Boss missions, judged by the selected mission's type ignoring case,
         /// first show the boss briefing, which loads the mission when done.
         /// </summary>
         public void StartMission()
@@ -803,7 +805,7 @@ namespace MH
                 return;
             }
 
-            if (LastSelectedMissionType.ToLower() == "boss")
+            if (string.Equals(_sharedLogic.Defs.missions[this.CurrentMissionId].type, "boss", StringComparison.OrdinalIgnoreCase))
             {
                 var screen = _guiManager.Show<BossesController>(DisplayMode.Screen);
                 screen.Init(this.CurrentMissionId, LastSelectedRegionId, () => GameStateManager.LoadMission(this.CurrentMissionId, false));

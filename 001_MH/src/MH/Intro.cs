@@ -17,6 +17,7 @@ namespace MH
     public class Intro : MonoBehaviour
     {
         Camera _introCamera;
+        bool _introCameraPushed;
 
         [Dependency] CameraStack _cameraStack;
         [Dependency] IngameHUD _hud;
@@ -36,11 +37,12 @@ namespace MH
                 _hud.SetHudEnabled(false);
                 _rootContext.MissionContext.Intro = true;
 
-                // The camera is pushed only when it is not already on top, so the single Pop in
-                // CloseIntro is balanced.
+                // The camera is pushed only when it is not already on top, and CloseIntro pops it
+                // only if it was pushed here.
                 if (_cameraStack.TopCamera != _introCamera)
                 {
                     _cameraStack.Push(_introCamera);
+                    _introCameraPushed = true;
                 }
 
             }
@@ -58,7 +60,11 @@ namespace MH
 
             _rootContext.MissionContext.Intro = false;
 
-            _cameraStack.Pop();
+            if (_introCameraPushed)
+            {
+                _cameraStack.Pop();
+                _introCameraPushed = false;
+            }
 
             guiManagerComponent.Close(GetComponent<IntroWindow>());
         }

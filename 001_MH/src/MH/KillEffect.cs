@@ -6,6 +6,7 @@
  */
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -49,6 +50,8 @@ namespace MH
         private int _fillOffsetX;
         private int _fillOffsetY;
 
+        private readonly List<GameObject> _spawnedBlots = new List<GameObject>();
+
        
 
         private void Awake()
@@ -75,6 +78,7 @@ namespace MH
         private void OnDisable()
         {
             StopAllCoroutines();
+            _bloodEffect.alpha = _bloodMaxAlpha;
             Reset();
         }
 
@@ -82,9 +86,13 @@ namespace MH
         {
             _bloodEffect.gameObject.SetActive(true);
             var random = new System.Random();
+            foreach (var old in _spawnedBlots)
+                if (old != null) Destroy(old);
+            _spawnedBlots.Clear();
             for (var i = 0; i < _count; i++)
             {
                 var copy = Instantiate(_blotPrefab) as GameObject;
+                _spawnedBlots.Add(copy);
                 copy.transform.SetParent(_bloodEffect.transform, false);
                 var image = copy.GetComponent<Image>();
                 // Next's upper bound is exclusive, so any index of _blots can be picked.

@@ -25,7 +25,7 @@ namespace MH
 
 		/// <summary>
 		/// Static, so one flag covers every LocationInitializer; it is set when a run begins and
-		/// cleared only in OnQueueComplete or Uninit.
+		/// cleared in OnQueueComplete or Uninit, or just before Init(queue) falls back to Init().
 		/// </summary>
 		static bool queued = false;
 		/// <summary>
@@ -126,6 +126,7 @@ namespace MH
 				_queue.Complete += OnQueueComplete;
 				_queue.Error += OnQueueError;
 			} else {
+				queued = false;
 				Init ();
 			}
 		}

@@ -187,8 +187,10 @@ namespace MH {
             var weaponName = _sharedLogic.Data.self.player.primaryWeaponId;
             var weaponDef = _sharedLogic.Defs.weapons[weaponName];
 
-            int passCount = 1;
-            _sharedLogic.Data.self.missionPassCount.TryGetValue(missionId, out passCount);
+            int passCount;
+            if (!_sharedLogic.Data.self.missionPassCount.TryGetValue(missionId, out passCount)) {
+                passCount = 1;
+            }
 
             missionEvent.AttemptNum = passCount;
             // Each test masks a single bit, so other set flags don't affect it.

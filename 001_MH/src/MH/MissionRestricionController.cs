@@ -447,6 +447,8 @@ namespace MH
 
         private void GoToShop(string weaponId)
         {
+            if (string.IsNullOrEmpty(weaponId))
+                return;
             var weaponDef = this._sharedLogic.Defs.weapons[weaponId];
             // The weapon's weaponType must match a ShopFilter name exactly, because Enum.Parse is
             // case-sensitive here and throws an ArgumentException otherwise.

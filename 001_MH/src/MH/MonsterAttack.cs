@@ -128,6 +128,12 @@ namespace MH
             // halfway trigger.
             jumpStateName = target.tag == "Player" ? "jump" : "attack_jump";
 
+            if (_stateEvent)
+            {
+                _stateEvent.OnStart -= _tweenFocusNodeAutoAim;
+                Destroy(_stateEvent);
+            }
+
             _stateEvent = _monsterGameObject.AddComponent<MecanimStateEvent>()
                 .Init(jumpStateName);
 
@@ -199,7 +205,7 @@ namespace MH
         private IEnumerator WaitToHalfWay()
         {
             // Polls every frame until the jump state is active, then waits half the length of the
-            // first active state.
+            // jump state.
             var animation = transform.parent.GetComponent<Animation>();
 
             AnimationState stateInfo;
@@ -213,7 +219,7 @@ namespace MH
                 yield return null;
             }
 
-            var currentStateInfo = animation.ActiveStates().FirstOrDefault();
+            var currentStateInfo = stateInfo;
             // WaitForSeconds follows scaled time, so slow motion stretches this wait.
             yield return new WaitForSeconds(currentStateInfo.length / 2);
 

@@ -147,6 +147,7 @@ namespace MH
             {
                 _turnedOff = true;
                 StopMaterialEffect();
+                return;
             }
 
             // Example with a cooldown of 3 and an active time of 2: the effect starts near 3 s and

@@ -34,6 +34,7 @@ namespace MH
 		/// </summary>
 		private List<GameObject> _toggles = new List<GameObject>();
 		private MonsterViewerAchievements _modelViever;
+		private EventTrigger.Entry _dragEntry;
 
 		private void Start()
 		{
@@ -118,6 +119,7 @@ namespace MH
 				t.onValueChanged.AddListener(a=>{ if(a) OnScrollbarSnapOnOnItemChanged(toggle); });
 			}
 			AddTrigger(eventTrigger, EventTriggerType.Drag, OnInputDrag);
+			_dragEntry = eventTrigger.delegates[eventTrigger.delegates.Count - 1];
 			_loadingIcon.SetActive(true);
 			// Only unlocked keys reach the viewer, in the order of data.
 			_modelViever.Init(data.Where(kv=>kv.Value).Select(kv=>kv.Key).ToList());
@@ -162,6 +164,12 @@ namespace MH
 		{
 			// Destroys the toggles and the viewer before the base hide, so the next Show starts
 			// from scratch.
+			var eventTrigger = _view.gameObject.GetComponent<EventTrigger>();
+			if (_dragEntry != null && eventTrigger != null && eventTrigger.delegates != null)
+			{
+				eventTrigger.delegates.Remove(_dragEntry);
+			}
+			_dragEntry = null;
 			OnDestroy();
 			base.Hide();
 		}

@@ -8,6 +8,7 @@
  * objects.
  */
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace MH
@@ -34,6 +35,8 @@ namespace MH
                                             RenderingPath.Forward };
         public int QualityLevel { get; private set; }
 
+        readonly List<GameObject> disabledEffects = new List<GameObject>();
+
         void Awake()
         {
             if (instance == null)
@@ -58,11 +61,11 @@ namespace MH
 
             foreach (var system in systems)
             {
-                system.gameObject.SetActive(QualityLevel != (int)Quality.Low);
+                SetEffectActive(system.gameObject);
             }
             foreach (var flare in flares)
             {
-                flare.gameObject.SetActive(QualityLevel != (int)Quality.Low);
+                SetEffectActive(flare.gameObject);
             }
         }
 
@@ -146,13 +149,21 @@ namespace MH
             var dependents = FindObjectsOfType<QualityDependent>();
             var cameras = FindObjectsOfType<Camera>();
 
+            if (QualityLevel != (int)Quality.Low)
+            {
+                foreach (var effect in disabledEffects)
+                {
+                    if (effect != null) effect.SetActive(true);
+                }
+                disabledEffects.Clear();
+            }
             foreach (var system in systems)
             {
-                system.gameObject.SetActive(QualityLevel != (int)Quality.Low);
+                SetEffectActive(system.gameObject);
             }
             foreach (var flare in flares)
             {
-                flare.gameObject.SetActive(QualityLevel != (int)Quality.Low);
+                SetEffectActive(flare.gameObject);
             }
             foreach (var dependend in dependents)
             {
@@ -163,6 +174,12 @@ namespace MH
                 cam.renderingPath = RenderingPathes[quality];
             }
             PlayerPrefs.SetInt(QUALITY_KEY, quality);
+        }
+        void SetEffectActive(GameObject effect)
+        {
+            bool active = QualityLevel != (int)Quality.Low;
+            if (!active && effect.activeSelf) disabledEffects.Add(effect);
+            effect.SetActive(active);
         }
         public RenderingPath RenderingPath { get { return RenderingPathes[QualityLevel]; } }
         public Quality CurrentQuality { get { return (Quality)QualityLevel; } }

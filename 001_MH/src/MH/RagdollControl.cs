@@ -135,6 +135,7 @@ namespace MH {
             CollisionTriggerActive = true;
             _buffersActive = true;
             if (_collisionTrigger != null) {
+                _collisionTrigger.OnEnter -= OnCollisionEnter;
                 _collisionTrigger.OnEnter += OnCollisionEnter;
             }
         }
@@ -386,8 +387,8 @@ namespace MH {
 
         /// <summary>
         /// Spreads SetActive calls over frames: with 12 bones and a batch of 5, five are enabled at
-        /// once, five the next frame and two the frame after. Each body starts without collisions,
-        /// matching DetectCollisions = false from OnEnable.
+        /// once, five the next frame and two the frame after. Each body takes the current
+        /// DetectCollisions value; the trigger body keeps the one CollisionTriggerActive gave it.
         /// </summary>
         IEnumerator LazyActivate(int activateBatchSize) {
             int activatedCount = 0;
@@ -395,8 +396,8 @@ namespace MH {
                 var ragdollBone = _ragdollBones[i];
                 if (!ragdollBone) continue;
                 ragdollBone.gameObject.SetActive(true);
-                if (_ragdollRigidbodies[i]) {
-                    _ragdollRigidbodies[i].detectCollisions = false;
+                if (_ragdollRigidbodies[i] && i != _collisionTriggerNum) {
+                    _ragdollRigidbodies[i].detectCollisions = _detectCollisions;
                 }
                 activatedCount++;
                 if (activatedCount >= activateBatchSize) {
@@ -539,7 +540,7 @@ namespace MH {
             /// <summary>
             /// Averages the per-step rotation change, turned into a vector by
             /// QuaternionExtensions.AngleAxis of MathExtensions.Diff and divided by the step's
-            /// time; zero until the buffer is full or when the sum is infinite.
+            /// time; zero until the buffer is full or when the sum is infinite or not a number.
             /// </summary>
             public Vector3 AngularVelocity {
                 get {
@@ -556,7 +557,7 @@ namespace MH {
 
                     var length = speeds.Length;
                     var speedsSum = VectorExtensions.Sum(speeds);
-                    if (float.IsInfinity(speedsSum.sqrMagnitude) || Mathf.Abs(length) <= 0)
+                    if (float.IsInfinity(speedsSum.sqrMagnitude) || float.IsNaN(speedsSum.sqrMagnitude) || Mathf.Abs(length) <= 0)
                         return Vector3.zero;
                     return speedsSum / length;
                 }
@@ -565,7 +566,7 @@ namespace MH {
             /// <summary>
             /// Example: x = 0, 0.1, 0.2, 0.3 recorded at times 1.0, 1.1, 1.2, 1.3 gives three steps
             /// of 1 unit per second, averaged to (1, 0, 0). Zero until the buffer is full or when
-            /// the sum is positive infinity.
+            /// the sum is positive infinity or not a number.
             /// </summary>
             public Vector3 TranslationVelocity {
                 get {
@@ -580,7 +581,7 @@ namespace MH {
 
                     Vector3 speedsSum = VectorExtensions.Sum(speeds);
                     var length = speeds.Length;
-                    if (float.IsPositiveInfinity(speedsSum.sqrMagnitude) || Mathf.Abs(length) <= 0)
+                    if (float.IsPositiveInfinity(speedsSum.sqrMagnitude) || float.IsNaN(speedsSum.sqrMagnitude) || Mathf.Abs(length) <= 0)
                         return Vector3.zero;
 
                     return speedsSum / length;

@@ -69,6 +69,10 @@ namespace MH
 
 		private void OnDestroy()
 		{
+			if (_spawned == null)
+			{
+				return;
+			}
 			foreach (var o in _spawned)
 			{
 				((GameObject)o).DestroyWithMaterials();

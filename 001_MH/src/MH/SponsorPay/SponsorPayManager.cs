@@ -82,7 +82,7 @@ namespace MH.SponsorPay
         /// </summary>
         IEnumerator StartRequest()
         {
-            while (!IsInited)
+            while (string.IsNullOrEmpty(_accessToken))
             {
                 _accessToken = _sponsorPay.Start(_androidAppId, null, _androidSecurityToken);
                 if (string.IsNullOrEmpty(_accessToken))

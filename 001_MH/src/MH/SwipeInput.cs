@@ -53,9 +53,10 @@ namespace MH {
                         case TouchPhase.Stationary:
                             break;
                         case TouchPhase.Ended:
+                            _swipeFingerId = -1;
                             var sinceBegan = Time.time - _beganTime;
                             if(sinceBegan > _maxSwipeTime) {
-                                return;
+                                break;
                             }
 
                             var delta = touch.position - _beganPosition;
@@ -63,7 +64,7 @@ namespace MH {
                             // from (100,100) to (130,140) has sqrMagnitude 900 + 1600 = 2500,
                             // which is not below 2500, so it counts as a swipe.
                             if(delta.sqrMagnitude < _minSwipeDist* _minSwipeDist) {
-                                return;
+                                break;
                             }
 
                             OnSwipe(new SwipeData(_beganPosition, touch.position, sinceBegan));

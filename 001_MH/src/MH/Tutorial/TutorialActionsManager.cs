@@ -58,6 +58,11 @@ namespace MH.Tutorial {
         /// </summary>
         HashSet<string> _processStartActions;
         /// <summary>
+        /// Number of start sequences currently running per step id, so the id is only taken out of
+        /// _processStartActions when the last of them ends.
+        /// </summary>
+        Dictionary<string, int> _startActionRuns = new Dictionary<string, int>();
+        /// <summary>
         /// Monsters frozen by PauseMonsters, kept so UnpauseMonsters resumes exactly those and no
         /// others.
         /// </summary>
@@ -151,6 +156,9 @@ namespace MH.Tutorial {
         /// </summary>
         System.Collections.IEnumerator ExecuteStart(string tutorialId, IEnumerable<ActionDef> actions) {
             _processStartActions.Add(tutorialId);
+            int runs;
+            _startActionRuns.TryGetValue(tutorialId, out runs);
+            _startActionRuns[tutorialId] = runs + 1;
             foreach(var actionDef in actions) {
                 // Stops early when OnRemoveStep has taken this step out of the set while an
                 // earlier action's yield was pending.
@@ -167,9 +175,15 @@ namespace MH.Tutorial {
                     yield return instruction;
                 }
             }
-            // Clears the mark once all actions have run, so a later removal of this step does
-            // nothing to a finished sequence.
-            _processStartActions.Remove(tutorialId);
+            // Clears the mark once the last running sequence for this step has ended, so a later
+            // removal of this step does nothing to a finished sequence.
+            _startActionRuns.TryGetValue(tutorialId, out runs);
+            if(runs <= 1) {
+                _startActionRuns.Remove(tutorialId);
+                _processStartActions.Remove(tutorialId);
+            } else {
+                _startActionRuns[tutorialId] = runs - 1;
+            }
         }
 
         /// <summary>
@@ -372,7 +386,7 @@ namespace MH.Tutorial {
                 foreach(var obj in objs) {
                     var behaviours = obj.GetComponents<MonoBehaviour>();
                     foreach(var behaviour in behaviours) {
-                        if(behaviour.GetType().Namespace.StartsWith("MH")) {
+                        if(behaviour != null && behaviour.GetType().Namespace != null && behaviour.GetType().Namespace.StartsWith("MH")) {
                             behaviour.enabled = isEnable;
                         }
                     }

@@ -129,7 +129,14 @@ namespace MH
         {
             if (effectsDict.ContainsKey(effect.id))
             {
-                Destroy(effectsDict[effect.id]);
+                var old = effectsDict[effect.id];
+                hideOnShootEffects.Remove(old);
+                hideOnReloadEffects.Remove(old);
+                foreach (var oldPs in old.GetComponentsInChildren<ParticleSystem>(true))
+                {
+                    ActiveEffects.Remove(oldPs);
+                }
+                Destroy(old);
             }
 
             var go = Instantiate(effect.effectPrefab) as GameObject;

@@ -40,7 +40,7 @@ namespace MH
         private WeaponAnimEventDispatcher animEventDispatcher;
         private WeaponBase weapon;
         /// <summary>
-        /// Instances per effect id. An id gets a second instance only when the first is still
+        /// Instances per effect entry. An entry gets a second instance only when the first is still
         /// active, for example when two shots land within activeTime.
         /// </summary>
         private Dictionary<string, List<GameObject>> pool = new Dictionary<string, List<GameObject>>();
@@ -87,10 +87,11 @@ namespace MH
         private GameObject GetEffect(Effect effect)
         {
             GameObject go = null;
+            var key = System.Array.IndexOf(effects, effect).ToString();
            
-            if (pool.ContainsKey(effect.id))
+            if (pool.ContainsKey(key))
             {
-                go = pool[effect.id].FirstOrDefault(e => !e.activeInHierarchy);
+                go = pool[key].FirstOrDefault(e => !e.activeInHierarchy);
                 if (go != null)
                 {
                     go.SetActive(true);
@@ -105,11 +106,11 @@ namespace MH
             var dependency = go.AddComponent<VisibilityLayerDependent>();
             dependency.Layer = VisibilityLayer.Weapon;
 
-            if (!pool.ContainsKey(effect.id))
+            if (!pool.ContainsKey(key))
             {
-                pool[effect.id] = new List<GameObject>();
+                pool[key] = new List<GameObject>();
             }
-            pool[effect.id].Add(go);
+            pool[key].Add(go);
             
             return go;
         }

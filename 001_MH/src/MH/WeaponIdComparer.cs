@@ -31,8 +31,8 @@ namespace MH
 			if (regX < regY)
 				return -1;
 
-			// The group list is chosen from x's type only. An unknown type leaves the list empty,
-			// so both indexes are -1 and this step ties.
+			// Each weapon's group list is chosen from its own type. An unknown type leaves that list
+			// empty, so its index is -1.
 			string[] groupOrder = new string[0];
 			if (weaponDefX.weaponType == "Bow")
 				groupOrder = bowsOrder;
@@ -41,9 +41,17 @@ namespace MH
 			else if (weaponDefX.weaponType == "Magical")
 				groupOrder = magicalOrder;
 
+			string[] groupOrderY = new string[0];
+			if (weaponDefY.weaponType == "Bow")
+				groupOrderY = bowsOrder;
+			else if (weaponDefY.weaponType == "Firearm")
+				groupOrderY = firearmOrder;
+			else if (weaponDefY.weaponType == "Magical")
+				groupOrderY = magicalOrder;
+
 			// IndexOf returns -1 for an unlisted group, which sorts it before the listed ones. For
 			// example, rifle (index 0) comes before shotgun (index 3).
-			int grouX = Array.IndexOf(groupOrder, weaponDefX.group.ToLower()), grouY = Array.IndexOf(groupOrder, weaponDefY.group.ToLower());
+			int grouX = Array.IndexOf(groupOrder, weaponDefX.group.ToLower()), grouY = Array.IndexOf(groupOrderY, weaponDefY.group.ToLower());
 			if (grouX > grouY)
 				return 1;
 			if (grouX < grouY)

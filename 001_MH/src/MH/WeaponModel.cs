@@ -223,8 +223,8 @@ namespace MH
         private void LateUpdate()
         {
             // Outside scope mode the scope button dims to 0.25 alpha while the player moves.
-            // Frames where DOTween.IsTweening reports the button's game object are skipped.
-            if (!ScopeMode && !DOTween.IsTweening(_scopeButton.gameObject))
+            // Frames where DOTween.IsTweening reports the button image are skipped.
+            if (!ScopeMode && !DOTween.IsTweening(_scopeButton))
             {
                 _scopeButton.color = new Color(1f, 1f, 1f, _hud.PlayerModel.IsMoving ? 0.25f : 1f);
             }
@@ -324,9 +324,6 @@ namespace MH
                 {
                     _spreadTwean = DOTween.To(() => _shootSpread, val => _shootSpread = val, _shootSpreadStart, SpreadNormilizeTime).SetEase(Ease.InOutSine).SetUpdate(UpdateType.Normal, true);
                 });
-            // Running SetScopeVisiblity on every shot restarts the panel and button fades, and in
-            // scope mode it fires MissionScope again.
-            SetScopeVisiblity();
         }
 
         /// <summary>

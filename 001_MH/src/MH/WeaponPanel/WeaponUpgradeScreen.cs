@@ -248,7 +248,7 @@ namespace MH.WeaponPanel
 		        return;
 		    }
 
-			// Scans the rows and skips parts whose owned upgrade is at level 5. A row whose change
+			// Scans the rows and skips parts whose owned upgrade is at its maximum level. A row whose change
 			// reaches the required value wins on lowest soft price; otherwise a larger change
 			// wins. Example: required 50, current 40, rows A +5 soft 100, B +12 soft 300, C +15
 			// soft 200. A misses and is taken with diff 5, B reaches 52 and is taken at price 300,
@@ -266,7 +266,7 @@ namespace MH.WeaponPanel
 			    var upgrade = upgrades[upgradeId];
 			    var upgradeType = upgrade.type;
 			    string uid = currentWeapon.upgrades.ContainsKey(upgradeType) ? currentWeapon.upgrades[upgradeType].upgradeId : null;
-			    if (uid != null && upgrades[uid].level == 5)
+			    if (uid != null && upgrades[uid].level >= _upgradeMaxLevels[upgradeType])
 			    {
 			        continue;
 			    }
@@ -570,7 +570,9 @@ namespace MH.WeaponPanel
 			    evt.Currency = currencyId;
 			    // Records the def's base price in the chosen currency, without the speed-up
 			    // surcharge that GetUpgradePrice adds.
-			    evt.Cost = upgradeDef.buyPrice[currencyId];
+			    int baseCost;
+			    upgradeDef.buyPrice.TryGetValue(currencyId, out baseCost);
+			    evt.Cost = baseCost;
 			    if (upgradeDef.deliveryTime != null)
 			    {
 			        evt.UpgradeTime = upgradeDef.deliveryTime.Value / 1000; //ms -> sec
@@ -639,7 +641,7 @@ namespace MH.WeaponPanel
 				currentUpgradeId = upgrade.upgradeId;
 				upgradeDef = upgrades[currentUpgradeId];
 				upgradeLevel = upgradeDef.level < _upgradeMaxLevels[upgradeType] && isReady ? upgradeDef.level + 1 : upgradeDef.level;
-				upgradeLevelText = (isReady ? upgradeDef.level + 1 : upgradeDef.level).ToString();
+				upgradeLevelText = upgradeLevel.ToString();
 			}
 			else
 			{

@@ -97,6 +97,11 @@ namespace MH
             _loadingIcon.SetActive( false );
         }
 
+        private void OnDestroy()
+        {
+            WeaponViewer.Inst.OnModelsLoaded -= OnModelLoaded;
+        }
+
         public void ChangeWeapon()
         {
             _guiManager.Show<WeaponPanelSelectCategoryScreen>(DisplayMode.Popup);

@@ -80,7 +80,7 @@ namespace MH.WeaponSystem
         /// <summary>
         /// Checks the prefab, not the loaded copy.
         /// </summary>
-        public GameObject EffectGameObject { get { return _effectLoaded ?? _effect; } }
+        public GameObject EffectGameObject { get { return _effectLoaded != null ? _effectLoaded : _effect; } }
         public string SoundName { get { return _soundName; } }
         public bool NeedEarlyInit { get { return _effect.GetComponent<EndEffectBase>() != null; } }
 
@@ -104,6 +104,7 @@ namespace MH.WeaponSystem
             if(_effectLoaded == null)
             {
                 _effectLoaded = UnityEngine.Object.Instantiate(_effect) as GameObject;
+                _effectLoaded.SetActive(false);
             }
         }
 
@@ -116,6 +117,7 @@ namespace MH.WeaponSystem
         {
             _parent = parent;
             _endEffect = UnityEngine.Object.Instantiate(EffectGameObject, parent.position + parent.TransformPoint(point), parent.rotation) as GameObject;
+            _endEffect.SetActive(true);
             _endEffect.transform.parent = parent;
             _endEffect.transform.localPosition = point;
             _endEffect.transform.localRotation = Quaternion.Euler(0, 180, 0);

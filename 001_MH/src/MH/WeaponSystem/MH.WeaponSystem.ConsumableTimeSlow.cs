@@ -39,6 +39,7 @@ namespace MH.WeaponSystem
 
         private void Stop()
         {
+            BulletTime.SetDefaultTimeScale(1f);
             // Resets only if the scale still equals this value, so a different scale set in the
             // meantime is kept.
             if (BulletTime.GlobalTimeScale == (float)Def.value)

@@ -565,8 +565,8 @@ namespace MH.WeaponSystem
                 Vector3 _direction = ray.direction;
                 // Two axes across the ray direction, used to lay out rings of parallel rays around
                 // the centre ray.
-                Vector3 _camVertical = Vector3.Cross(Vector3.up, _direction);
-                Vector3 camHorizontal = Vector3.Cross(_direction, _camVertical);
+                Vector3 _camVertical = Vector3.Cross(Vector3.up, _direction).normalized;
+                Vector3 camHorizontal = Vector3.Cross(_direction, _camVertical).normalized;
 
                 float projectileRadius = projectile.CollisionRadius;
                 // Rings are spaced about 0.25 apart. Example: radius 0.5 gives 2 rings of 6 and 13

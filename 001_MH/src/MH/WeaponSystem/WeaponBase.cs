@@ -436,6 +436,8 @@ namespace MH.WeaponSystem
             {
                 FSMMediator.OnShootStart -= OnStartShoot;
                 FSMMediator.OnShootEnd -= OnStopShoot;
+                FSMMediator.OnIdleState -= OnIdleState;
+                FSMMediator.OnReloadStart -= OnReloadStart;
             }
 
             // Relies on Awake having built WeaponGameObject. The renderers and the override

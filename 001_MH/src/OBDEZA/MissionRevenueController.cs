@@ -58,7 +58,7 @@ namespace MH
                         {
                             // The icon can arrive after this entry has been destroyed; Unity's
                             // overloaded null check then skips writing to the dead Image.
-                            if (gameObject == null)
+                            if (this == null)
                             {
                                 return;
                             }

@@ -36,6 +36,9 @@ namespace MH
                 SetSelection(go.transform, false);
             }
 
+            // Every dot was deselected above, so the old index no longer applies.
+            _selectedIndex = -1;
+
             // A count of zero leaves no dot selected (-1).
             Select(count > 0 ? 0 : -1);
         }

@@ -105,7 +105,7 @@ namespace MH
             // Opens the login dialog only while not logged in.
             if (!SocialManager.Instance.IsLoggedIn(SocialPlatform.FACEBOOK))
             {
-                _GuiManager.Show<FacebookLoginController>(DisplayMode.Dialog);
+                _guiManager.Show<FacebookLoginController>(DisplayMode.Dialog);
             }
         }
 

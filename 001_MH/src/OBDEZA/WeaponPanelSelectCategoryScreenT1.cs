@@ -199,13 +199,13 @@ namespace MH
         }
 
         /// <summary>
-        /// Clears any end time, so Update shows remainTime as a fixed value; call SetupEndTime
-        /// afterwards for a live countdown.
+        /// Sets the end time from endTime; with the default of zero Update shows remainTime as a
+        /// fixed value, while a nonzero endTime gives a live countdown.
         /// </summary>
         public void SetupTime(long remainTime, long endTime = 0)
         {
             _remainTime = remainTime;
-            _endTime = 0;
+            _endTime = endTime;
 
             if (_remainTime > 0)
             {

@@ -51,6 +51,7 @@ namespace MH.WeaponSystem {
 
         private Transform _shootPoint;
         private bool _impactHappened;
+        private int _shotId;
         private GameObject _trail;
 
         private MeshRenderer[] _renderers;
@@ -271,8 +272,11 @@ namespace MH.WeaponSystem {
             if (Target.Victim != null) {
                 // The victim must have a DamageController. When it reports an impact, this
                 // projectile skips its own report.
+                int shotId = _shotId;
                 Target.Victim.GetComponent<DamageController>().OnImpact += (b) => {
-                    _impactHappened = true;
+                    if (shotId == _shotId) {
+                        _impactHappened = true;
+                    }
                 };
             }
 
@@ -443,6 +447,7 @@ namespace MH.WeaponSystem {
             // state.
             _initialized = true;
             _impactHappened = false;
+            _shotId++;
             IsReachedTarget = false;
 
             if (_trail != null) {

@@ -22,6 +22,11 @@ namespace MH.WeaponSystem
 			List<string> list = model.upgrades.Values.Select((OwnedUpgrade u) => u.upgradeId).ToList();
 			foreach (WeaponUpgrade upgrade in GetUpgrades(defData, list))
 			{
+				OwnedUpgrade ownedUpgrade = model.upgrades[upgrade.type];
+				if (ownedUpgrade.state.stateId != "Ready" && defData.weaponUpgrades[ownedUpgrade.upgradeId] == upgrade)
+				{
+					continue;
+				}
 				if (upgrade.optionalParameters.ContainsKey(parameterName))
 				{
 					return upgrade.optionalParameters[parameterName];

@@ -316,10 +316,10 @@ namespace MH.WeaponSystem
 					_weaponSkinMesh.gameObject.ClearSharedMaterials();
 					_weaponSkinMesh.gameObject.ClearSharedMeshes();
 				}
-				if (_animatorController != null)
+				if (_animatorController != null && !_initedWeapons.ContainsKey(_weaponSkinMesh.name))
 				{
 					// allowDestroyingAssets set to true removes the controller asset itself, and
-					// this happens on every remote unload.
+					// this happens only when no live instance of the prefab name remains.
 					UnityEngine.Object.DestroyImmediate(_animatorController, true);
 				}
 			}

@@ -124,6 +124,12 @@ namespace MH
 		/// </summary>
 		public void SetRenderToTexture(bool flag)
 		{
+			if (renderTexture != null)
+			{
+				_camera.targetTexture = null;
+				renderTexture.Release();
+				Destroy(renderTexture);
+			}
 			if (flag)
 			{
 				renderTexture = new RenderTexture(Screen.width, Screen.height, 32, RenderTextureFormat.ARGB32);
@@ -202,6 +208,7 @@ namespace MH
 			KillTweens();
 
 			isUnloaded = true;
+			if (renderTexture != null) Destroy(renderTexture);
 			Clear();
 			foreach (var prefabName in modelsPrefabs)
 			{
@@ -298,7 +305,7 @@ namespace MH
 					}
 				}
 
-				rootModel.transform.localPosition = Vector3.zero;
+				if (rootModel != null) rootModel.transform.localPosition = Vector3.zero;
 
 				//try to get model bounds and skeleton
 				var boundsCenter = new Bounds();

@@ -26,6 +26,7 @@ public class SpeedCamera : MonoBehaviour {
 		else
 		{
 			transform.rotation = target.rotation;
+			prevPosition = transform.position;
 		}
 		if (direction.magnitude>0.01f)
 			particle.Simulate(Time.unscaledDeltaTime, true, false);

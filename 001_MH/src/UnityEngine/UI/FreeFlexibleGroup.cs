@@ -84,7 +84,11 @@ namespace UnityEngine.UI
             {
                 float percent = 0;
 
-                if (_orientation == Orientation.Horizontal)
+                if (absAllWidh == 0f)
+                {
+                    percent = 1f / childs.Count;
+                }
+                else if (_orientation == Orientation.Horizontal)
                 {
                     percent = child.GetWidth() / absAllWidh;
                 }

@@ -21,6 +21,11 @@ namespace UnityEngine.UI
 
             MH.ContainerHolder.Container.BuildUp<LocolizedText>(this);
 
+            if (_key == null)
+            {
+                _key = base.text;
+            }
+
             _localization.OnChangeLanguage += UpdateText;
         }
 

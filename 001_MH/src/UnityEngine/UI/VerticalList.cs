@@ -102,7 +102,7 @@ namespace UnityEngine.UI
                 float itemAngle = item.localEulerAngles.z * Mathf.Deg2Rad;
                 // Example: a child 100 wide and 20 high rotated 90 degrees adds 0 * 20 + 1 * 100 =
                 // 100; unrotated, it adds 20.
-                sumHeight += Mathf.Cos(itemAngle) * itemRect.height + Mathf.Sin(itemAngle) * itemRect.width;
+                sumHeight += Mathf.Abs(Mathf.Cos(itemAngle)) * itemRect.height + Mathf.Abs(Mathf.Sin(itemAngle)) * itemRect.width;
             }
 
             // Only sizeDelta.y changes, and it equals the height only when the top and bottom

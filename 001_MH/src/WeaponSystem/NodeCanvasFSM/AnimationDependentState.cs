@@ -29,6 +29,7 @@ namespace WeaponSystem.NodeCanvasFSM
         private AnimatorStateInfo nextState;
         private bool started;
         private bool isLoop;
+        private float delayLeft;
 
         public override void OnExecute()
         {
@@ -37,6 +38,7 @@ namespace WeaponSystem.NodeCanvasFSM
                 return;
 
             started = false;
+            delayLeft = delay;
             var stateInfo = Animator.GetCurrentAnimatorStateInfo(layerIndex);
             // Without RestartOnAction, entering a state the animator is already playing ends at
             // once.
@@ -70,10 +72,10 @@ namespace WeaponSystem.NodeCanvasFSM
             }
             currState = Animator.GetCurrentAnimatorStateInfo(layerIndex);
             nextState = Animator.GetNextAnimatorStateInfo(layerIndex);
-            if (delay > 0f)
+            if (delayLeft > 0f)
             {
-                delay -= Time.deltaTime;
-                if (delay <= 0f)
+                delayLeft -= Time.deltaTime;
+                if (delayLeft <= 0f)
                 {
                     Animator.gameObject.SetActive(true);
                     Animator.CrossFade(stateName, transitTime / (currState.length > 0f ? currState.length : 1f), layerIndex, 0f);

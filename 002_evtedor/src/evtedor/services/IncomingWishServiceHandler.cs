@@ -203,7 +203,7 @@ namespace evtedor.services {
             }
         }
 
-        public override void __hx_getFields(haxe.root.Array baseArr) {
+        public override void __hx_getFields(haxe.root.Array<object> baseArr) {
             unchecked {
                 baseArr.push("context");
                 base.__hx_getFields(baseArr);

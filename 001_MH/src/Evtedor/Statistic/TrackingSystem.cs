@@ -76,12 +76,12 @@ namespace Evtedor.Statistic
 		{
 			Dictionary<string, string> additionalParam = new Dictionary<string, string>();
 			// The amount is in hundredths, so 499 becomes "4.99".
-			additionalParam.Add( "af_price", ( amount / 100f ).ToString() );
+			additionalParam.Add( "af_price", ( amount / 100f ).ToString( System.Globalization.CultureInfo.InvariantCulture ) );
 			additionalParam.Add( "af_currency", currency );
 			AppsFlyer.trackRichEvent( "firstPurchase", additionalParam );
 			FB.AppEvents.LogEvent( "first purchase", null, new Dictionary<string, object>()
 			{
-				{ "price" , ( amount / 100f ).ToString ()} ,
+				{ "price" , ( amount / 100f ).ToString ( System.Globalization.CultureInfo.InvariantCulture )} ,
 				{ "currency", currency }
 			} );
 		}

@@ -98,6 +98,26 @@ namespace Tests.Boot {
 			}
 		}
 
+		/// <summary>An upgrade of 10 minutes bought 400 seconds ago: its reminder comes in the 200 seconds left.</summary>
+		[Fact]
+		public void PausingDuringAnUpgradeSetsItsReminderForTheTimeLeft() {
+			using (var game = new StartedGame()) {
+				var delays = new ConcurrentQueue<long>();
+				var reminder = new Regex("ScheduleNotification\\(notification_upgrade_finished_.*, (\\d+), 0, 0\\)$");
+				Application.logMessageReceived += (text, stack, type) => {
+					var m = reminder.Match(text);
+					if (m.Success) delays.Enqueue(long.Parse(m.Groups[1].Value));
+				};
+				game.Resolve<ISharedLogic>().Commands.BuyWeaponUpgrade("crossbow_r1_standart", "crossbow_damage_1", "soft");
+				var clock = game.Resolve<Elravan.Common.TimeProvider>();
+				clock.Sync(clock.GetTime() + 400000);
+				Host.SetPaused(true);
+				Host.SetPaused(false);
+				long delay = Assert.Single(delays);
+				Assert.InRange(delay, 190000, 200000);
+			}
+		}
+
 		[Fact]
 		public void AForcedCrashIsReportedWithTheUserAndSession() {
 			using (var game = new StartedGame()) {

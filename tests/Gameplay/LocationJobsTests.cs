@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Evtedor;
 using MH;
 using MH.AI;
 using MH.WeaponSystem;
@@ -62,6 +63,28 @@ namespace Tests.Gameplay {
 				h.CloseIntro();
 				Assert.Equal(MissionState.InProgress, h.Mission.State);
 				Assert.Equal(3, h.Monsters.Length);
+			}
+		}
+
+		/// <summary>The app reloads while a restart reloads the location: that reload stops, and the game comes back to the menu with no exception.</summary>
+		[Fact]
+		public void AnAppReloadDuringALocationReloadStopsIt() {
+			using (var h = new Hunt()) {
+				h.Play("S1_m3");
+				h.CloseIntro();
+				GameStateManager.ReloadLocation();
+				Host.RunFrames(2);
+				bool loaded = false;
+				var exceptions = new System.Collections.Generic.List<string>();
+				Application.logMessageReceived += (text, stack, type) => {
+					loaded |= text == "Location loaded";
+					if (type == LogType.Exception) exceptions.Add(text + stack);
+				};
+				GameStateManager.ReloadApp("test");
+				Assert.True(h.Game.RunUntil(() => loaded));
+				h.Game.RunFor(1);
+				Assert.Empty(exceptions);
+				Assert.Equal(GameState.Menu, GameStateManager.GameState);
 			}
 		}
 

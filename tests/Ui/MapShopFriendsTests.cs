@@ -95,6 +95,21 @@ namespace Tests.Ui {
 			Assert.Equal("rifle_r1", game.Logic.Data.self.player.primaryWeaponId);
 		}
 
+		/// <summary>The crossbow's damage bought up to its top level (2) shows level 2, a level that exists.</summary>
+		[Fact]
+		public void AFullyUpgradedPartShowsItsTopLevel() {
+			game.Logic.Commands.AddDebugResources("soft", 600);
+			game.Logic.Commands.AddDebugResources("hard", 100);
+			foreach (var upgrade in new[] { "crossbow_damage_1", "crossbow_damage_2" }) {
+				game.Logic.Commands.BuyWeaponUpgrade("crossbow_r1_standart", upgrade, "soft");
+				game.Logic.Commands.FinishDeliveringUpgrade("crossbow_r1_standart", upgrade, true);
+			}
+			var upgrades = game.Show<WeaponUpgradeScreen>(DisplayMode.Popup);
+			upgrades.Init("crossbow_r1_standart");
+			var damage = Field<List<MH.WeaponPanel.Data.WeaponUpgradeItemData>>(upgrades, "_data").Single(row => row.Type == "damage");
+			Assert.Equal(Elravan.Locale.Locale.TryGet("weapon_shop_level", "2"), damage.InfoText);
+		}
+
 		[Fact]
 		public void TheBossBriefingLetsOnlyTheCurrentBossStart() {
 			bool started = false;

@@ -103,7 +103,11 @@ namespace MH.AI.SM
 		private void Init()
 		{
 			_instances = new Dictionary<AIBaseState, AIBaseState>();
-			Mediator = GetComponent<BTMediator>() ?? gameObject.AddComponent<BTMediator>();
+			Mediator = GetComponent<BTMediator>();
+			if (Mediator == null)
+			{
+				Mediator = gameObject.AddComponent<BTMediator>();
+			}
 			_inited = true;
 		}
 

@@ -509,9 +509,9 @@ namespace MH {
         /// <summary>
         /// Stopping before toggling leaves no clip playing when the component is disabled.
         /// </summary>
-        void SetAnimator(bool flag) {
+        void SetAnimator(bool on) {
             _legacy.Stop();
-            _legacy.enabled = flag;
+            _legacy.enabled = on;
         }
 
         static void PositionRotation(Transform t, Transform s) {

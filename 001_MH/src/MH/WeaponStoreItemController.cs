@@ -90,29 +90,29 @@ namespace MH
 
         private void UpdateInfo()
         {
-            int num = 0;
+            int ownedCount = 0;
             string id = WeaponType.FilterToType( _weaponType);
             // A full recount runs whatever event came in, so the count never drifts. For example,
-            // three owned weapons of which two match the filter give num = 2.
+            // three owned weapons of which two match the filter give ownedCount = 2.
             foreach (KeyValuePair<string, OwnedWeapon> kvp in _sharedLogic.Data.self.player.ownedWeapons)
             {
                 WeaponDef weaponDef = _sharedLogic.Defs.weapons[kvp.Key];
 
                 if (weaponDef.weaponType == id)
                 {
-                    num++;
+                    ownedCount++;
                 }
             }
 
             // With zero matches the badge hides, the button is disabled and it is desaturated to
             // 0; any match restores saturation 1. The button object must carry a Saturator
             // component.
-            bool isEmpty = num == 0;
+            bool isEmpty = ownedCount == 0;
             _counter.SetActive(!isEmpty);
             _btn.interactable = !isEmpty;
             _btn.GetComponent<Saturator>().SetSaturation(isEmpty ? 0 : 1);
 
-            _counterTxt.text = num.ToString();
+            _counterTxt.text = ownedCount.ToString();
         }
     }
 }

@@ -122,7 +122,7 @@ namespace MH
 		/// True creates a screen-sized ARGB32 target with a 32-bit depth buffer and solid-colour
 		/// clears; false renders to the screen again with depth-only clears.
 		/// </summary>
-		public void SetRenderToTexture(bool flag)
+		public void SetRenderToTexture(bool on)
 		{
 			if (renderTexture != null)
 			{
@@ -130,7 +130,7 @@ namespace MH
 				renderTexture.Release();
 				Destroy(renderTexture);
 			}
-			if (flag)
+			if (on)
 			{
 				renderTexture = new RenderTexture(Screen.width, Screen.height, 32, RenderTextureFormat.ARGB32);
 				renderTexture.filterMode = FilterMode.Point;

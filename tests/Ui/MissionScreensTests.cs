@@ -6,7 +6,6 @@ using Evtedor.Gui.Controllers;
 using Evtedor.Initialization;
 using Evtedor.Models;
 using MH;
-using MH.PeriodCounters;
 using MH.Trigger;
 using MH.Tutorial;
 using Tests.Gameplay;
@@ -25,45 +24,25 @@ namespace Tests.Ui {
 			public string CurrentBundle { get; set; }
 		}
 
-		/// <summary>A mission begun on the engine stand-in, with its screens' canvases, GUI manager and services registered.</summary>
-		class InMission {
-			public readonly Mission M;
-			public readonly GuiManager Gui;
-			public readonly GameInput Input = new GameInput();
-			public MissionLogic Logic;
+		/// <summary>Opens a screen in the mission as the game's code does and runs a frame, so that its Start has run.</summary>
+		static T Show<T>(Hunt h, DisplayMode mode = DisplayMode.Dialog) where T : GuiControllerBase {
+			var screen = h.Gui.Show<T>(mode);
+			Host.RunFrame();
+			return screen;
+		}
 
-			public InMission(string missionId) {
-				M = new Mission(missionId);
-				var canvas = new GameObject("Canvas");
-				canvas.AddComponent<RectTransform>();
-				canvas.AddComponent<Canvas>();
-				canvas.AddComponent<CanvasScaler>();
-				var modal = new GameObject("ModalCanvas");
-				modal.AddComponent<RectTransform>();
-				modal.AddComponent<Canvas>();
-				modal.AddComponent<CanvasScaler>();
-				modal.AddComponent<ModalCanvas>();
-				new GameObject("Modal").AddComponent<RectTransform>().SetParent(modal.transform, false);
-				Gui = new GuiManager(canvas.transform);
-				Gui.Init(new GameGuiFactory(new BasicResourceSystem(), new GuiMap()));
-				var c = ContainerHolder.Container;
-				c.RegisterInstance(Gui);
-				c.RegisterInstance(Input);
-				c.RegisterSingleton<PeriodCountersManager>();
-				c.RegisterInstance(new GameObject("SponsorPayManager").AddComponent<MH.SponsorPay.SponsorPayManager>());
-				Logic = M.StartLogic();
-			}
+		/// <summary>With a kill made, the hunt's time runs out: the game offers the restart.</summary>
+		static ConsumableRestartHuntScreen RestartOffer(Hunt h) {
+			h.Hit(h.Monsters[0], BodyPartType.Head, 1000);
+			h.PassTime(120);
+			Assert.True(h.Game.RunUntil(() => h.Gui.TryGet<ConsumableRestartHuntScreen>() != null));
+			Host.RunFrame();
+			return h.Gui.TryGet<ConsumableRestartHuntScreen>();
+		}
 
-			public T Show<T>(DisplayMode mode = DisplayMode.Dialog) where T : GuiControllerBase {
-				var screen = Gui.Show<T>(mode);
-				Host.RunFrame();
-				return screen;
-			}
-
-			public int Consumable(string id) {
-				evtedor.slapi.stateTypes.ConsumableState state;
-				return M.Logic.Data.self.player.consumables.TryGetValue(id, out state) ? state.amount : 0;
-			}
+		static int Consumable(Hunt h, string id) {
+			evtedor.slapi.stateTypes.ConsumableState state;
+			return h.Logic.Data.self.player.consumables.TryGetValue(id, out state) ? state.amount : 0;
 		}
 
 		static T Field<T>(object owner, string name) {
@@ -76,106 +55,138 @@ namespace Tests.Ui {
 
 		[Fact]
 		public void AFailedHuntRestartsWithAnOwnedSaveAndTheClosedScreenDeclaresDefeat() {
-			var game = new InMission("S1_tutor2");
-			game.M.Logic.Commands.AddDebugResources("hard", 10);
-			game.M.Logic.Commands.BuyConsumable("save_progress", "hard");
-			var screen = game.Show<ConsumableRestartHuntScreen>();
-			screen.OnUse();
-			Assert.Equal(MissionState.Continue, game.Logic.State);
-			Assert.Equal(0, game.Consumable("save_progress"));
+			using (var h = new Hunt()) {
+				h.Play("S1_m3");
+				h.CloseIntro();
+				h.Logic.Commands.AddDebugResources("hard", 10);
+				h.Logic.Commands.BuyConsumable("save_progress", "hard");
+				var screen = RestartOffer(h);
+				// The game answers Continue at once by reloading the location into its intro.
+				var states = new List<MissionState>();
+				h.Mission.OnMissionStateChanged += states.Add;
+				screen.OnUse();
+				Assert.Contains(MissionState.Continue, states);
+				Assert.Equal(0, Consumable(h, "save_progress"));
 
-			bool cancelled = false;
-			screen.OnCancel += () => cancelled = true;
-			screen.OnClickClose();
-			Assert.True(cancelled);
-			Assert.Equal(MissionState.Defeat, game.Logic.State);
-			Assert.Null(game.Gui.TryGet<ConsumableRestartHuntScreen>());
+				h.WaitForIntro();
+				h.CloseIntro();
+				screen = RestartOffer(h);
+				bool cancelled = false;
+				screen.OnCancel += () => cancelled = true;
+				screen.OnClickClose();
+				Assert.True(cancelled);
+				Assert.Equal(MissionState.Defeat, h.Mission.State);
+				Assert.Null(h.Gui.TryGet<ConsumableRestartHuntScreen>());
+			}
 		}
 
 		[Fact]
 		public void WithNoAdTheRestartByAdButtonIsOffAndAClickRestartsNothing() {
-			var game = new InMission("S1_tutor2");
-			var screen = game.Show<ConsumableRestartHuntScreen>();
-			Assert.False(Field<Button>(screen, "_showAdbtn").interactable);
-			var state = game.Logic.State;
-			screen.RestartByAd();
-			Assert.Equal(state, game.Logic.State);
-			Assert.NotNull(game.Gui.TryGet<ConsumableRestartHuntScreen>());
+			using (var h = new Hunt()) {
+				h.Play("S1_m3");
+				h.CloseIntro();
+				var screen = RestartOffer(h);
+				Assert.False(Field<Button>(screen, "_showAdbtn").interactable);
+				var state = h.Mission.State;
+				screen.RestartByAd();
+				Assert.Equal(state, h.Mission.State);
+				Assert.NotNull(h.Gui.TryGet<ConsumableRestartHuntScreen>());
+			}
 		}
 
 		[Fact]
 		public void TheResultsOfALostHuntShowTheFailRewardAndTheLoseButtons() {
-			var game = new InMission("S1_m3");
-			game.Logic.SetMissionDefeat();
-			var results = game.Show<MissionResultsScreen>(DisplayMode.Immediately);
-			Assert.False(Field<GameObject>(results, "_winButtonsGO").activeSelf);
-			Assert.True(Field<GameObject>(results, "_loseButtonsGO").activeSelf);
-			Assert.Equal(1, Field<Transform>(results, "_missionRewardCollection").childCount);
-			Assert.Equal(game.Logic.CurrentMissionDef.energyCost.ToString(), Field<Text>(results, "_energyCost").text);
+			using (var h = new Hunt()) {
+				h.Play("S1_m3");
+				h.CloseIntro();
+				h.PassTime(120);
+				Assert.True(h.Game.RunUntil(() => h.Gui.TryGet<MissionResultsScreen>() != null));
+				Host.RunFrame();
+				var results = h.Gui.TryGet<MissionResultsScreen>();
+				Assert.False(Field<GameObject>(results, "_winButtonsGO").activeSelf);
+				Assert.True(Field<GameObject>(results, "_loseButtonsGO").activeSelf);
+				Assert.Equal(1, Field<Transform>(results, "_missionRewardCollection").childCount);
+				Assert.Equal(h.Mission.CurrentMissionDef.energyCost.ToString(), Field<Text>(results, "_energyCost").text);
+			}
 		}
 
 		[Fact]
 		public void ThePauseScreenResumesTheGameAndAsksBeforeLeaving() {
-			var game = new InMission("S1_m3");
-			game.M.Pause.SetPause(true);
-			var pause = game.Show<PauseScreen>();
-			pause.Init("S1_m3_description", "0/3", "02:00", null);
-			Assert.True(Field<Text>(pause, "_timerText").gameObject.activeSelf);
-			pause.ExitMission();
-			Assert.NotNull(game.Gui.TryGet<SimpleDialog>());
-			pause.OnAndroidBackButton();
-			Assert.False(game.M.Pause.IsPaused);
+			using (var h = new Hunt()) {
+				h.Play("S1_m3");
+				h.CloseIntro();
+				h.Gui.TryGet<IngameHUD>().OnPauseClicked();
+				Host.RunFrame();
+				var pause = h.Gui.TryGet<PauseScreen>();
+				Assert.True(Field<Text>(pause, "_timerText").gameObject.activeSelf);
+				pause.ExitMission();
+				Assert.NotNull(h.Gui.TryGet<SimpleDialog>());
+				pause.OnAndroidBackButton();
+				Assert.False(h.Game.Resolve<GamePause>().IsPaused);
+			}
 		}
 
 		[Fact]
 		public void TheHudCountsKillsShowsTheTimeLeftAndPausesTheGame() {
-			var game = new InMission("S1_m3");
-			var hud = game.Show<IngameHUD>(DisplayMode.MenuLayer);
-			game.M.Logic.Commands.FinishIntro();
-			game.Logic.StartTimer();
-			game.M.Clock.Now += 10000;
-			Host.RunFrame();
-			Assert.Equal("0/3", Field<Text>(hud, "_levelCount").text);
-			Assert.Equal("01:50", Field<Text>(hud, "_levelTime").text);
-			hud.OnPauseClicked();
-			Assert.True(game.M.Pause.IsPaused);
+			using (var h = new Hunt()) {
+				h.Play("S1_m3");
+				h.CloseIntro();
+				var hud = h.Gui.TryGet<IngameHUD>();
+				// Nine and a half seconds on, and the frames' own real time under half a second: 110 whole seconds left.
+				var clock = h.Game.Resolve<Elravan.Common.TimeProvider>();
+				clock.Sync(clock.GetTime() + 9500);
+				Host.RunFrame();
+				Assert.Equal("0/3", Field<Text>(hud, "_levelCount").text);
+				Assert.Equal("01:50", Field<Text>(hud, "_levelTime").text);
+				hud.OnPauseClicked();
+				Assert.True(h.Game.Resolve<GamePause>().IsPaused);
+			}
 		}
 
 		[Fact]
 		public void ALoadingScreenNamesTheBundleBeingLoadedAndFillsItsBarAtTheEnd() {
-			var game = new InMission("S1_m3");
-			var screen = game.Show<LoadLocationScreen>(DisplayMode.MenuLayer);
-			var queue = new Queue { Progress = 1f, CurrentBundle = "region_a" };
-			screen.SetProgressProvider(queue);
-			Host.RunFrame();
-			Assert.Equal(1f, Field<Slider>(screen, "_progressBar").value);
-			Assert.Equal(Elravan.Locale.Locale.TryGet("region_a"), Field<Text>(screen, "_loadingState").text);
+			using (var h = new Hunt()) {
+				h.Play("S1_m3");
+				h.CloseIntro();
+				var screen = Show<LoadLocationScreen>(h, DisplayMode.MenuLayer);
+				var queue = new Queue { Progress = 1f, CurrentBundle = "region_a" };
+				screen.SetProgressProvider(queue);
+				Host.RunFrame();
+				Assert.Equal(1f, Field<Slider>(screen, "_progressBar").value);
+				Assert.Equal(Elravan.Locale.Locale.TryGet("region_a"), Field<Text>(screen, "_loadingState").text);
+			}
 		}
 
 		[Fact]
 		public void AMessageBoxRunsTheActionOfTheClickedButtonAndCloses() {
-			var game = new InMission("S1_m3");
-			var box = game.Show<MessageBoxScreen>();
-			var clicked = new List<string>();
-			box.SetData("caption", "text", "ok", () => clicked.Add("ok"), "", () => clicked.Add("cancel"));
-			box.OnClickOK();
-			Assert.Equal(new[] { "ok" }, clicked);
-			Assert.Null(game.Gui.TryGet<MessageBoxScreen>());
+			using (var h = new Hunt()) {
+				h.Play("S1_m3");
+				h.CloseIntro();
+				var box = Show<MessageBoxScreen>(h);
+				var clicked = new List<string>();
+				box.SetData("caption", "text", "ok", () => clicked.Add("ok"), "", () => clicked.Add("cancel"));
+				box.OnClickOK();
+				Assert.Equal(new[] { "ok" }, clicked);
+				Assert.Null(h.Gui.TryGet<MessageBoxScreen>());
+			}
 		}
 
 		[Fact]
 		public void TheDebugGrantGivesTheDeficitOrThePack() {
-			var game = new InMission("S1_m3");
-			int soft = game.M.Logic.Queries.GetResourceAmount("soft");
-			var screen = game.Show<NotEnoughResourcesScreen>();
-			screen.Init(PlayerResources.Create(new Dictionary<string, int> { { "soft", 1200 } }), "soft");
-			screen.OnBuyDeficit();
-			Assert.Equal(soft + 1200, game.M.Logic.Queries.GetResourceAmount("soft"));
-			Assert.Null(game.Gui.TryGet<NotEnoughResourcesScreen>());
-			screen = game.Show<NotEnoughResourcesScreen>();
-			screen.Init(PlayerResources.Create(new Dictionary<string, int> { { "soft", 1200 } }), "soft");
-			screen.OnBuyPack();
-			Assert.Equal(soft + 6200, game.M.Logic.Queries.GetResourceAmount("soft"));
+			using (var h = new Hunt()) {
+				h.Play("S1_m3");
+				h.CloseIntro();
+				int soft = h.Logic.Queries.GetResourceAmount("soft");
+				var screen = Show<NotEnoughResourcesScreen>(h);
+				screen.Init(PlayerResources.Create(new Dictionary<string, int> { { "soft", 1200 } }), "soft");
+				screen.OnBuyDeficit();
+				Assert.Equal(soft + 1200, h.Logic.Queries.GetResourceAmount("soft"));
+				Assert.Null(h.Gui.TryGet<NotEnoughResourcesScreen>());
+				screen = Show<NotEnoughResourcesScreen>(h);
+				screen.Init(PlayerResources.Create(new Dictionary<string, int> { { "soft", 1200 } }), "soft");
+				screen.OnBuyPack();
+				Assert.Equal(soft + 6200, h.Logic.Queries.GetResourceAmount("soft"));
+			}
 		}
 			[Fact]
 		public void AReachedAchievementLevelIsClaimedOnceFromTheAchievementsScreenWhichOpensItsGroupsModels() {

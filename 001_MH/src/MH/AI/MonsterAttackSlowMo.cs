@@ -297,7 +297,7 @@ namespace MH.AI
 				_monsterAttack.transform.parent.GetComponent<CharacterEffectPlayer>().Reset();
 			}
 			
-			var missionModel = _mainContext.GetComponent<MissionModel>() as MissionModel;
+			var missionModel = _mainContext.GetComponent<MissionModel>();
 			missionModel.RestartProposition();
 		}
 

@@ -487,7 +487,7 @@ namespace MH.Tutorial {
             // An empty argument list means nothing to hide, so the helper is not called at all.
             if(objNames == null || objNames.Length == 0)
                 return;
-            TutorialUIUtils.HideUI((string[])objNames);
+            TutorialUIUtils.HideUI(objNames);
         }
 
         public void EnableTutorialUI(object[] args) {

@@ -56,12 +56,12 @@ namespace Evtedor.Initialization.Tasks
 
             string configPath = ConfigUtils.GetMainConfigResourcePath();
             // The main config resource must exist: a null asset here makes the .text access throw.
-            TextAsset configFile = (TextAsset)Resources.Load<TextAsset>(configPath);
+            TextAsset configFile = Resources.Load<TextAsset>(configPath);
             config.AppendConfig(configFile.text);
             Resources.UnloadAsset(configFile);
 
             string platformDependentConfPath = ConfigUtils.GetPlatformDependentConfigResourcePath();
-            TextAsset platformDependentConf = (TextAsset)Resources.Load<TextAsset>(platformDependentConfPath);
+            TextAsset platformDependentConf = Resources.Load<TextAsset>(platformDependentConfPath);
             if (platformDependentConf != null)
             {
                 config.AppendConfig(platformDependentConf.text);

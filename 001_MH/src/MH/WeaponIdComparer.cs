@@ -31,27 +31,10 @@ namespace MH
 			if (regX < regY)
 				return -1;
 
-			// Each weapon's group list is chosen from its own type. An unknown type leaves that list
-			// empty, so its index is -1.
-			string[] groupOrder = new string[0];
-			if (weaponDefX.weaponType == "Bow")
-				groupOrder = bowsOrder;
-			else if (weaponDefX.weaponType == "Firearm")
-				groupOrder = firearmOrder;
-			else if (weaponDefX.weaponType == "Magical")
-				groupOrder = magicalOrder;
-
-			string[] groupOrderY = new string[0];
-			if (weaponDefY.weaponType == "Bow")
-				groupOrderY = bowsOrder;
-			else if (weaponDefY.weaponType == "Firearm")
-				groupOrderY = firearmOrder;
-			else if (weaponDefY.weaponType == "Magical")
-				groupOrderY = magicalOrder;
-
-			// IndexOf returns -1 for an unlisted group, which sorts it before the listed ones. For
-			// example, rifle (index 0) comes before shotgun (index 3).
-			int grouX = Array.IndexOf(groupOrder, weaponDefX.group.ToLower()), grouY = Array.IndexOf(groupOrderY, weaponDefY.group.ToLower());
+			// Each weapon's group list is chosen from its own type. IndexOf returns -1 for an
+			// unlisted group, which sorts it before the listed ones. For example, rifle (index 0)
+			// comes before shotgun (index 3).
+			int grouX = Array.IndexOf(GroupOrder(weaponDefX.weaponType), weaponDefX.group.ToLower()), grouY = Array.IndexOf(GroupOrder(weaponDefY.weaponType), weaponDefY.group.ToLower());
 			if (grouX > grouY)
 				return 1;
 			if (grouX < grouY)
@@ -72,6 +55,20 @@ namespace MH
 				return 1;
 
 			return 0;
+		}
+
+		/// <summary>
+		/// The group order of a weapon type; an unknown type has an empty list.
+		/// </summary>
+		string[] GroupOrder(string weaponType)
+		{
+			if (weaponType == "Bow")
+				return bowsOrder;
+			if (weaponType == "Firearm")
+				return firearmOrder;
+			if (weaponType == "Magical")
+				return magicalOrder;
+			return new string[0];
 		}
 	}
 }

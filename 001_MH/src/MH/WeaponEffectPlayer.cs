@@ -43,7 +43,7 @@ namespace MH
         /// Instances per effect entry. An entry gets a second instance only when the first is still
         /// active, for example when two shots land within activeTime.
         /// </summary>
-        private Dictionary<string, List<GameObject>> pool = new Dictionary<string, List<GameObject>>();
+        private Dictionary<Effect, List<GameObject>> pool = new Dictionary<Effect, List<GameObject>>();
 
         protected override void Start()
         {
@@ -87,11 +87,10 @@ namespace MH
         private GameObject GetEffect(Effect effect)
         {
             GameObject go = null;
-            var key = System.Array.IndexOf(effects, effect).ToString();
            
-            if (pool.ContainsKey(key))
+            if (pool.ContainsKey(effect))
             {
-                go = pool[key].FirstOrDefault(e => !e.activeInHierarchy);
+                go = pool[effect].FirstOrDefault(e => !e.activeInHierarchy);
                 if (go != null)
                 {
                     go.SetActive(true);
@@ -106,11 +105,11 @@ namespace MH
             var dependency = go.AddComponent<VisibilityLayerDependent>();
             dependency.Layer = VisibilityLayer.Weapon;
 
-            if (!pool.ContainsKey(key))
+            if (!pool.ContainsKey(effect))
             {
-                pool[key] = new List<GameObject>();
+                pool[effect] = new List<GameObject>();
             }
-            pool[key].Add(go);
+            pool[effect].Add(go);
             
             return go;
         }

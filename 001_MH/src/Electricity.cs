@@ -107,6 +107,8 @@ public class Electricity : MonoBehaviour
 			currentNode = node;
 		}
 
+		// The nodes lie along local +Z; this turns them toward the end, as UpdateRenderer does.
+		var rotation = Quaternion.LookRotation(endPosition - startPosition);
 		PointNode node_ = startPoint;
 		while(node_ != null && node_.next != null)
 		{
@@ -122,8 +124,8 @@ public class Electricity : MonoBehaviour
             else { 
             if (k >= 0 && k1 >= 0)
             {
-                var _d1 = Vector3.Distance(startPosition + Quaternion.LookRotation(endPosition - startPosition) * node_.position, _camera.transform.position);
-                var _d2 = Vector3.Distance(startPosition + Quaternion.LookRotation(endPosition - startPosition) * cur.position, _camera.transform.position);
+                var _d1 = Vector3.Distance(startPosition + rotation * node_.position, _camera.transform.position);
+                var _d2 = Vector3.Distance(startPosition + rotation * cur.position, _camera.transform.position);
                 // Subdivision depth shrinks with distance from the camera: with a
                 // _levelVisiblityLength of 10, a nearest distance of 25 gives level 3.
                 level = Mathf.CeilToInt(Mathf.Min(_d1, _d2) / _levelVisiblityLength);

@@ -219,9 +219,8 @@ namespace MH
                 yield return null;
             }
 
-            var currentStateInfo = stateInfo;
             // WaitForSeconds follows scaled time, so slow motion stretches this wait.
-            yield return new WaitForSeconds(currentStateInfo.length / 2);
+            yield return new WaitForSeconds(stateInfo.length / 2);
 
             if (jumpStateName == "jump")
                 _triggerManager.Trigger("MonsterAttackHalfWay");

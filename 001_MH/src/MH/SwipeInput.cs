@@ -68,7 +68,6 @@ namespace MH {
                             }
 
                             OnSwipe(new SwipeData(_beganPosition, touch.position, sinceBegan));
-                            _swipeFingerId = -1;
                             break;
                         case TouchPhase.Canceled:
                             _swipeFingerId = -1;

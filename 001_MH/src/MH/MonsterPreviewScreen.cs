@@ -118,8 +118,7 @@ namespace MH
 				// second load.
 				t.onValueChanged.AddListener(a=>{ if(a) OnScrollbarSnapOnOnItemChanged(toggle); });
 			}
-			AddTrigger(eventTrigger, EventTriggerType.Drag, OnInputDrag);
-			_dragEntry = eventTrigger.delegates[eventTrigger.delegates.Count - 1];
+			_dragEntry = AddTrigger(eventTrigger, EventTriggerType.Drag, OnInputDrag);
 			_loadingIcon.SetActive(true);
 			// Only unlocked keys reach the viewer, in the order of data.
 			_modelViever.Init(data.Where(kv=>kv.Value).Select(kv=>kv.Key).ToList());
@@ -130,7 +129,7 @@ namespace MH
 			_loadingIcon.SetActive(false);
 		}
 
-		private void AddTrigger(EventTrigger trigger, EventTriggerType beginDrag, UnityEngine.Events.UnityAction<BaseEventData> onInputDrag)
+		private EventTrigger.Entry AddTrigger(EventTrigger trigger, EventTriggerType beginDrag, UnityEngine.Events.UnityAction<BaseEventData> onInputDrag)
 		{
 			var entry = new EventTrigger.Entry
 			{
@@ -144,6 +143,7 @@ namespace MH
 				trigger.delegates = new List<EventTrigger.Entry>();
 			}
 			trigger.delegates.Add(entry);
+			return entry;
 		}
 
 		private void OnDestroy(){

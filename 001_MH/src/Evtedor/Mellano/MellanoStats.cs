@@ -58,7 +58,6 @@ namespace Evtedor.Mellano {
         /// to it.
         /// </summary>
         private static ISharedLogic _logic;
-        private static bool _registrationHandlerAdded;
         private static string _pendingGpId;
 
         /// <summary>
@@ -128,7 +127,7 @@ namespace Evtedor.Mellano {
 
         public static void Uninit() {
             SocialManager.Instance.LoggedIn -= UpdateSocialProfile;
-            _pendingGpId = null;
+            AndroidRemoteNotificationService.Instance.RegistrationFinished -= OnRegistrationFinished;
             InitDone = null;
             InitError = null;
             _factory = null;
@@ -284,20 +283,23 @@ namespace Evtedor.Mellano {
 					if (string.IsNullOrEmpty(regId)) {
 						UpdateProfile(null, null, null, id);
 						_pendingGpId = id;
-						if (!_registrationHandlerAdded) {
-							_registrationHandlerAdded = true;
-							AndroidRemoteNotificationService.Instance.RegistrationFinished += (sender, args) => {
-								if (_pendingGpId != null && !string.IsNullOrEmpty(args.RegId)) {
-									UpdateProfile(null, null, null, _pendingGpId, args.RegId);
-								}
-							};
-						}
+						AndroidRemoteNotificationService.Instance.RegistrationFinished -= OnRegistrationFinished;
+						AndroidRemoteNotificationService.Instance.RegistrationFinished += OnRegistrationFinished;
 						AndroidRemoteNotificationService.Instance.RegisterForRemoteNotifications();
 					} else {
 						UpdateProfile(null, null, null, id, regId);
 					}
 	                break;
 				}
+            }
+        }
+
+        /// <summary>
+        /// Sends the last Google Plus id again with the push token once registration gives one.
+        /// </summary>
+        private static void OnRegistrationFinished(object sender, RegistrationEventArgs args) {
+            if (!string.IsNullOrEmpty(args.RegId)) {
+                UpdateProfile(null, null, null, _pendingGpId, args.RegId);
             }
         }
 

@@ -15,15 +15,12 @@ using UnityEngine;
 using UnityEngine.Headless;
 using UnityEngine.UI;
 using Xunit;
+using static Tests.Ui.MapShopFriendsTests;
 
 namespace Tests.Boot {
 	/// <summary>What the start builds and hands on, from the menu that the example's start reaches.</summary>
 	[Collection("Framework")]
 	public class StartTests {
-		static T Field<T>(object owner, string name) {
-			return (T) owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
-		}
-
 		/// <summary>Runs frames until the reloaded game is back in its menu, with one Core and one of each of its managers.</summary>
 		static void AssertReloadedIntoTheMenu() {
 			bool loaded = false;

@@ -11,6 +11,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using TimeProvider = Elravan.Common.TimeProvider;
+using static Tests.Ui.MapShopFriendsTests;
 
 namespace Tests.Ui {
 	/// <summary>The menus' energy, level-up news, special offers and upgrades, from the menu the game starts into.</summary>
@@ -25,10 +26,6 @@ namespace Tests.Ui {
 
 		public void Dispose() {
 			game.Dispose();
-		}
-
-		static T Field<T>(object owner, string name) {
-			return (T) owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
 		}
 
 		[Fact]

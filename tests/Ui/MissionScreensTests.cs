@@ -13,6 +13,7 @@ using UnityEngine;
 using UnityEngine.Headless;
 using UnityEngine.UI;
 using Xunit;
+using static Tests.Ui.MapShopFriendsTests;
 
 namespace Tests.Ui {
 	/// <summary>The screens of a mission, of the story and of the achievements, opened as the game opens them.</summary>
@@ -43,14 +44,6 @@ namespace Tests.Ui {
 		static int Consumable(Hunt h, string id) {
 			evtedor.slapi.stateTypes.ConsumableState state;
 			return h.Logic.Data.self.player.consumables.TryGetValue(id, out state) ? state.amount : 0;
-		}
-
-		static T Field<T>(object owner, string name) {
-			var type = owner.GetType();
-			while (type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic) == null) {
-				type = type.BaseType;
-			}
-			return (T) type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
 		}
 
 		[Fact]

@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.Headless;
 using UnityEngine.UI;
 using Xunit;
+using static Tests.Ui.MapShopFriendsTests;
 
 namespace Tests.Ui {
 	/// <summary>The rules the menu jobs rest on: the resource check before a purchase, delivery timers and offer discounts.</summary>
@@ -18,10 +19,6 @@ namespace Tests.Ui {
 		static T Widget<T>() where T : Component {
 			var copy = (GameObject) Object.Instantiate(Resources.Load<GameObject>("Gui/Test" + typeof(T).Name));
 			return copy.GetComponent<T>();
-		}
-
-		static T Field<T>(object owner, string name) {
-			return (T) owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
 		}
 
 		[Fact]

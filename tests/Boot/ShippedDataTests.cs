@@ -40,6 +40,27 @@ namespace Tests.Boot {
 			}
 		}
 
+		/// <summary>In a zone half an hour behind whole hours, the start event's times are UTC seconds and its offset reads "-03:30".</summary>
+		[Fact]
+		public void TheStartEventCarriesUtcTimesAndTheLocalOffset() {
+			var tracked = new ConcurrentQueue<JsonObject>();
+			string zone = System.Environment.GetEnvironmentVariable("TZ");
+			System.Environment.SetEnvironmentVariable("TZ", "America/St_Johns");
+			System.TimeZoneInfo.ClearCachedData();
+			try {
+				using (new StartedGame(game => game.Server.Tracked += tracked.Enqueue)) {
+					var data = tracked.First(t => (string) t["request"] == "track_event" && (int) t["data"]["event_id"] == (int) MellanoEventType.SessionFirstInit)["data"];
+					long now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+					Assert.InRange((long) data["logged_at"], now - 600, now);
+					Assert.InRange((long) data["client_timestamp"], now - 600, now);
+					Assert.Equal("-03:30", (string) data["timezone"]);
+				}
+			} finally {
+				System.Environment.SetEnvironmentVariable("TZ", zone);
+				System.TimeZoneInfo.ClearCachedData();
+			}
+		}
+
 		[Fact]
 		public void APauseLogsTheRemindersItSchedules() {
 			using (var game = new StartedGame()) {

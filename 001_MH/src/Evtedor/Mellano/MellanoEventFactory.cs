@@ -98,9 +98,9 @@ namespace Evtedor.Mellano
 
 		private double ConvertToTimestamp(DateTime value)
 		{
-			// The epoch is moved to local time so that it can be subtracted from local values such
-			// as DateTime.Now and the session start; the result is in seconds.
-			TimeSpan span = (value - new DateTime(1970, 1, 1, 0, 0, 0, 0).ToLocalTime());
+			// The value, local (DateTime.Now) or UTC (the session start), is taken to UTC and the
+			// UTC epoch is subtracted; the result is in seconds.
+			TimeSpan span = (value.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, 0));
 			return span.TotalSeconds;
 		}
 
@@ -242,10 +242,10 @@ namespace Evtedor.Mellano
 			newEvent.AppUserId = UserId;
 			newEvent.DistinctId = DistinctId;
 			// The local offset from UTC is formatted with a "+" only for positive hours. For
-			// example, UTC+3 gives "+03:00" and UTC gives "00:00". FillSharedLogicData later
-			// overwrites it when player data exists.
-			TimeSpan timeDiff = DateTime.Now - DateTime.UtcNow;
-			newEvent.Timezone = string.Format("{2}{0:D2}:{1:D2}", timeDiff.Hours, timeDiff.Minutes,
+			// example, UTC+3 gives "+03:00", UTC-3:30 gives "-03:30" and UTC gives "00:00".
+			// FillSharedLogicData later overwrites it when player data exists.
+			TimeSpan timeDiff = TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow);
+			newEvent.Timezone = string.Format("{2}{0:D2}:{1:D2}", timeDiff.Hours, Math.Abs(timeDiff.Minutes),
 				timeDiff.Hours > 0 ? "+" : string.Empty);
 
 			// Passing skipLogicdata keeps the property-based ids and the local timezone and leaves

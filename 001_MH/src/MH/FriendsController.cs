@@ -227,6 +227,9 @@ namespace MH {
 
     void UpdateFriends() {
       _friendsCollection.gameObject.ClearChildren();
+      // The rebuilt rows start at the top of the list, so the recycling starts over.
+      lastItemId = 0;
+      _scrollRect.content.GetComponent<VerticalLayoutGroup>().padding.top = 0;
       var sourceList = _playerInfoManager.GetFriends();
       // Friends with an incoming present come first, then those with an incoming request, then
       // those who can be sent a present. Region and last mission id break the remaining ties, all

@@ -91,6 +91,8 @@ namespace Tests.SharedLogic {
 			g.Commands.AddDebugResources("hard", 3);
 			g.Commands.BuyWeaponUpgrade("crossbow_r1_standart", "crossbow_damage_1", "soft");
 			Assert.Equal(new Dictionary<string, int> { { "600000", 3 } }, g.Queries.GetSpeedUpDeliveryPriceList(new[] { 600000 }));
+			// A price list query refused for want of a list leaves the storage open to commands.
+			Assert.ThrowsAny<System.Exception>(() => g.Queries.GetSpeedUpDeliveryPriceList(null));
 			g.Commands.FinishDeliveringUpgrade("crossbow_r1_standart", "crossbow_damage_1", true);
 			Assert.Equal(0, g.Resource("hard"));
 			Assert.Equal(12, g.Queries.GetWeaponParameter("crossbow_r1_standart", "damage"));

@@ -333,9 +333,7 @@ namespace evtedor.slapi {
 		/// values are coerced with toInt.
 		/// </summary>
 		public virtual global::System.Collections.Generic.Dictionary<string, int> GetSpeedUpDeliveryPriceList(int[] deliveryTimeList) {
-			// The lock is taken before the input array is copied, and that copy runs outside the
-			// try.
-			queries.context.storage.writeLock = true;
+			// The input array is copied before the lock is taken, so a failed copy leaves no lock.
 			global::haxe.root.Array deliveryTimeList1 = default(global::haxe.root.Array);
 			{
 				// Copies the int[] into a Haxe Array of the same length, keeping order. For
@@ -356,6 +354,7 @@ namespace evtedor.slapi {
 				
 			}
 			
+			queries.context.storage.writeLock = true;
 			try {
 				object result = queries.getSpeedUpDeliveryPriceList(deliveryTimeList1);
 				queries.context.storage.writeLock = false;

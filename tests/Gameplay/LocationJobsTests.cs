@@ -382,5 +382,28 @@ namespace Tests.Gameplay {
 				Assert.True(bear.Go);
 			}
 		}
+
+		/// <summary>
+		/// Find 3: a monster whose killing bolt is in flight asks to attack while another attacks
+		/// and is suspended; the bolt's landing kills it, and its movement stays off.
+		/// </summary>
+		[Fact]
+		public void AMonsterKilledWhileWaitingToAttackStaysStill() {
+			using (var h = new Hunt()) {
+				h.Play("S1_m3");
+				h.CloseIntro();
+				var monsters = h.Monsters;
+				var player = GameObject.FindWithTag("Player");
+				monsters[0].Target = player;
+				monsters[1].Target = player;
+				var head = Hunt.Part(monsters[1], BodyPartType.Head);
+				head.Hit(1000, h.Game.Resolve<WeaponDispatcher>(), null);
+				monsters[0].RequestAttack();
+				monsters[1].RequestAttack();
+				Assert.True(monsters[1].IsSuspended);
+				head.ImpactHappened();
+				Assert.False(monsters[1].GetComponent<NavMeshAgent>().enabled);
+			}
+		}
 	}
 }

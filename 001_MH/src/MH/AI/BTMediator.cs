@@ -421,20 +421,20 @@ namespace MH.AI
         }
 
         /// <summary>
-        /// Disables attacks, markers and movement, then clears a pending attack suspension so the
-        /// creature is not left frozen waiting for approval.
+        /// Clears a pending attack suspension so the creature is not left frozen waiting for
+        /// approval, then disables attacks, markers and movement.
         /// </summary>
         void OnDeath()
         {
+            if (IsSuspended)
+            {
+                UnpauseAfterAttack();
+            }
             DestroyMonsterAttack();
             DestroyCrosshairMarkers();
             DestroySplineAgent();
             DestroyNavMeshAgent();
             DestroyNormalGrounder();
-            if (IsSuspended)
-            {
-                UnpauseAfterAttack();
-            }
         }
 
         /// <summary>

@@ -114,6 +114,18 @@ namespace WeaponSystem.NodeCanvasFSM
             }
         }
 
+        /// <summary>
+        /// A stop before the delay has counted down shows the animator object again.
+        /// </summary>
+        public override void OnStop()
+        {
+            base.OnStop();
+            if (delayLeft > 0f)
+            {
+                Animator.gameObject.SetActive(true);
+            }
+        }
+
         bool TimeOver
         {
             get { return currState.normalizedTime >= exitPercent; }

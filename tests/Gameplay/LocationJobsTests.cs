@@ -384,7 +384,7 @@ namespace Tests.Gameplay {
 		}
 
 		/// <summary>
-		/// Find 3: a monster whose killing bolt is in flight asks to attack while another attacks
+		/// A monster whose killing bolt is in flight asks to attack while another attacks
 		/// and is suspended; the bolt's landing kills it, and its movement stays off.
 		/// </summary>
 		[Fact]
@@ -403,6 +403,26 @@ namespace Tests.Gameplay {
 				Assert.True(monsters[1].IsSuspended);
 				head.ImpactHappened();
 				Assert.False(monsters[1].GetComponent<NavMeshAgent>().enabled);
+			}
+		}
+
+		/// <summary>
+		/// A location that fails to load (its scene holds no spawner) brings up the reload dialog,
+		/// whose button reloads the game into the menu; so does a failed reload of the location.
+		/// </summary>
+		[Fact]
+		public void AFailedLocationLoadOffersTheReloadIntoTheMenu() {
+			using (var game = new Tests.Boot.StartedGame()) {
+				GameStateManager.LoadMission("S1_m3");
+				Assert.True(game.RunUntil(() => game.Gui.TryGet<Evtedor.Gui.Controllers.SimpleDialog>() != null, 10));
+				bool loaded = false;
+				Application.logMessageReceived += (text, stack, type) => loaded |= text == "Location loaded";
+				game.Gui.TryGet<Evtedor.Gui.Controllers.SimpleDialog>()._controls._okButton.onClick.Invoke();
+				Assert.True(game.RunUntil(() => loaded));
+				Assert.Equal(GameState.Menu, GameStateManager.GameState);
+				// A restart's reload of that location fails the same way.
+				GameStateManager.ReloadLocation();
+				Assert.True(game.RunUntil(() => game.Gui.TryGet<Evtedor.Gui.Controllers.SimpleDialog>() != null, 10));
 			}
 		}
 	}

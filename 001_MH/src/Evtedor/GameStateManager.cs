@@ -478,6 +478,7 @@ namespace Evtedor
 			// LogError goes back through OnLogCallback, so this failure is also reported as a
 			// session error.
 			Debug.LogError("Location init failed: " + msg);
+			ReloadAppDialog(new ComplexErrorCode(GameErrorCode.InitializationError));
 		}
 		
 		private static void OnLocationReloaded()
@@ -496,6 +497,7 @@ namespace Evtedor
 			_locationReloader.Error -= OnLocationReloadError;
 
 			Debug.LogError("Location reload failed: " + msg);
+			ReloadAppDialog(new ComplexErrorCode(GameErrorCode.InitializationError));
 		}
 
 		#endregion

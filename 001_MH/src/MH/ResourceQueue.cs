@@ -1,6 +1,6 @@
 /*
  * Loads a list of resources one at a time through ResourceStorage and passes the whole loaded set
- * to a callback once every item has arrived. The constructor starts loading at once. Each load's
+ * to a callback once every item has been tried. The constructor starts loading at once. Each load's
  * callback stores the asset, then either completes or requests the next name. StopAndUnload clears
  * the pending names and unloads the bundles of loaded assets that are not local.
  */
@@ -75,13 +75,16 @@ namespace MH
 
         private void OnBundleLoaded(T obj)
         {
-            // A failed load is logged with the name still held in _currentResource.
+            // A failed load is logged with the name still held in _currentResource, and counts as
+            // done without an asset, so the rest still load and the callback still comes.
             if (obj == null)
             {
                 Debug.LogError("Can't load bundle " + CurrentBundle);
-                return;
             }
-            _loadedBundles.Add(obj);
+            else
+            {
+                _loadedBundles.Add(obj);
+            }
             _loadedResourcesCount++;
             if (CheckDataLoaded())
             {

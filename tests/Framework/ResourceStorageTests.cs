@@ -50,25 +50,8 @@ namespace Tests.Framework {
 					Assert.Equal("bad", failed.Name);
 					Assert.Equal(LoaderErrorCode.InternalError, failed.ErrorCode);
 					Assert.Equal(2, server.Received.Count(r => r.Key.EndsWith("bad.bundle")));
-				}
-				finally {
-					storage.UninitStorage();
-				}
-			}
-		}
 
-		/// <summary>A resource queue whose first resource's bundle fails still loads the rest and hands them over.</summary>
-		[Fact]
-		public void AResourceQueueGoesOnPastAFailedResource() {
-			Fresh.Start();
-			string dir = "q" + Guid.NewGuid().ToString("N");
-			using (var server = new TestServer((path, body) => path.EndsWith("bad.bundle") ? TestServer.Answer(404, "") : TestServer.Answer(200, "data"))) {
-				string manifest = "{\"bundles\":{\"one\":{\"file\":\"" + dir + "/one.bundle\",\"size\":4,\"assets\":[\"Hero\"]},"
-					+ "\"bad\":{\"file\":\"" + dir + "/bad.bundle\",\"size\":1,\"assets\":[\"Broken\"]}}}";
-				var storage = new ResourceStorage(new Elravan.Evtedor.Resources.CDN.BundleProvider(server.Url + "/", new StringBuilder(manifest),
-					new List<int> { 2 }, new List<float> { 0.01f }));
-				storage.InitStorage();
-				try {
+					// A resource queue goes on past the failed resource and hands over the rest.
 					IEnumerable<GameObject> loaded = null;
 					new MH.ResourceQueue<GameObject>(new List<string> { "Broken", "Hero" }, assets => loaded = assets);
 					Assert.True(TestServer.RunUntil(() => loaded != null, 5000));
